@@ -1,0 +1,10 @@
+namespace DotDcmBusinessObjects
+{
+    /// <summary>
+    /// Holds only the category name.
+    /// </summary>
+    public struct AttackCategory
+    {
+        public string CategoryName;
+    }
+}

@@ -1,0 +1,13 @@
+namespace DotDcmBusinessObjects.Enums
+{
+    /// <summary>
+    /// NA is the default value 0.
+    /// </summary>
+    public enum RequestMethodType
+    {
+        NA,
+        GET, 
+        POST
+    }
+
+}

@@ -1,0 +1,15 @@
+namespace DotDcmBusinessObjects.Enums
+{
+    /// <summary>
+    /// Represents types of web servers to be supported in dotDefender Control Center.
+    /// </summary>
+    public enum ServerType
+    {
+        /// <summary>
+        /// NA is shown as "Unknow" by GetServerTypeName.
+        /// </summary>
+        NA = 0,
+        IIS = 1,
+        Apache = 2,
+    }
+}

@@ -1,0 +1,13 @@
+namespace DotDcmBusinessObjects.Enums
+{
+    public enum TaskType
+    {
+        /// <summary>
+        /// NA has no Task defaults; new Task(TaskType.NA) throws.
+        /// </summary>
+        NA, 
+        ConfigurationChanges,
+        Status,
+        AttackEvent,
+    }
+}

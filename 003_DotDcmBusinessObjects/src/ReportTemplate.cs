@@ -1,0 +1,12 @@
+namespace DotDcmBusinessObjects
+{
+    /// <summary>
+    /// Level of detail requested for a report.
+    /// </summary>
+    public enum ReportTemplate
+    {
+        Full,
+        Technical,
+        Executive
+    }
+}

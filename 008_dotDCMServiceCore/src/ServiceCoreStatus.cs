@@ -1,0 +1,21 @@
+using dotDcm;
+using dotDcm.Communication;
+using dotDcm.DataBaseClass;
+using dotDcm.Jobs;
+using dotDcm.Reporter;
+using dotDcm.Rules;
+using Bravinia.Logger;
+
+namespace dotDCMServiceCore
+{
+    public enum ServiceCoreStatus
+    {
+        /// <summary>
+        /// Stopped is zero, so a default-initialised status reads as Stopped.
+        /// </summary>
+        Stopped = 0,
+        Starting,
+        Running,
+        Stopping
+    }
+}
