@@ -402,7 +402,7 @@ namespace DotDcmDal
                         }
                         else
                         {
-                            email.reportType = ReportTemplate.Technical_Full;
+                            email.reportType = ReportTemplate.Executive;
                         }
 
                         // GetPropertiesXml returns the same object it is given, filled in as far

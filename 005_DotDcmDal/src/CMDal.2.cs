@@ -5,7 +5,6 @@ using DotDcmDal;
 using System.Data.SqlClient;
 using DotDcmBusinessObjects;
 using DotDcmBusinessObjects.Enums;
-using DotDcmBusinessObjects.License;
 using DotDcmLib;
 using System.Data.SqlTypes;
 

@@ -9,6 +9,7 @@ namespace DotDcmDal
     using DotDcmBusinessObjects;
     using DotDcmBusinessObjects.Enums;
     using DotDcmLib;
+    using Utility = DotDcmLib.Utility;
 
     /// <summary>
     ///  Simple data access layer to handle the AttackEvent objects.

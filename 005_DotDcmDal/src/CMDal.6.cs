@@ -4,7 +4,6 @@ using System.Text;
 using DotDcmBusinessObjects;
 using DotDcmLib;
 using DotDcmBusinessObjects.Enums;
-using DotDcmBusinessObjects.Utility;
 using System;
 using System.Data.SqlClient;
 using System.Security.Cryptography;

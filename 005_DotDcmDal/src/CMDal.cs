@@ -1,17 +1,9 @@
 using System;
 using System.Data.SqlClient;
 using System.Text;
-using DotDcmBusinessObjects.ApplicationObjects;
-using DotDcmDal.Upgrade;
-using DotDcmDal.Resources;
-using DotDcmDal.ExportObjects;
-using DotDcmDal.Accounts;
-using DotDcmDal.Templates;
-
 using String = System.String;
 using System.Collections.Generic;
 using DotDcmBusinessObjects;
-using DotDcmDal.DispatcherUpgrade;
 using DotDcmBusinessObjects.Enums;
 
 namespace DotDcmDal

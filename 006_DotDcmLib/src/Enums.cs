@@ -20,4 +20,12 @@ namespace DotDcmLib
         NotFound
     };
 
+    /// <summary>
+    /// Month names of the "dd-Mon-yyyy" licence dates, numbered from 0.
+    /// </summary>
+    public enum Months
+    {
+        Jan = 0, Feb, Mar, Apr, May, Jun, Jul, Aug, Sep, Oct, Nov, Dec
+    }
+
 }

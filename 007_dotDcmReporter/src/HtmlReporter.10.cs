@@ -10,15 +10,11 @@ using Bravinia.Logger;
 using DotDcmLib;
 
 using DotDcmDal;
-
-using DotDcmDal.DbOperations;
-
 using DotDcmBusinessObjects;
 
 using Infragistics.Documents.Report;
 using Infragistics.Documents.Report.Text;
 using Infragistics.Documents.Report.Tables;
-using Infragistics.Documents.Report.Report;
 using Infragistics.Documents.Report.Document;
 using Infragistics.Documents.Report.Document.Pdf;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using DotDcmDal;
-using Infragistics.Documents.Report.Report;
 using Infragistics.Documents.Report.Text;
 using Infragistics.Documents.Report.Section;
 using Infragistics.Shared;

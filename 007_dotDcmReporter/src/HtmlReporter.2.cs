@@ -8,13 +8,6 @@ using System.Web.UI.WebControls;
 using Bravinia.Logger;
 
 using DotDcmDal;
-using infragistics.documents.report.document;
-using infragistics.documents.report.section;
-using infragistics.documents.report.document.html;
-using infragistics.documents.report.document.excel;
-using infragistics.documents.report.text;
-using infragistics.documents.report.table;
-using infragistics.documents.report.layout;
 using Infragistics.Documents.Excel;
 using System.Drawing;
 using System.Drawing.Imaging;

@@ -15,18 +15,12 @@ using Infragistics.UltraChart.Core.Primitives;
 using Infragistics.UltraChart.Data.Series;
 using Infragistics.UltraChart.Resources.Appearance;
 using Infragistics.UltraChart.Shared.Styles;
-using Infragistics.Documents.Report.Report;
 using Infragistics.Documents.Report;
 using Infragistics.Documents.Report.Section;
 using Infragistics.Documents.Report.Text;
 using Infragistics.Documents.Report.Table;
 using Infragistics.Documents.Report.Graphics;
 using Infragistics.UltraChart.Resources;
-using Bravinia.Managers;
-using DotDcmLib.Managers;
-using DotDcmDal.DAO;
-using DotDcmDal.DataObjects;
-using DotDcmDal.Operations;
 using DotDcmBusinessObjects;
 
 namespace dotDcmReporter

@@ -5,10 +5,7 @@ using Drawing = System.Drawing;
 using System.Windows.Forms;
 
 using Bravinia.Logger;
-using DotDcmDAL;
 using DotDcmBusinessObjects;
-using LogHandler = Bravinia.Logger.Log;
-
 using Infragistics.Win.UltraWinChart;
 using Infragistics.UltraChart.Resources.Appearance;
 using Infragistics.UltraChart.Shared.Styles;

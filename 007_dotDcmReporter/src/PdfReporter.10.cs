@@ -7,7 +7,6 @@ using System.Resources;
 using System.Xml.XPath;
 using Bravinia.Logger;
 using DotDcmBusinessObjects;
-using DotDcmCommon;
 using DotDcmDal;
 using Infragistics.Documents.Report.Axis;
 using Infragistics.Documents.Report.Section;

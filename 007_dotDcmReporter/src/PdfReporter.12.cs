@@ -3,17 +3,11 @@ using System.Data;
 using System.Drawing;
 using System.IO;
 using DotDcmBusinessObjects;
-using DotDcmLib.Document.AnalysisDocument;
-using DotDcmLib.Document;
 using DotDcmLib;
-using DotDcmLib.Result;
-using SimpleImageColor;
 using System.Xml.Serialization;
 using DotDcmDal;
 using Infragistics.UltraChart.Core;
 using Infragistics.UltraChart.Shared.Styles;
-using DotDcmLib.Log;
-
 namespace dotDcmReporter
 {
     public partial class PdfReporter

@@ -16,7 +16,6 @@ using System.Drawing.Printing;
 using System.IO;
 using System.Drawing;
 using System.Data;
-using Bravinia.DotDcm.DAL;
 using System.Web;
 using DotDcmBusinessObjects;
 

@@ -10,7 +10,6 @@ using Bravinia.Logger;
 using Infragistics.Documents.Report;
 using Infragistics.Documents.Report.Document;
 using Infragistics.Documents.Report.Graphics;
-using Infragistics.Documents.Report.Report;
 using Infragistics.Documents.Report.Section;
 using Infragistics.Documents.Report.Text;
 using Infragistics.Win.UltraWinChart;

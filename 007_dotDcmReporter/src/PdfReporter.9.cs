@@ -1,5 +1,4 @@
 using System;
-using dotDcmLib;
 using System.Data;
 using System.Drawing;
 using Infragistics.Win.UltraWinChart;

@@ -1,9 +1,3 @@
-using dotDcm;
-using dotDcm.Communication;
-using dotDcm.DataBaseClass;
-using dotDcm.Jobs;
-using dotDcm.Reporter;
-using dotDcm.Rules;
 using Bravinia.Logger;
 
 namespace dotDCMServiceCore

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Infragistics.Win.UltraWinTree;
 using DotDcmLib;
 using DotDcmBusinessObjects;
-using DotDefenderCM.Localization;
 using dotDcmReporter;
 using Bravinia.Logger;
 

@@ -18,8 +18,6 @@ using System.Xml.Serialization;
 using System.Xml.Schema;
 using Microsoft.Win32;
 using Bravinia.Logger;
-using Utils;
-using DotDcmReporter;
 using dotDcmLogViewer;
 using System.ComponentModel.Design;
 using DotDcmLib;

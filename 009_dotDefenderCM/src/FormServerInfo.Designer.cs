@@ -11,7 +11,6 @@ using Infragistics.Win.UltraWinChart;
 using Infragistics.Win.UltraWinTree;
 using Infragistics.Win.UltraWinExplorerBar;
 using Infragistics.Win.UltraWinTabControl;
-using LogViewer;
 using Bravinia.Logger;
 
 namespace dotDefenderCM
