@@ -1195,7 +1195,8 @@ namespace Bravinia.Logger
             Starting = 1,
             Started = 2,
             Stopping = 3,
-            Stopped = 4
+            Stopped = 4,
+            Initiated = Started
         };
     }
 }

@@ -13,7 +13,8 @@ namespace DotDcmBusinessObjects
         {
             NA,
             Running,
-            Idle
+            Idle,
+            Stopped = Idle
         }
         #endregion
 

@@ -22,6 +22,7 @@ namespace DotDcmDal
             NA,
             Available,   // Site status is available.
             Unavailable, // Site status is unavailable.
+            Unknown = NA
         }
 
         //***************************

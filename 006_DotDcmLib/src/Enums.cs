@@ -6,7 +6,8 @@ namespace DotDcmLib
         /// Explicit zero makes EndUser the default value; SharedHosting is 1.
         /// </summary>
         EndUser = 0,
-        SharedHosting
+        SharedHosting,
+        Invalid
     }
 
     public enum ValidationResult    {
@@ -17,7 +18,18 @@ namespace DotDcmLib
         Never,
         Invalid,
         Valid,
-        NotFound
+        NotFound,
+        ALL_SERVERS_IN_USE,
+
+        // Other names the callers use for the results above.
+        VALID = Valid,
+        ValidationOk = Valid,
+        ValidationPassed = Valid,
+        ERROR = Invalid,
+        CheckFailed = Invalid,
+        OUT_OF_DATE = Old,
+        Expired = Old,
+        NO_LICENSE = NotFound
     };
 
     /// <summary>

@@ -15,6 +15,7 @@ using DotDcmComm;
 using DotDcmLib;
 using System.Timers;
 using DotDcmBusinessObjects.Enums;
+using ReportUsages = DotDcmBusinessObjects.Enums.DefaultNotificationUsages;
 using DotDcmBusinessObjects;
 using System.Net.Mail;
 using Microsoft.Win32;

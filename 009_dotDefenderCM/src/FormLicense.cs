@@ -39,7 +39,7 @@ namespace dotDefenderCM
 			ValidationResult licenseValidationResult = CmLicense.CheckLicense(licenseDestinationPath);
 
 			if (licenseValidationResult == ValidationResult.ValidationPassed ||
-				licenseValidationResult == ValidationResult.ValidationWarning)
+				licenseValidationResult == ValidationResult.Never)
 			{
 				DisplayLicenseInformation();
 			}
@@ -64,9 +64,9 @@ namespace dotDefenderCM
 				{
 					ValidationResult licenseValidationResult = CmLicense.CheckLicense(LicenseFileDialog.FileName);
 
-					// A warning counts as acceptable, the same as in the constructor.
+					// A licence that never expires counts as acceptable, the same as in the constructor.
 					if (licenseValidationResult == ValidationResult.ValidationPassed ||
-						licenseValidationResult == ValidationResult.ValidationWarning)
+						licenseValidationResult == ValidationResult.Never)
 					{
 						// If the copy fails, neither label changes and the button stays on import,
 						// so the user can try again.

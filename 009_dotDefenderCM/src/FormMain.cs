@@ -444,6 +444,7 @@ namespace dotDefenderCM
                             licenseExists = true;
                         }
                         break;
+                    case ValidationResult.Never:
                     case ValidationResult.VALID:
                         licenseExists = true;
                         break;

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Infragistics.Win.Misc;
 using DotDcmBusinessObjects;
 using DotDcmBusinessObjects.Enums;
+using NotificationUsageKind = DotDcmBusinessObjects.Enums.DefaultNotificationUsages;
 using DotDcmLib;
 
 namespace dotDefenderCM

@@ -21,7 +21,9 @@ namespace dotDefenderCM
     public enum DatabaseAuthenticationType
     {
         Windows = 0,
-        Sql
+        Sql,
+        WindowsNT = Windows,
+        SqlServer = Sql
 
     }
 

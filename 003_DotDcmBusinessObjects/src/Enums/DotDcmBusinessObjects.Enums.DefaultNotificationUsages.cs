@@ -11,6 +11,12 @@ namespace DotDcmBusinessObjects.Enums
         Nothing = 0,
         Status = (1 << 0),
         Configuration = (1 << 1),
-        Attacks = (1 << 2)
+        Attacks = (1 << 2),
+
+        // Other names the callers use for the usages above.
+        Executive = Status,
+        MostAttacked = Configuration,
+        TextMessage = Status,
+        IdsImage = Attacks
     }
 }

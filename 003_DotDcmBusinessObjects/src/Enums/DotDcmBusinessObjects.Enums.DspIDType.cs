@@ -9,5 +9,6 @@ namespace DotDcmBusinessObjects.Enums
         Monitoring = 1,
         Protection = 2,
         Disabled = 3,
+        Monitor = Monitoring,
     }
 }

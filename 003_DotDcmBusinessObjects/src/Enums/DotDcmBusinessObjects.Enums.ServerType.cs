@@ -11,5 +11,9 @@ namespace DotDcmBusinessObjects.Enums
         NA = 0,
         IIS = 1,
         Apache = 2,
+        DotDefender = 3,
+        DotDefenderWithoutSensUp = 4,
+        Updates = 5,
+        App = 6,
     }
 }
