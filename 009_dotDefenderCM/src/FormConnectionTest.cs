@@ -6,7 +6,6 @@ using System.Text;
 using System.Net;
 
 using DotDcmComm;
-using DotDcmComm.Transport;
 
 using DotDcmBusinessObjects;
 
@@ -109,9 +108,9 @@ namespace dotDefenderCM
 		{
 			// Notify start
 			Communicator communicator = new Communicator(server_.HostName, server_.Port,
-                server_.UseSSL ? TransportProtocol.HTTPS : TransportProtocol.HTTP);
+                server_.UseSSL ? Transport.TransportProtocol.HTTPS : Transport.TransportProtocol.HTTP);
 			communicator.SetCredentional(server_.DotDefenderUserName, server_.DotDefenderPassword, server_.DotDefenderDomain);
-            ConnectionResult connectionResult = communicator.TestConnection();
+            Transport.ConnectionResult connectionResult = communicator.TestConnection();
 			Helper.Instance.Log.Debug3(string.Format("Connection result: {0}", connectionResult));
 			if (null == connectionResult.WebException)
 			{
@@ -141,7 +140,7 @@ namespace dotDefenderCM
         /// messages such as "(404) Not Found". The first match wins, checked in the order 501, 408,
         /// 404/405, 401.
         /// </summary>
-        private void ProcessWebException(ConnectionResult connectionResult)
+        private void ProcessWebException(Transport.ConnectionResult connectionResult)
         {
             StringBuilder resultText = new StringBuilder(connectionResult.WebException.Message);
             switch (connectionResult.WebException.Status)

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using DotDcmBusinessObjects;
 
 using DotDcmLib;
+using Utility = DotDcmLib.Utility;
 
 using dotDcmLogViewer;
 using Infragistics.Win.UltraWinGrid;

@@ -12,7 +12,6 @@ using DotDcmDal;
 using DotDcmLib;
 using Infragistics.Win.UltraWinDataSource;
 using dotDcmReporter;
-using Infragistics.Win.AppStylist;
 
 
 namespace dotDefenderCM

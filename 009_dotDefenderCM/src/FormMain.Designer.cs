@@ -10,7 +10,6 @@ using Infragistics.Win.UltraWinGrid;
 
 
 using DotDcmBusinessObjects;
-using Infragistics.Win.Printing;
 using Infragistics.Win.UltraWinTabControl;
 using WebBrowser = System.Windows.Forms.WebBrowser;
 using Infragistics.Win.UltraWinTree;

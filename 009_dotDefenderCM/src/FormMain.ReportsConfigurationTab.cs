@@ -6,6 +6,7 @@ using DotDcmBusinessObjects;
 using Infragistics.Win.UltraWinGrid;
 using System.IO;
 using DotDcmLib;
+using Utility = DotDcmLib.Utility;
 using DotDcmDal;
 using System.Drawing;
 using Infragistics.Win;

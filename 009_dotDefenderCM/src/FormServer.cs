@@ -7,6 +7,7 @@ using DotDcmBusinessObjects;
 using DotDcmBusinessObjects.Enums;
 using NotificationUsageKind = DotDcmBusinessObjects.Enums.DefaultNotificationUsages;
 using DotDcmLib;
+using Utility = DotDcmLib.Utility;
 
 namespace dotDefenderCM
 {

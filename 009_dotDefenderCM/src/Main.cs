@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using DotDcmBusinessObjects;
 using DotDcmLib;
+using Utility = DotDcmLib.Utility;
 using System.Security.Principal;
 using System.IO;
 

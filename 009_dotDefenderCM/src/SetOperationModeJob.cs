@@ -1,6 +1,5 @@
 using System.Threading;
 using DotDcmBusinessObjects.Enums;
-using DotDcmComm.Transport;
 
 namespace dotDefenderCM
 {
@@ -71,7 +70,7 @@ namespace dotDefenderCM
         private void SetOperationMode()
         {
             Helper.Instance.Log.MethodEntrance();
-            var transportProtocol = serverDestination_.Server.UseSSL? TransportProtocol.TLS : TransportProtocol.TCP;
+            var transportProtocol = serverDestination_.Server.UseSSL? DotDcmComm.Transport.TransportProtocol.TLS : DotDcmComm.Transport.TransportProtocol.TCP;
             Helper.Instance.Log.Debug3(string.Format("transportProtocol: {0}", transportProtocol));
             var communicator = new DotDcmComm.Communicator(
                 serverDestination_.Server.HostName,

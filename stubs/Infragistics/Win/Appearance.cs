@@ -35,6 +35,10 @@ namespace Infragistics.Win
         Color backColor2_ = Color.Empty;
         Color borderColor_ = Color.Empty;
         Color foreColor_ = Color.Empty;
+        Color foreColorDisabled_ = Color.Empty;
+        Color borderColor2_ = Color.Empty;
+        Color backColorDisabled_ = Color.Empty;
+        Color backColorDisabled2_ = Color.Empty;
         GradientStyle backGradientStyle_;
         GradientAlignment backGradientAlignment_;
         HAlign textHAlign_;
@@ -56,6 +60,10 @@ namespace Infragistics.Win
         public Color BackColor2 { get { return backColor2_; } set { backColor2_ = value; OnChanged(); } }
         public Color BorderColor { get { return borderColor_; } set { borderColor_ = value; OnChanged(); } }
         public Color ForeColor { get { return foreColor_; } set { foreColor_ = value; OnChanged(); } }
+        public Color ForeColorDisabled { get { return foreColorDisabled_; } set { foreColorDisabled_ = value; OnChanged(); } }
+        public Color BorderColor2 { get { return borderColor2_; } set { borderColor2_ = value; OnChanged(); } }
+        public Color BackColorDisabled { get { return backColorDisabled_; } set { backColorDisabled_ = value; OnChanged(); } }
+        public Color BackColorDisabled2 { get { return backColorDisabled2_; } set { backColorDisabled2_ = value; OnChanged(); } }
         public GradientStyle BackGradientStyle { get { return backGradientStyle_; } set { backGradientStyle_ = value; OnChanged(); } }
         public GradientAlignment BackGradientAlignment { get { return backGradientAlignment_; } set { backGradientAlignment_ = value; OnChanged(); } }
         public HAlign TextHAlign { get { return textHAlign_; } set { textHAlign_ = value; OnChanged(); } }
@@ -69,6 +77,20 @@ namespace Infragistics.Win
         public ImageBackgroundStyle ImageBackgroundStyle { get { return imageBackgroundStyle_; } set { imageBackgroundStyle_ = value; OnChanged(); } }
         public Image ImageBackground { get { return imageBackground_; } set { imageBackground_ = value; OnChanged(); } }
         public object Image { get { return image_; } set { image_ = value; OnChanged(); } }
+
+        /// <summary>The horizontal text alignment by name ("Left", "Center", "Right").</summary>
+        public string TextHAlignAsString
+        {
+            get { return TextHAlign.ToString(); }
+            set { TextHAlign = (HAlign)System.Enum.Parse(typeof(HAlign), value, true); }
+        }
+
+        /// <summary>The vertical text alignment by name ("Top", "Middle", "Bottom").</summary>
+        public string TextVAlignAsString
+        {
+            get { return TextVAlign.ToString(); }
+            set { TextVAlign = (VAlign)System.Enum.Parse(typeof(VAlign), value, true); }
+        }
 
         public Appearance() { }
         public Appearance(string key) { }

@@ -56,7 +56,7 @@ namespace Infragistics.Win.UltraWinEditors
         public UltraWinMaskedEdit.MaskMode MaskDisplayMode { get; set; }
         public char PromptChar { get; set; }
         public ButtonDisplayStyle SpinButtonDisplayStyle { get; set; }
-        public bool UseOsThemes { get; set; }
+        public DefaultableBoolean UseOsThemes { get; set; }
 
         public object MaxValue { get { return (int)Maximum; } set { Maximum = Convert.ToDecimal(value); } }
         public object MinValue { get { return (int)Minimum; } set { Minimum = Convert.ToDecimal(value); } }

@@ -105,14 +105,17 @@ namespace Infragistics.Win.UltraWinListView
 
     public class UltraListViewMainColumn : UltraListViewColumnBase
     {
-        public bool AllowMoving { get; set; }
-        public bool AllowSizing { get; set; }
+        public DefaultableBoolean AllowMoving { get; set; }
+        public DefaultableBoolean AllowSizing { get; set; }
         public Appearance ItemAppearance { get; set; }
         public int VisiblePositionInDetailsView { get; set; }
     }
 
     public class UltraListViewSubItemColumn : UltraListViewColumnBase
     {
+        public UltraListViewSubItemColumn(string key) { Key = key; }
+
+        public string Key { get; private set; }
     }
 
     public class SubItemColumnsCollection

@@ -1,0 +1,162 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using DotDcmBusinessObjects;
+using DotDcmBusinessObjects.Enums;
+using DotDcmLib;
+using Utility = DotDcmLib.Utility;
+
+namespace dotDefenderCM
+{
+    /// <summary>
+    /// The monitoring tasks of a server (configuration changes, status, attack events): whether
+    /// each runs, every how many minutes, and whether and to whom it sends notifications.
+    /// GetMonitoringData fills the form from the server; PutMonitoringData writes it back.
+    /// </summary>
+    public class FormMonitorCfg : Form
+    {
+        private static readonly TaskType[] TaskTypes = { TaskType.ConfigurationChanges, TaskType.Status, TaskType.AttackEvent };
+        private static readonly string[] TaskNames = { "Configuration changes", "Server status", "Attack events" };
+
+        private readonly Server server_;
+        private readonly Dictionary<TaskType, CheckBox> enabled_ = new Dictionary<TaskType, CheckBox>();
+        private readonly Dictionary<TaskType, NumericUpDown> every_ = new Dictionary<TaskType, NumericUpDown>();
+        private readonly Dictionary<TaskType, CheckBox> notify_ = new Dictionary<TaskType, CheckBox>();
+        private readonly Dictionary<TaskType, TextBox> to_ = new Dictionary<TaskType, TextBox>();
+
+        public FormMonitorCfg(Server server)
+        {
+            server_ = server;
+            Text = Strings.Title + " - Monitoring " + server.Name;
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            StartPosition = FormStartPosition.CenterParent;
+            MaximizeBox = false;
+            MinimizeBox = false;
+            ClientSize = new Size(640, 190);
+
+            TableLayoutPanel table = new TableLayoutPanel();
+            table.Dock = DockStyle.Fill;
+            table.ColumnCount = 5;
+            table.Padding = new Padding(10);
+            foreach (string header in new string[] { "Task", "Enabled", "Every (minutes)", "Notify", "Notify to" })
+            {
+                Label l = new Label();
+                l.Text = header;
+                l.AutoSize = true;
+                table.Controls.Add(l);
+            }
+            for (int i = 0; i < TaskTypes.Length; i++)
+            {
+                TaskType t = TaskTypes[i];
+                Label name = new Label();
+                name.Text = TaskNames[i];
+                name.AutoSize = true;
+                table.Controls.Add(name);
+                table.Controls.Add(enabled_[t] = new CheckBox());
+                every_[t] = new NumericUpDown();
+                every_[t].Minimum = 1;
+                every_[t].Maximum = 10080;
+                table.Controls.Add(every_[t]);
+                table.Controls.Add(notify_[t] = new CheckBox());
+                to_[t] = new TextBox();
+                to_[t].Width = 220;
+                table.Controls.Add(to_[t]);
+            }
+
+            FlowLayoutPanel buttons = new FlowLayoutPanel();
+            buttons.Dock = DockStyle.Bottom;
+            buttons.Height = 40;
+            buttons.FlowDirection = FlowDirection.RightToLeft;
+            Button cancel = new Button();
+            cancel.Text = "Cancel";
+            cancel.DialogResult = DialogResult.Cancel;
+            Button ok = new Button();
+            ok.Text = "OK";
+            ok.Click += ok_Click;
+            buttons.Controls.Add(cancel);
+            buttons.Controls.Add(ok);
+            CancelButton = cancel;
+
+            Controls.Add(table);
+            Controls.Add(buttons);
+        }
+
+        public void GetMonitoringData()
+        {
+            foreach (TaskType t in TaskTypes)
+            {
+                Task task = server_.Tasks[t];
+                enabled_[t].Checked = task.Enabled;
+                every_[t].Value = Math.Min(every_[t].Maximum, Math.Max(every_[t].Minimum, task.SchedlueEvery));
+                notify_[t].Checked = task.NotificationEnabled;
+                to_[t].Text = task.Notification.To;
+            }
+        }
+
+        public void PutMonitoringData()
+        {
+            foreach (TaskType t in TaskTypes)
+            {
+                Task task = server_.Tasks[t];
+                task.Enabled = enabled_[t].Checked;
+                task.SchedlueEvery = (int)every_[t].Value;
+                task.NotificationEnabled = notify_[t].Checked;
+                task.Notification.To = to_[t].Text;
+            }
+        }
+
+        private void ok_Click(object sender, EventArgs e)
+        {
+            // A task that sends notifications needs valid addresses to send them to.
+            foreach (TaskType t in TaskTypes)
+            {
+                if (notify_[t].Checked)
+                {
+                    foreach (string addr in to_[t].Text.Split(';'))
+                    {
+                        if (addr.Length > 0 && !Utility.IsEmail(addr) || to_[t].Text.Trim().Length == 0)
+                        {
+                            MessageBox.Show(TaskType.Status == t ? Strings.EnterCorrectStatusMonitorSettings : Strings.EnterCorrectConfSettings,
+                                Strings.Title, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            return;
+                        }
+                    }
+                }
+            }
+            DialogResult = DialogResult.OK;
+        }
+    }
+
+    public class FormAbout : Form
+    {
+        public FormAbout()
+        {
+            Text = "About " + Strings.Title;
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            StartPosition = FormStartPosition.CenterParent;
+            MaximizeBox = false;
+            MinimizeBox = false;
+            ClientSize = new Size(320, 120);
+
+            Label label = new Label();
+            label.Text = string.Format("{0}{1}Version {2}", Strings.Title, Environment.NewLine, GetType().Assembly.GetName().Version);
+            label.Dock = DockStyle.Fill;
+            label.TextAlign = ContentAlignment.MiddleCenter;
+
+            Button ok = new Button();
+            ok.Text = "OK";
+            ok.DialogResult = DialogResult.OK;
+            ok.Dock = DockStyle.Bottom;
+            AcceptButton = ok;
+
+            Controls.Add(label);
+            Controls.Add(ok);
+        }
+    }
+
+    /// <summary>The Update tool: publishes the rule update to the chosen servers, as Update Rules does.</summary>
+    public class FormPublishUpdate : FormUpdateRules
+    {
+    }
+}
