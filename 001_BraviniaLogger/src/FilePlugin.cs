@@ -102,9 +102,8 @@ namespace Bravinia.Logger
 			// set options
 			m_Enable = enable;
 			m_MinimalSeverity = minimalSeverity;
-			// The folder name is derived from the process name, for example "MyApp_Logs" for
-			// process MyApp. setFolderLocation later places it under a base directory.
-			m_Directory = string.Format("{0}_Logs", Process.GetCurrentProcess().ProcessName.ToString());
+			// setFolderLocation later places the configured folder under a base directory.
+			m_Directory = directory;
 			m_MaxFileSize = maxFileSize;
 			m_MaxDirectorySize = maxDirectorySize;
 			m_IsInit = false;
