@@ -169,7 +169,7 @@ namespace DotDcmBusinessObjects
             {
                 bool bSave = false;
                 RegistryKey localMachine = Registry.LocalMachine;
-                RegistryKey dotDefenderService = localMachine.OpenSubKey(DOTDEFENDER_CM_REG_PATH);
+                RegistryKey dotDefenderService = localMachine.CreateSubKey(DOTDEFENDER_CM_REG_PATH);
 
                 object regValue;
                 regValue = dotDefenderService.GetValue("Version");

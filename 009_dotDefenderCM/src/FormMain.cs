@@ -379,9 +379,9 @@ namespace dotDefenderCM
 
             this.IsUpgradeMode = false;
 
-            // Output goes next to the executable, taken from the running module's path, so it does
+            // Output goes next to the executable, taken from the executable's path, so it does
             // not depend on the working directory the console was started from.
-            FileInfo fi = new FileInfo(System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName);
+            FileInfo fi = new FileInfo(Application.ExecutablePath);
             mOutputDirectory = fi.DirectoryName;
         }
 

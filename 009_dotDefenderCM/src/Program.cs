@@ -27,7 +27,7 @@ namespace dotDefenderCM
         {
             dotDcmSettings_ = new dotDefenderCM.Properties.Settings();
 
-            FileInfo myFile = new FileInfo(Process.GetCurrentProcess().MainModule.FileName);
+            FileInfo myFile = new FileInfo(Application.ExecutablePath);
             CurrentDirectoryPath = myFile.DirectoryName;
         }// end of: static Program()
 
