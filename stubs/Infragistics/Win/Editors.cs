@@ -18,6 +18,7 @@ namespace Infragistics.Win.UltraWinEditors
 
         public UltraTextEditor()
         {
+            SetStyle(ControlStyles.SupportsTransparentBackColor, true);
             appearance_ = new AppearanceHolder(delegate(Appearance a) { AppearanceHolder.ApplyColors(a, this); });
             TextChanged += delegate(object s, EventArgs e) { if (ValueChanged != null) ValueChanged(this, e); };
         }
