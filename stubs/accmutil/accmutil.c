@@ -42,7 +42,9 @@ int EncryptString(const char *instr, char *outstr, uint32_t *out_size, const cha
 
 int DecryptString(const char *instr, char *outstr, uint32_t *out_size, const char *enc_key)
 {
-	size_t n = instr ? strlen(instr) : 1;
+	if (instr == NULL)
+		return 0;
+	size_t n = strlen(instr);
 	if (n % 2 || n / 2 + 1 > *out_size)
 		return 0;
 	uint64_t s = key_seed(enc_key);

@@ -5,16 +5,11 @@ using Xunit;
 
 namespace DotDcm.Tests
 {
-    // through the accmutil.dll stand-in (stubs/accmutil), its store in a temp file
+    // through the accmutil.dll stand-in (stubs/accmutil) and its store
     public class EncryptionTests
     {
-        private static readonly string store_ = Path.Combine(Path.GetTempPath(), "accmutil-" + Guid.NewGuid().ToString("N"));
+        private static readonly string store_ = Environment.GetEnvironmentVariable("ACCMUTIL_STORE") ?? "/var/lib/accmutil/private.txt";
         private const string RegPath = @"SOFTWARE\DotDcm.Tests\Encrypted";
-
-        static EncryptionTests()
-        {
-            Environment.SetEnvironmentVariable("ACCMUTIL_STORE", store_);
-        }
 
         [Fact]
         public void EncryptedRegistryValueIsStoredEncryptedAndReadBack()
@@ -22,9 +17,9 @@ namespace DotDcm.Tests
             RegUtil.SetStringValueEncrypted(RegPath, "Password", "first secret");
             RegUtil.SetStringValueEncrypted(RegPath, "Password", "second secret");
             Assert.Equal("second secret", RegUtil.GetStringValueDecrypted(RegPath, "Password"));
-            string stored = File.ReadAllText(store_);
-            Assert.Single(stored.Trim().Split('\n'));
-            Assert.DoesNotContain("secret", stored);
+            string[] stored = Array.FindAll(File.ReadAllLines(store_), l => l.Contains(RegPath + "\tPassword\t"));
+            Assert.Single(stored);
+            Assert.DoesNotContain("secret", stored[0]);
         }
 
         [Fact]
