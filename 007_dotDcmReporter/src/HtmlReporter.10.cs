@@ -14,15 +14,9 @@ using DotDcmBusinessObjects;
 
 using Infragistics.Documents.Report;
 using Infragistics.Documents.Report.Text;
-using Infragistics.Documents.Report.Tables;
-using Infragistics.Documents.Report.Document;
-using Infragistics.Documents.Report.Document.Pdf;
 
 using Infragistics.UltraChart.Shared.Styles;
 using Infragistics.UltraChart.Resources.Appearance;
-using Infragistics.UltraChart.Core.Layers;
-using Infragistics.UltraChart.Core.Primitives;
-using Infragistics.UltraChart.Core;
 
 #endregion
 

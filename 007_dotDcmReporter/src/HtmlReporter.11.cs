@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using DotDcmBusinessObjects;
 using DotDcmLib;
+using Utility = DotDcmLib.Utility;
 
 
 namespace dotDcmReporter
@@ -126,7 +127,7 @@ namespace dotDcmReporter
                         chronologicalView_HTML.AppendLine("</tr>");
                         chronologicalView_HTML.AppendLine("<tr>");
                         chronologicalView_HTML.AppendLine("<td style=\"background-color: #f6eee1; padding: 5px; border-bottom: solid 5px #FFFFFF; width: 50%;\">Request Method</td>");
-                        chronologicalView_HTML.AppendLine(String.Format("<td style=\"background-color: #f6eee1; padding: 5px; border-bottom: solid 5px #FFFFFF; width: 50%;\">{0}&nbsp;</td>", HtmlEncode(eve.RequestMethod)));
+                        chronologicalView_HTML.AppendLine(String.Format("<td style=\"background-color: #f6eee1; padding: 5px; border-bottom: solid 5px #FFFFFF; width: 50%;\">{0}&nbsp;</td>", HtmlEncode(eve.RequestMethod.ToString())));
                         chronologicalView_HTML.AppendLine("</tr>");
                         chronologicalView_HTML.AppendLine("<tr>");
                         chronologicalView_HTML.AppendLine("<td style=\"background-color: #eff6fe; padding: 5px; border-bottom: solid 5px #FFFFFF; width: 50%;\">Site Profile</td>");

@@ -3,7 +3,6 @@ using System.Text;
 using DotDcmDal;
 using Infragistics.Documents.Report.Text;
 using Infragistics.Documents.Report.Section;
-using Infragistics.Shared;
 using Infragistics.Documents.Report.Table;
 using Infragistics.Documents.Report;
 using Infragistics.Win.UltraWinChart;

@@ -3,12 +3,10 @@ using System.IO;
 using System.Net.NetworkInformation;
 using System.Data;
 using System.Xml.Serialization;
-using System.Runtime.Serialization.Formatters.Soap;
 using System.Web.UI.WebControls;
 using Bravinia.Logger;
 
 using DotDcmDal;
-using Infragistics.Documents.Excel;
 using System.Drawing;
 using System.Drawing.Imaging;
 using Infragistics.UltraChart.Resources.Appearance;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Data;
-using Infragistics.UltraChart.Data;
 using Infragistics.UltraChart.Resources.Appearance;
 using Infragistics.UltraChart.Shared.Styles;
 using Infragistics.Win.UltraWinChart;
@@ -18,28 +17,6 @@ namespace dotDcmReporter
 {
     public partial class HtmlReporter
     {
-        #region Nested Types: AttacksL and SourceAttackL
-
-        /// <summary>
-        /// Holds a name and a count. It is used for attack categories, for sites (where
-        /// CategoryName holds the site name), and for the rows of the per-server pie chart.
-        /// </summary>
-        struct AttacksL
-        {
-            public string CategoryName;
-            public int Amount;
-        }
-
-        /// <summary>
-        /// An attacker address with the number of attack events seen from it.
-        /// </summary>
-        struct SourceAttackL
-        {
-            public string AttackerIp;
-            public int Amount;
-        }
-        #endregion
-
         /// <summary>
         /// Draws a pie of SourceAttackerPerServer for the named server and saves it as a bitmap in
         /// a temp folder next to mOutputDirectory. Rows are added only when mServersSummariesList

@@ -11,11 +11,10 @@ namespace dotDcmReporter {
     using DotDcmDal;
 
     using DotDcmLib;
+    using Utility = DotDcmLib.Utility;
 
     using Infragistics.Documents.Report.Text;
     using Infragistics.Documents.Report;
-    using Infragistics.Shared;
-    using Infragistics.Win.Misc;
     using Infragistics.Win;
     using Infragistics.Win.UltraWinChart;
     using Bravinia.Logger;
@@ -95,7 +94,7 @@ namespace dotDcmReporter {
                 }
             }
             // Newest attack first.
-            SiteAttacks.Sort((x, y) => DateTime.Compare(y.DateTime, x.DateTime));
+            SiteAttacks.Sort((x, y) => y.Date.CompareTo(x.Date));
         }
 
         /// <summary>

@@ -8,12 +8,10 @@ using System.IO;
 using System.Net;
 using System.Text;
 using Infragistics.Documents.Report;
-using Infragistics.Documents.Report.Document;
 using Infragistics.Documents.Report.Text;
 using DotDcmDal;
 using DotDcmLib;
 using DotDcmBusinessObjects;
-using Infragistics.Win.DataVisualization;
 using Infragistics.Win.UltraWinChart;
 using System.Windows.Forms;
 using System.Drawing.Imaging;
@@ -45,10 +43,10 @@ namespace dotDcmReporter
         {
             try
             {
-                // The folder of the running executable is used rather than the working directory.
+                // The program's folder is used rather than the working directory (the application
+                // base: under Mono the process's main module is the runtime itself).
                 // If this fails the error is only logged and mOutputDirectory stays null.
-                System.IO.FileInfo executingDir = new System.IO.FileInfo(System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName);
-                mOutputDirectory = executingDir.DirectoryName;
+                mOutputDirectory = System.IO.Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory);
             }
             catch (Exception e)
             {

@@ -8,15 +8,11 @@ using System.Xml.XPath;
 using Bravinia.Logger;
 using DotDcmBusinessObjects;
 using DotDcmDal;
-using Infragistics.Documents.Report.Axis;
 using Infragistics.Documents.Report.Section;
 using Infragistics.Documents.Report.Text;
-using Infragistics.Documents.Report.Appearance;
-using Infragistics.UltraChart.Core.Shapes;
 using Infragistics.UltraChart.Resources;
 using Infragistics.UltraChart.Resources.Appearance;
 using Infragistics.UltraChart.Shared.Styles;
-using Section = Infragistics.Documents.Report.Section.Section;
 
 namespace dotDcmReporter
 {

@@ -1,15 +1,9 @@
 using System;
 using DotDcmDal;
 using DotDcmBusinessObjects;
-using Infragistics.UltraChart.Core.Primitives;
-using Infragistics.UltraChart.Shared.Events;
 using Infragistics.UltraChart.Shared.Styles;
-using Infragistics.UltraChart.Core.Data;
-using Infragistics.UltraChart.Data;
 using Infragistics.UltraChart.Resources.Appearance;
 using Infragistics.UltraChart.Shared;
-using Infragistics.UltraChart.Data.Data;
-using Infragistics.UltraChart.Data.Series;
 using System.Drawing;
 using Infragistics.UltraChart.Resources;
 using System.Data.SqlClient;

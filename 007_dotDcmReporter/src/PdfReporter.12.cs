@@ -6,7 +6,6 @@ using DotDcmBusinessObjects;
 using DotDcmLib;
 using System.Xml.Serialization;
 using DotDcmDal;
-using Infragistics.UltraChart.Core;
 using Infragistics.UltraChart.Shared.Styles;
 namespace dotDcmReporter
 {

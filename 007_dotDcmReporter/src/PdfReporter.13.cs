@@ -6,17 +6,12 @@ using System.Drawing;
 using System.Drawing.Imaging;
 
 using Infragistics.Documents.Report;
-using Infragistics.Documents.Report.Document;
 using Infragistics.Documents.Report.Section;
 using Infragistics.Documents.Report.Graphics;
 using Infragistics.Documents.Report.Text;
 using Infragistics.Documents.Report.Table;
-using Infragistics.UltraChart.Core.Layers;
-using Infragistics.UltraChart.Data.Series;
 using Infragistics.UltraChart.Shared.Styles;
 using Infragistics.UltraChart.Resources.Appearance;
-using Infragistics.UltraChart.Core.SVGHelpers;
-using Infragistics.UltraChart.Shared.Data;
 using Infragistics.Win.UltraWinChart;
 
 using DotDcmBusinessObjects;

@@ -10,12 +10,9 @@ using Infragistics.Documents.Report.Text;
 using Infragistics.Documents.Report.Table;
 using Infragistics.Documents.Report.Grid;
 using Infragistics.Documents.Report.Section;
-using Infragistics.Documents.Report.Layout;
-using Infragistics.Documents.PDF;
 
 using Infragistics.Documents.Graphics;
 using System.Web;
-using Infragistics.Shared;
 using Bravinia.Logger;
 
 namespace dotDcmReporter

@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using System.Windows.Forms;
 
 using Infragistics.Documents.Report;
-using Infragistics.Documents.Report.Document;
 using Infragistics.Documents.Report.Section;
 using Infragistics.Documents.Report.Text;
 using Infragistics.Documents.Report.Table;

@@ -1,6 +1,5 @@
 using System;
 using Infragistics.Documents.Report;
-using Infragistics.Documents.Report.Document;
 using System.Drawing;
 using DotDcmBusinessObjects;
 using Infragistics.Win.UltraWinChart;
@@ -10,12 +9,18 @@ using Infragistics.Documents.Report.Text;
 using Infragistics.Documents.Report.Table;
 using Infragistics.Documents.Report.Grid;
 using DotDcmLib;
+using Utility = DotDcmLib.Utility;
 
 
 namespace dotDcmReporter
 {
     public partial class PdfReporter
     {
+        /// <summary>
+        /// Category comparer of BuildWebSiteView: highest Amount first, built on first use.
+        /// </summary>
+        private Comparison<CategoryAttacksDetailedSummary> x;
+
         /// <summary>
         /// Builds the site view. Each site gets a category table with counts, percentages and a
         /// total, and a chart beside it; three sites fit in one section.

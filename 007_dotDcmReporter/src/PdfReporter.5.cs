@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using DotDcmBusinessObjects;
 using DotDcmLib;
+using Utility = DotDcmLib.Utility;
 using Infragistics.Documents.Report.Text;
 using Infragistics.Documents.Report;
 using Infragistics.Documents.Report.Section;

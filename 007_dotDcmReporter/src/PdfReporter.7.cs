@@ -1,14 +1,10 @@
 using System;
 using System.Text;
-using Infragistics.Documents.Report.Document;
 using Infragistics.Documents.Report.Section;
 using Infragistics.Documents.Report.Text;
 using Infragistics.Documents.Report.Table;
 using Infragistics.Documents.Report;
 using Infragistics.Win.UltraWinChart;
-using Infragistics.UltraChart.Data;
-using Infragistics.UltraChart.Core;
-using Infragistics.UltraChart.Layout;
 using Infragistics.UltraChart.Shared.Styles;
 using Infragistics.UltraChart.Resources.Appearance;
 using Infragistics.UltraChart.Resources;

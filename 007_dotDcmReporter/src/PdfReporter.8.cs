@@ -8,12 +8,10 @@ using System.Windows.Forms;
 using Bravinia.Logger;
 
 using Infragistics.Documents.Report;
-using Infragistics.Documents.Report.Document;
 using Infragistics.Documents.Report.Graphics;
 using Infragistics.Documents.Report.Section;
 using Infragistics.Documents.Report.Text;
 using Infragistics.Win.UltraWinChart;
-using Infragistics.UltraChart.Data;
 using Infragistics.UltraChart.Resources;
 using Infragistics.UltraChart.Resources.Appearance;
 using Infragistics.UltraChart.Shared.Styles;

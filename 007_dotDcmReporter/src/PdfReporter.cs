@@ -5,38 +5,28 @@ using System.Collections;
 using DotDcmBusinessObjects;
 using DotDcmDal;
 using DotDcmLib;
+using Utility = DotDcmLib.Utility;
 using Bravinia.Logger;
 using Infragistics.Documents.Report;
-using Infragistics.Documents.Report.Document;
 using Infragistics.Documents.Report.Grid;
 using Infragistics.Documents.Report.Section;
 using Infragistics.Documents.Report.Text;
 using Infragistics.Documents.Report.Table;
 using Infragistics.UltraChart.Shared.Styles;
-using Infragistics.UltraChart.Shared.Primitives;
 using Infragistics.Win.UltraWinChart;
 using System.Drawing;
 using System.Xml;
 using System.Xml.XPath;
 using System.IO;
 
-using Infragistics.UltraChart.Core;
-using Infragistics.UltraChart.Core.Primitives;
-using Infragistics.UltraChart.Data;
 using Infragistics.UltraChart.Shared;
-using Infragistics.UltraChart.Core.Layers;
-using Infragistics.UltraChart.Core.Primitives;
-using Infragistics.UltraChart.Data.Series;
 using Infragistics.UltraChart.Resources.Appearance;
 using Infragistics.UltraChart.Shared.Styles;
 using Infragistics.Documents.Report.Text;
 using Infragistics.Documents.Report.Graphics;
 using Infragistics.Documents.Report.Section;
-using Infragistics.Documents.Report.Document;
-using Infragistics.Documents.Report.Span;
 using Infragistics.Documents.Report;
 
-using ShapeD = Infragistics.UltraChart.Core.Layers.ShapeD;
 
 using System.Windows.Forms;
 using Infragistics.Documents.Report.Grid;
@@ -79,11 +69,10 @@ namespace dotDcmReporter
 
         public PdfReporter()
         {
-            // The base directory is the folder of the host process executable, not of this
-            // assembly. Both the bundled logo path and the temp output folder are resolved from
-            // there with "..\".
-            FileInfo fi = new FileInfo(System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName);
-            mOutputDirectory = fi.DirectoryName;
+            // The base directory is the program's folder (the application base: under Mono the
+            // process's main module is the runtime itself), not that of this assembly. Both the
+            // bundled logo path and the temp output folder are resolved from there with "..\".
+            mOutputDirectory = Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory);
             ImageWebSiteNameCounter = 0;
         }
         /// <summary>

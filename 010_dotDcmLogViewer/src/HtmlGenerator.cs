@@ -9,6 +9,7 @@ using System.Drawing.Imaging;
 using Infragistics.Win.UltraWinChart;
 using System.Data;
 using DotDcmLib;
+using Utility = DotDcmLib.Utility;
 
 
 namespace dotDcmLogViewer

@@ -1,0 +1,56 @@
+// Stand-in for Infragistics UltraChart style enumerations: the values the reports set.
+namespace Infragistics.UltraChart.Shared.Styles
+{
+    public enum ChartType
+    {
+        ColumnChart,
+        BarChart,
+        PieChart
+    }
+
+    public enum ColorModels
+    {
+        CustomLinear,
+        CustomRandom,
+        CustomSkin,
+        CustomFill,
+        LinearGradient,
+        LinearRange50,
+        PureRandom
+    }
+
+    public enum LegendLocation
+    {
+        Left,
+        Right,
+        Top,
+        Bottom
+    }
+
+    public enum AxisLabelLayoutBehaviors
+    {
+        None,
+        Auto
+    }
+
+    public enum TextOrientation
+    {
+        Horizontal,
+        VerticalLeftFacing,
+        VerticalRightFacing,
+        VerticalTopFaceLeft
+    }
+
+    public enum LineDrawStyle
+    {
+        Solid,
+        Dot
+    }
+
+    public enum AxisTickStyle
+    {
+        Percentage,
+        DataInterval,
+        Smart
+    }
+}
