@@ -20,6 +20,9 @@ namespace dotDcmReporter
     {
         ExecutiveOnly = 0,
         Detailed = 1,
+        ExecutiveReport = ExecutiveOnly,
+        DetailedReport = Detailed,
+        MostActiveLicenses = 2,
     }
 
     #endregion report type
