@@ -78,7 +78,8 @@ namespace Infragistics.Documents.Report
                     target = run.Target;
                     continue;
                 }
-                Chunk chunk = run.LineBreak ? new Chunk("\n", font) : new Chunk(run.Text ?? "", font);
+                PdfFont runFont = run.Style == null ? font : Font(run.Style);
+                Chunk chunk = run.LineBreak ? new Chunk("\n", runFont) : new Chunk(run.Text ?? "", runFont);
                 if (run.Link != null)
                 {
                     if (run.Link.Url.StartsWith("#"))
@@ -109,11 +110,29 @@ namespace Infragistics.Documents.Report
                 cell.BackgroundColor = Color(text.Background.Color);
             if (text.Alignment != null)
                 cell.VerticalAlignment = Vertical(text.Alignment.Vertical);
+            Sides(cell, text.Borders);
             cell.AddElement(paragraph);
             PdfPTable table = Frame(text.Width);
-            table.SpacingBefore = text.Margins.Top;
-            table.SpacingAfter = text.Margins.Bottom;
             table.AddCell(cell);
+            return Place(table, text.Margins);
+        }
+
+        /// <summary>Puts the margins round a laid-out item.</summary>
+        private static PdfPTable Place(PdfPTable table, Margins margins)
+        {
+            if (margins.Left > 0 || margins.Right > 0)
+            {
+                PdfPCell cell = new PdfPCell();
+                cell.Border = Rectangle.NO_BORDER;
+                cell.Padding = 0;
+                cell.PaddingLeft = margins.Left;
+                cell.PaddingRight = margins.Right;
+                cell.AddElement(table);
+                table = Frame(null);
+                table.AddCell(cell);
+            }
+            table.SpacingBefore = margins.Top;
+            table.SpacingAfter = margins.Bottom;
             return table;
         }
 
@@ -149,7 +168,7 @@ namespace Infragistics.Documents.Report
                     table.AddCell(cell);
                 }
             }
-            return table;
+            return Place(table, grid.Margins);
         }
 
         private static PdfPTable Table(ReportTable source)
@@ -179,17 +198,25 @@ namespace Infragistics.Documents.Report
         {
             PdfPCell cell = new PdfPCell();
             cell.Border = Rectangle.NO_BORDER;
-            cell.Padding = 0;
-            Side(cell, Rectangle.TOP_BORDER, source.Borders.Top, true);
-            Side(cell, Rectangle.BOTTOM_BORDER, source.Borders.Bottom, true);
-            Side(cell, Rectangle.LEFT_BORDER, source.Borders.Left, true);
-            Side(cell, Rectangle.RIGHT_BORDER, source.Borders.Right, true);
+            cell.PaddingLeft = source.Paddings.Left;
+            cell.PaddingTop = source.Paddings.Top;
+            cell.PaddingRight = source.Paddings.Right;
+            cell.PaddingBottom = source.Paddings.Bottom;
+            Sides(cell, source.Borders);
             if (source.Background != null)
                 cell.BackgroundColor = Color(source.Background.Color);
             cell.VerticalAlignment = Vertical(source.Alignment.Vertical);
             foreach (object item in source.Items)
                 cell.AddElement(Content(item));
             return cell;
+        }
+
+        private static void Sides(PdfPCell cell, Borders borders)
+        {
+            Side(cell, Rectangle.TOP_BORDER, borders.Top, true);
+            Side(cell, Rectangle.BOTTOM_BORDER, borders.Bottom, true);
+            Side(cell, Rectangle.LEFT_BORDER, borders.Left, true);
+            Side(cell, Rectangle.RIGHT_BORDER, borders.Right, true);
         }
 
         private static void Side(PdfPCell cell, int side, Border border, bool replace)
