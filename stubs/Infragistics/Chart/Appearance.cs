@@ -19,6 +19,11 @@ namespace Infragistics.UltraChart.Resources.Appearance
 
     public class ChartTextAppearance
     {
+        public Font ChartTextFont { get; set; }
+        public int Column { get; set; }
+        public int Row { get; set; }
+        public string ItemFormatString { get; set; }
+        public bool Visible { get; set; }
     }
 
     public class EffectsAppearance
@@ -42,6 +47,7 @@ namespace Infragistics.UltraChart.Resources.Appearance
         public Color ColorBegin { get; set; }
         public Color ColorEnd { get; set; }
         public ColorModels ModelStyle { get; set; }
+        public ColorScaling Scaling { get; set; }
     }
 
     public class LegendAppearance
@@ -55,6 +61,7 @@ namespace Infragistics.UltraChart.Resources.Appearance
         public LegendLocation Location { get; set; }
         public bool Visible { get; set; }
         public int SpanPercentage { get; set; }
+        public string MoreIndicatorText { get; set; }
     }
 
     public class TitleAppearance
@@ -84,6 +91,7 @@ namespace Infragistics.UltraChart.Resources.Appearance
         }
 
         public Color BackColor { get; set; }
+        public PaintElement PE { get; set; }
         public AxisItem X { get { return x_; } }
         public AxisItem X2 { get { return x2_; } }
         public AxisItem Y { get { return y_; } }
@@ -104,6 +112,8 @@ namespace Infragistics.UltraChart.Resources.Appearance
         public int LineThickness { get; set; }
         public double TickmarkInterval { get; set; }
         public AxisTickStyle TickmarkStyle { get; set; }
+        public AxisIntervalType TickmarkIntervalType { get; set; }
+        public int Extent { get; set; }
         public bool Visible { get; set; }
     }
 

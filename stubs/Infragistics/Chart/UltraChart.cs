@@ -14,7 +14,7 @@ using ZedGraph;
 
 namespace Infragistics.Win.UltraWinChart
 {
-    public class UltraChart : Control, ISupportInitialize
+    public partial class UltraChart : Control, ISupportInitialize
     {
         private readonly AxisAppearance axis_ = new AxisAppearance();
         private readonly ColorAppearance colorModel_ = new ColorAppearance();
@@ -32,7 +32,11 @@ namespace Infragistics.Win.UltraWinChart
         public LegendAppearance Legend { get { return legend_; } }
         public TitleAppearance TitleTop { get { return titleTop_; } }
         public TooltipsAppearance Tooltips { get { return tooltips_; } }
-        public object DataSource { get; set; }
+        public object DataSource
+        {
+            get { return dataSource_; }
+            set { SetDataSource(value); }
+        }
 
         public void BeginInit()
         {
@@ -64,6 +68,18 @@ namespace Infragistics.Win.UltraWinChart
             }
             if (value < 0)
                 return;
+            if (label < 0 && table.Rows.Count > 0)
+            {
+                // Without a label column, the numeric columns of the first row are the items, each
+                // labelled by its column name.
+                foreach (DataColumn column in table.Columns)
+                {
+                    labels_.Add(column.ColumnName);
+                    values_.Add(table.Rows[0].IsNull(column) ? 0 : Convert.ToDouble(table.Rows[0][column]));
+                }
+                Invalidate();
+                return;
+            }
             foreach (DataRow row in table.Rows)
             {
                 labels_.Add(label < 0 || row.IsNull(label) ? "" : row[label].ToString());
@@ -153,6 +169,7 @@ namespace Infragistics.Win.UltraWinChart
                 labelAxis.Scale.FontSpec.Size = 8;
                 (labelAxis == pane.XAxis ? (Axis)pane.YAxis : pane.XAxis).Scale.FontSpec.Size = 8;
             }
+            lastPane_ = pane;
             pane.AxisChange(graphics);
             pane.Draw(graphics);
         }
