@@ -157,10 +157,14 @@ namespace Infragistics.Win.UltraWinChart
                 for (int i = 0; i < values_.Count; i++)
                     points.Add(ChartType == ChartType.BarChart ? new PointPair(values_[i], i + 1, i) : new PointPair(i + 1, values_[i], i));
                 BarItem bars = pane.AddBar("", points, colors[0]);
-                bars.Bar.Fill = new Fill(colors);
-                bars.Bar.Fill.Type = FillType.GradientByZ;
-                bars.Bar.Fill.RangeMin = 0;
-                bars.Bar.Fill.RangeMax = Math.Max(1, values_.Count - 1);
+                // One bar keeps the plain colour AddBar gave it: a blend of one colour is refused.
+                if (colors.Length > 1)
+                {
+                    bars.Bar.Fill = new Fill(colors);
+                    bars.Bar.Fill.Type = FillType.GradientByZ;
+                    bars.Bar.Fill.RangeMin = 0;
+                    bars.Bar.Fill.RangeMax = Math.Max(1, values_.Count - 1);
+                }
                 bars.Label.IsVisible = false;
                 Axis labelAxis = ChartType == ChartType.BarChart ? (Axis)pane.YAxis : pane.XAxis;
                 pane.BarSettings.Base = ChartType == ChartType.BarChart ? BarBase.Y : BarBase.X;

@@ -50,6 +50,7 @@ namespace Infragistics.Win.UltraWinListView
 
         internal void ApplyAppearance()
         {
+            if (appearance_ == null) return; // still being made
             Appearance a = Appearance;
             if (a.ForeColor != Color.Empty) ForeColor = a.ForeColor;
             if (a.BackColor != Color.Empty) BackColor = a.BackColor;
