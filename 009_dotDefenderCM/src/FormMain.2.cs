@@ -103,9 +103,9 @@ namespace dotDefenderCM {
                     // render last attacks
                     List<AttackEvent> attacks = Helper.Instance.Dal.GetAttackEvents(attcksLongTimeT, 300);
                     if (0 != attacks.Count) {
-                        // Events are sorted newest first and each one is inserted at the front of
-                        // the list.
-                        attacks.Sort(delegate(AttackEvent e1, AttackEvent e2) { return e2.Date.CompareTo(e1.Date); });
+                        // Events are sorted oldest first and each one is inserted at the front of
+                        // the list, so the newest ends at the top, where the next refresh starts.
+                        attacks.Sort(delegate(AttackEvent e1, AttackEvent e2) { return e1.Date.CompareTo(e2.Date); });
                         lock (listRecentAttacks) {
                             bool selected = false;
                             // The selection is noted before inserting. If anything was selected,
