@@ -111,17 +111,16 @@ namespace dotDefenderCM
             // A task that sends notifications needs valid addresses to send them to.
             foreach (TaskType t in TaskTypes)
             {
-                if (notify_[t].Checked)
+                bool valid = to_[t].Text.Trim().Length > 0;
+                foreach (string addr in to_[t].Text.Split(';'))
                 {
-                    foreach (string addr in to_[t].Text.Split(';'))
-                    {
-                        if (addr.Length > 0 && !Utility.IsEmail(addr) || to_[t].Text.Trim().Length == 0)
-                        {
-                            MessageBox.Show(TaskType.Status == t ? Strings.EnterCorrectStatusMonitorSettings : Strings.EnterCorrectConfSettings,
-                                Strings.Title, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                            return;
-                        }
-                    }
+                    valid = valid && (addr.Length == 0 || Utility.IsEmail(addr));
+                }
+                if (notify_[t].Checked && !valid)
+                {
+                    MessageBox.Show(TaskType.Status == t ? Strings.EnterCorrectStatusMonitorSettings : Strings.EnterCorrectConfSettings,
+                        Strings.Title, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
                 }
             }
             DialogResult = DialogResult.OK;
