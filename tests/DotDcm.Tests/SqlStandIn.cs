@@ -1,0 +1,74 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Xunit;
+
+namespace DotDcm.Tests
+{
+    /// <summary>
+    /// Starts the SQL Server stand-in (stubs/SqlServer, built with the tests) with dotnet on a free
+    /// port and an empty data folder, and stops it.
+    /// </summary>
+    public sealed class SqlStandIn : IDisposable
+    {
+        public const string Login = "sa";
+        public const string Password = "Dal-Test-1";
+        private readonly Process process_;
+        private readonly string data_;
+        private readonly int port_;
+
+        public SqlStandIn()
+        {
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "dotDefenderCM.slnx")))
+            {
+                root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
+            }
+            string dll = Directory.GetFiles(Path.Combine(root, "stubs", "SqlServer", "bin"), "SqlServer.dll", SearchOption.AllDirectories)
+                .OrderByDescending(File.GetLastWriteTimeUtc).First();
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            port_ = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            data_ = Path.Combine(Path.GetTempPath(), "sqlstandin-" + Guid.NewGuid().ToString("N"));
+            ProcessStartInfo start = new ProcessStartInfo("dotnet", string.Format("\"{0}\" {1} \"{2}\" {3} {4}", dll, port_, data_, Login, Password));
+            start.UseShellExecute = false;
+            start.RedirectStandardOutput = true;
+            process_ = Process.Start(start);
+            for (int i = 0; ; i++)
+            {
+                try
+                {
+                    using (new TcpClient("127.0.0.1", port_)) { }
+                    break;
+                }
+                catch (SocketException) when (i < 150)
+                {
+                    Thread.Sleep(200);
+                }
+            }
+        }
+
+        /// <summary>As the console builds it (Main.BuildConnectionString), for a SQL login.</summary>
+        public string ConnectionString(string password = Password)
+        {
+            return "Server=127.0.0.1," + port_ + ";Database=dotDefenderCM;UID=" + Login + ";PWD=" + password + ";Trusted_Connection=False;Connection timeout=3";
+        }
+
+        public void Dispose()
+        {
+            process_.Kill();
+            process_.WaitForExit();
+            Directory.Delete(data_, true);
+        }
+    }
+
+    [CollectionDefinition("Database")]
+    public class DatabaseCollection : ICollectionFixture<SqlStandIn>
+    {
+    }
+}
