@@ -266,7 +266,7 @@ namespace SqlServerStandIn
                 w.Write((byte)0x26);
                 w.Write((byte)4);
                 w.Write((byte)4);
-                w.Write(Interlocked.Increment(ref handles_));
+                w.Write(++handles_);
             }
             if (error == null)
             {
