@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DotDcmBusinessObjects;
+using DotDcmBusinessObjects.Enums;
+using DotDcmDal;
+using Xunit;
+
+namespace DotDcm.Tests
+{
+    /// <summary>
+    /// The console's main window behind its trial and licence checks: FormMain is built directly
+    /// and its OnLoad runs only the steps that follow the licence check.
+    /// </summary>
+    [Collection("Database")]
+    public class ConsoleMainTests
+    {
+        private readonly SqlStandIn sql_;
+
+        public ConsoleMainTests(SqlStandIn sql)
+        {
+            sql_ = sql;
+            XDisplay.Ensure();
+        }
+
+        /// <summary>FormMain whose OnLoad skips the licence check and runs what follows it.</summary>
+        private sealed class FormMainBehindChecks : dotDefenderCM.FormMain
+        {
+            protected override void OnLoad(EventArgs e)
+            {
+                Call("SetStatusBar");
+                dotDefenderCM.Helper.Instance.InitDB();
+                Call("SetStatusBar");
+                Call("RenderServers");
+                Call("RenderLastAttacks");
+                Call("RenderLicenses");
+            }
+
+            public void Call(string method)
+            {
+                typeof(dotDefenderCM.FormMain).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this, null);
+            }
+
+            public T Field<T>(string name)
+            {
+                return (T)typeof(dotDefenderCM.FormMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this);
+            }
+
+            public List<string> LatestAttacks()
+            {
+                return Field<ListView>("listRecentAttacks").Items.Cast<ListViewItem>().Select(i => (string)i.Tag).ToList();
+            }
+        }
+
+        /// <summary>
+        /// Opens the database as the service does, stores a server, and points the console's
+        /// registry connection string at the stand-in as the settings wizard does.
+        /// </summary>
+        private Server StoreServer()
+        {
+            CMDal dal = CMDal.Instance;
+            dal.Init(sql_.ConnectionString());
+            if (!dal.Initialized)
+            {
+                dal.CreateDatabase();
+                dal.Init(sql_.ConnectionString());
+            }
+            Server web = new Server();
+            web.Name = "Console web " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            web.HostName = "console-web.test";
+            dal.AddServer(web);
+            SqlConnectionStringBuilder b = new SqlConnectionStringBuilder(sql_.ConnectionString());
+            dotDefenderCM.Helper.Instance.SetConenctionString(b.DataSource, b.UserID, b.Password, dotDefenderCM.DatabaseAuthenticationType.SqlServer);
+            return web;
+        }
+
+        private static string StoreAttack(Server server, long secondsFromNow, string category)
+        {
+            AttackEvent attack = new AttackEvent();
+            attack.ServerId = server.Id;
+            attack.Date = DotDcmLib.Utility.DateTime2LongTimeUtc_Long(DateTime.UtcNow) + secondsFromNow;
+            attack.HostName = "www.console.test";
+            attack.Category = category;
+            attack.ClientIPAddress = "10.1.1.1";
+            attack.ReferenceId = "console-" + Guid.NewGuid().ToString("N");
+            attack.DestUrl = "/";
+            CMDal.Instance.AddAttackEvents(server, new List<AttackEvent> { attack });
+            return attack.ReferenceId;
+        }
+
+        [Fact]
+        public void MainWindowShowsStoredServersAndLatestAttacks()
+        {
+            Server web = StoreServer();
+            string reference = StoreAttack(web, -60, "SQL Injection");
+
+            using (FormMainBehindChecks form = new FormMainBehindChecks())
+            {
+                form.Show();
+                Application.DoEvents();
+
+                DataGridView grid = form.Field<DataGridView>("gridServers");
+                List<string> names = grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Server Name"].Value as string).ToList();
+                Assert.Equal(CMDal.Instance.GetServers().Select(s => s.Name).OrderBy(n => n), names.OrderBy(n => n));
+                Assert.Contains(web.Name, names);
+
+                ListViewItem item = form.Field<ListView>("listRecentAttacks").Items.Cast<ListViewItem>().Single(i => (string)i.Tag == reference);
+                Assert.EndsWith(" - SQL Injection", item.Text);
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void LatestAttacksRefreshAddsOnlyNewerEventsNewestOnTop()
+        {
+            Server web = StoreServer();
+            string older = StoreAttack(web, -20, "Probing");
+            string newer = StoreAttack(web, -10, "Probing");
+
+            using (FormMainBehindChecks form = new FormMainBehindChecks())
+            {
+                form.Show();
+                Application.DoEvents();
+                string newest = StoreAttack(web, 5, "Paranoid");
+                form.Call("RenderLastAttacks");
+
+                List<string> shown = form.LatestAttacks();
+                Assert.Equal(shown.Count, shown.Distinct().Count());
+                Assert.Equal(newest, shown[0]);
+                Assert.True(shown.IndexOf(newer) < shown.IndexOf(older));
+                form.Close();
+            }
+        }
+    }
+
+    /// <summary>
+    /// An X display for the Windows Forms tests: the one in DISPLAY, else an Xvfb this process
+    /// starts on a free display number and stops when it exits.
+    /// </summary>
+    internal static class XDisplay
+    {
+        private static readonly object lock_ = new object();
+
+        public static void Ensure()
+        {
+            lock (lock_)
+            {
+                if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")))
+                {
+                    return;
+                }
+                int n = 99;
+                while (File.Exists("/tmp/.X11-unix/X" + n) || File.Exists("/tmp/.X" + n + "-lock"))
+                {
+                    n++;
+                }
+                Process xvfb = Process.Start(new ProcessStartInfo("Xvfb", ":" + n + " -screen 0 1280x800x24 -nolisten tcp") { UseShellExecute = false });
+                AppDomain.CurrentDomain.ProcessExit += delegate { try { xvfb.Kill(); } catch (InvalidOperationException) { } };
+                for (int i = 0; i < 100 && !File.Exists("/tmp/.X11-unix/X" + n); i++)
+                {
+                    Thread.Sleep(100);
+                }
+                Environment.SetEnvironmentVariable("DISPLAY", ":" + n);
+            }
+        }
+    }
+}
