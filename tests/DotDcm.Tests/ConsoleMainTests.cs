@@ -141,7 +141,7 @@ namespace DotDcm.Tests
 
     /// <summary>
     /// An X display for the Windows Forms tests: the one in DISPLAY, else an Xvfb this process
-    /// starts on a free display number and stops when it exits.
+    /// starts on a free display number; a shell beside it stops it once this process has ended.
     /// </summary>
     internal static class XDisplay
     {
@@ -160,8 +160,9 @@ namespace DotDcm.Tests
                 {
                     n++;
                 }
-                Process xvfb = Process.Start(new ProcessStartInfo("Xvfb", ":" + n + " -screen 0 1280x800x24 -nolisten tcp") { UseShellExecute = false });
-                AppDomain.CurrentDomain.ProcessExit += delegate { try { xvfb.Kill(); } catch (InvalidOperationException) { } };
+                string script = string.Format("Xvfb :{0} -screen 0 1280x800x24 -nolisten tcp & x=$!; while kill -0 {1} 2>/dev/null; do sleep 1; done; kill $x",
+                    n, Process.GetCurrentProcess().Id);
+                Process.Start(new ProcessStartInfo("sh", "-c \"" + script + "\"") { UseShellExecute = false });
                 for (int i = 0; i < 100 && !File.Exists("/tmp/.X11-unix/X" + n); i++)
                 {
                     Thread.Sleep(100);
