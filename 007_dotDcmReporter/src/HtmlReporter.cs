@@ -46,7 +46,7 @@ namespace dotDcmReporter
                 // The program's folder is used rather than the working directory (the application
                 // base: under Mono the process's main module is the runtime itself).
                 // If this fails the error is only logged and mOutputDirectory stays null.
-                mOutputDirectory = System.IO.Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory);
+                mOutputDirectory = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(System.IO.Path.DirectorySeparatorChar);
             }
             catch (Exception e)
             {

@@ -72,7 +72,7 @@ namespace dotDcmReporter
             // The base directory is the program's folder (the application base: under Mono the
             // process's main module is the runtime itself), not that of this assembly. Both the
             // bundled logo path and the temp output folder are resolved from there with "..\".
-            mOutputDirectory = Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory);
+            mOutputDirectory = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
             ImageWebSiteNameCounter = 0;
         }
         /// <summary>

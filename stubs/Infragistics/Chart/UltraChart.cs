@@ -116,12 +116,15 @@ namespace Infragistics.Win.UltraWinChart
         {
             graphics.Clear(Color.White);
             GraphPane pane = new GraphPane(area, "", "", "");
+            pane.IsFontsScaled = false;
+            pane.Margin.All = 2;
             pane.Title.IsVisible = false;
             pane.Border.IsVisible = false;
             pane.XAxis.Title.IsVisible = false;
             pane.YAxis.Title.IsVisible = false;
             pane.Chart.Fill = new Fill(Axis.BackColor);
             pane.Legend.IsVisible = Legend.Visible;
+            pane.Legend.FontSpec.Size = 8;
             pane.Legend.Position = Legend.Location == LegendLocation.Left ? LegendPos.Left
                 : Legend.Location == LegendLocation.Top ? LegendPos.Top
                 : Legend.Location == LegendLocation.Bottom ? LegendPos.Bottom : LegendPos.Right;
@@ -131,20 +134,17 @@ namespace Infragistics.Win.UltraWinChart
                 for (int i = 0; i < values_.Count; i++)
                 {
                     PieItem slice = pane.AddPieSlice(values_[i], colors[i], 0, labels_[i]);
-                    slice.LabelType = Legend.Visible ? PieLabelType.Percent : PieLabelType.Name_Percent;
+                    slice.LabelType = Legend.Visible ? PieLabelType.None : PieLabelType.Name_Percent;
                 }
             }
             else if (values_.Count > 0)
             {
-                // One bar per row, each in its own colour, against an axis of the row labels.
+                // One bar per row against an axis of the row labels.
                 PointPairList points = new PointPairList();
                 for (int i = 0; i < values_.Count; i++)
-                    points.Add(ChartType == ChartType.BarChart ? new PointPair(values_[i], i + 1, i) : new PointPair(i + 1, values_[i], i));
+                    points.Add(ChartType == ChartType.BarChart ? new PointPair(values_[i], i + 1) : new PointPair(i + 1, values_[i]));
                 BarItem bars = pane.AddBar("", points, colors[0]);
-                bars.Bar.Fill = new Fill(colors);
-                bars.Bar.Fill.Type = FillType.GradientByZ;
-                bars.Bar.Fill.RangeMin = 0;
-                bars.Bar.Fill.RangeMax = Math.Max(1, values_.Count - 1);
+                bars.Bar.Fill = new Fill(colors[0]);
                 bars.Label.IsVisible = false;
                 Axis labelAxis = ChartType == ChartType.BarChart ? (Axis)pane.YAxis : pane.XAxis;
                 pane.BarSettings.Base = ChartType == ChartType.BarChart ? BarBase.Y : BarBase.X;

@@ -106,6 +106,7 @@ namespace Infragistics.Documents.Report
             cell.PaddingRight = text.Paddings.Right;
             cell.PaddingBottom = text.Paddings.Bottom + font.Size * 0.3f;
             cell.UseAscender = true;
+            cell.UseBorderPadding = true;
             if (text.Background != null)
                 cell.BackgroundColor = Color(text.Background.Color);
             if (text.Alignment != null)
@@ -198,6 +199,7 @@ namespace Infragistics.Documents.Report
         {
             PdfPCell cell = new PdfPCell();
             cell.Border = Rectangle.NO_BORDER;
+            cell.UseBorderPadding = true;
             cell.PaddingLeft = source.Paddings.Left;
             cell.PaddingTop = source.Paddings.Top;
             cell.PaddingRight = source.Paddings.Right;
