@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using DotDcmBusinessObjects;
 using DotDcmBusinessObjects.Enums;
@@ -19,14 +16,13 @@ namespace DotDcm.Tests
     /// and its OnLoad runs only the steps that follow the licence check.
     /// </summary>
     [Collection("Database")]
-    public class ConsoleMainTests
+    public class ConsoleMainTests : IClassFixture<XDisplay>
     {
         private readonly SqlStandIn sql_;
 
         public ConsoleMainTests(SqlStandIn sql)
         {
             sql_ = sql;
-            XDisplay.Ensure();
         }
 
         /// <summary>FormMain whose OnLoad skips the licence check and runs what follows it.</summary>
@@ -135,39 +131,6 @@ namespace DotDcm.Tests
                 Assert.Equal(newest, shown[0]);
                 Assert.True(shown.IndexOf(newer) < shown.IndexOf(older));
                 form.Close();
-            }
-        }
-    }
-
-    /// <summary>
-    /// An X display for the Windows Forms tests: the one in DISPLAY, else an Xvfb this process
-    /// starts on a free display number; a shell beside it stops it once this process has ended.
-    /// </summary>
-    internal static class XDisplay
-    {
-        private static readonly object lock_ = new object();
-
-        public static void Ensure()
-        {
-            lock (lock_)
-            {
-                if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")))
-                {
-                    return;
-                }
-                int n = 99;
-                while (File.Exists("/tmp/.X11-unix/X" + n) || File.Exists("/tmp/.X" + n + "-lock"))
-                {
-                    n++;
-                }
-                string script = string.Format("Xvfb :{0} -screen 0 1280x800x24 -nolisten tcp & x=$!; while kill -0 {1} 2>/dev/null; do sleep 1; done; kill $x",
-                    n, Process.GetCurrentProcess().Id);
-                Process.Start(new ProcessStartInfo("sh", "-c \"" + script + "\"") { UseShellExecute = false });
-                for (int i = 0; i < 100 && !File.Exists("/tmp/.X11-unix/X" + n); i++)
-                {
-                    Thread.Sleep(100);
-                }
-                Environment.SetEnvironmentVariable("DISPLAY", ":" + n);
             }
         }
     }
