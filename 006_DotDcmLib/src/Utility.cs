@@ -13,7 +13,8 @@ namespace DotDcmLib
     {
         private static readonly DateTime Epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
-        // database utilization values, written by the service and read by the console
+        // database utilization values, written by the service and read by the console; kept as private
+        // values, which the other process sees at once (Mono's registry keeps a process's first read of a key)
         private static readonly string DB_UTILIZATION_REG_KEY_INUSE = "DBInUse";
         private static readonly string DB_UTILIZATION_REG_KEY_ERROR = "DBError";
 
@@ -92,14 +93,14 @@ namespace DotDcmLib
         public static DatabaseUtilization GetDBUtilizationInfo()
         {
             return new DatabaseUtilization(
-                1 == RegUtil.GetIntValue(Constants.DOTDEFENDER_SERVICE_REG_PATH, DB_UTILIZATION_REG_KEY_INUSE),
-                RegUtil.GetStringValue(Constants.DOTDEFENDER_SERVICE_REG_PATH, DB_UTILIZATION_REG_KEY_ERROR));
+                "1" == RegUtil.GetStringValueDecrypted(Constants.DOTDEFENDER_SERVICE_REG_PATH, DB_UTILIZATION_REG_KEY_INUSE),
+                RegUtil.GetStringValueDecrypted(Constants.DOTDEFENDER_SERVICE_REG_PATH, DB_UTILIZATION_REG_KEY_ERROR));
         }
 
         public static void PutDBUtilizationInfo(DatabaseUtilization utilization)
         {
-            RegUtil.SetIntValue(Constants.DOTDEFENDER_SERVICE_REG_PATH, DB_UTILIZATION_REG_KEY_INUSE, utilization.InUse ? 1 : 0);
-            RegUtil.SetStringValue(Constants.DOTDEFENDER_SERVICE_REG_PATH, DB_UTILIZATION_REG_KEY_ERROR, utilization.Error ?? string.Empty);
+            RegUtil.SetStringValueEncrypted(Constants.DOTDEFENDER_SERVICE_REG_PATH, DB_UTILIZATION_REG_KEY_INUSE, utilization.InUse ? "1" : "0");
+            RegUtil.SetStringValueEncrypted(Constants.DOTDEFENDER_SERVICE_REG_PATH, DB_UTILIZATION_REG_KEY_ERROR, utilization.Error ?? string.Empty);
         }
 
         public static ActionResult TestSMTP(string host, int port, string to, string from)

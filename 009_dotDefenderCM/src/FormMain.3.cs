@@ -318,18 +318,18 @@ namespace dotDefenderCM
 
             // Strips the last two path segments from the startup folder. For example,
             // C:\App\bin\libs becomes C:\App after both passes. The second pass only runs if the
-            // first one found a backslash that was not at index 0.
+            // first one found a separator that was not at index 0.
             for (int j = 1; j <= 2; j++)
             {
                 if (1 == j)
                 {
-                    i = path.LastIndexOf('\\');
+                    i = path.LastIndexOf(Path.DirectorySeparatorChar);
                 }
                 else
                 {
                     if (0 < i)
                     {
-                        i = path.LastIndexOf('\\');
+                        i = path.LastIndexOf(Path.DirectorySeparatorChar);
                     }
                 }
 
@@ -339,7 +339,7 @@ namespace dotDefenderCM
                 }
             }
 
-            // If i is 0 or negative, a backslash was missing or sat at index 0. In that case the
+            // If i is 0 or negative, a separator was missing or sat at index 0. In that case the
             // help path is left unset and only an error is logged. The File.Exists check below
             // still runs on whatever HelpNamespace already held.
             if (0 == i || 0 > i)

@@ -77,7 +77,7 @@ namespace dotDefenderCM
 
                 DotDcmLib.RegUtil.SetStringValueEncrypted(DotDcmLib.Constants.SMTPSERVER_REG_PATH,
                                                             DotDcmLib.Constants.SMTPSERVER_REG_KEY_PASSWORD,
-                                                            pageSmtp_.UserName);
+                                                            pageSmtp_.UserPassword);
             }
             else
             {

@@ -28,11 +28,12 @@ namespace dotDefenderCM
             Label label = new Label();
             label.Text = text;
             label.Dock = DockStyle.Top;
-            label.Height = 60;
+            label.Height = 70;
             label.Padding = new Padding(10);
 
             fields_ = new TableLayoutPanel();
-            fields_.Dock = DockStyle.Fill;
+            fields_.Dock = DockStyle.Top;
+            fields_.AutoSize = true;
             fields_.ColumnCount = 2;
             fields_.Padding = new Padding(10, 0, 10, 0);
             fields_.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 150));
