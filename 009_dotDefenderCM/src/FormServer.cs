@@ -263,11 +263,14 @@ namespace dotDefenderCM
                     error_.Append("Server port must be a positive number");
                     error_.Append(Environment.NewLine);
                 }
-                // server_.HostName is stripped of the port only when a colon is present. Otherwise
-                // it is left as it was.
+                // server_.HostName is the host without its port.
                 if ((index = Hostname.IndexOf(':')) != -1)
                 {
                     server_.HostName = Hostname.Substring(0, index);
+                }
+                else
+                {
+                    server_.HostName = Hostname;
                 }
             }
 
@@ -346,9 +349,14 @@ namespace dotDefenderCM
             if (valid == false)
             {
                 MessageBox.Show(error_.ToString(), Strings.Title, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                // The OK button carries DialogResult.OK, so resetting it to None keeps the dialog
-                // open after a failed validation.
+                // The dialog stays open after a failed validation.
                 this.DialogResult = DialogResult.None;
+            }
+            else
+            {
+                // Set here, not carried by the button: under Mono a button's DialogResult closes
+                // the dialog before this handler runs.
+                this.DialogResult = DialogResult.OK;
             }
         }
 

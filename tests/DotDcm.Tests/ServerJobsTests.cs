@@ -1,0 +1,271 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml;
+using DotDcmBusinessObjects;
+using DotDcmBusinessObjects.Enums;
+using DotDcmComm;
+using DotDcmDal;
+using DotDcmLib;
+using Infragistics.Win.UltraWinGrid;
+using Xunit;
+
+namespace DotDcm.Tests
+{
+    /// <summary>
+    /// The console's jobs on servers from its own controls (explorer bar, context menu, grid) in the
+    /// main window behind the checks, with the dialogs they open answered by the test, against the
+    /// SQL Server stand-in and stubs/ProtectionServer instances (admin/secret) the tests start.
+    /// </summary>
+    [Collection("Database")]
+    public class ServerJobsTests : IClassFixture<XDisplay>
+    {
+        private readonly SqlStandIn sql_;
+
+        public ServerJobsTests(SqlStandIn sql)
+        {
+            sql_ = sql;
+            CMDal dal = CMDal.Instance;
+            dal.Init(sql_.ConnectionString());
+            if (!dal.Initialized)
+            {
+                dal.CreateDatabase();
+                dal.Init(sql_.ConnectionString());
+            }
+            // What the settings wizard stores: the database and the application notification addresses.
+            SqlConnectionStringBuilder b = new SqlConnectionStringBuilder(sql_.ConnectionString());
+            dotDefenderCM.Helper.Instance.SetConenctionString(b.DataSource, b.UserID, b.Password, dotDefenderCM.DatabaseAuthenticationType.SqlServer);
+            RegUtil.SetStringValue(Constants.APPLICATION_EMAIL_NOTIFICATION_REG_PATH, Constants.APPLICATION_EMAIL_NOTIFICATION_REG_KEY_TO, "admin@cm.test");
+            RegUtil.SetStringValue(Constants.APPLICATION_EMAIL_NOTIFICATION_REG_PATH, Constants.APPLICATION_EMAIL_NOTIFICATION_REG_KEY_FROM, "cm@cm.test");
+            RegUtil.SetStringValue(Constants.APPLICATION_EMAIL_NOTIFICATION_REG_PATH, Constants.APPLICATION_EMAIL_NOTIFICATION_REG_KEY_SUBJECT, "dotDefender CM");
+        }
+
+        /// <summary>FormMain whose OnLoad skips the licence check and runs what follows it.</summary>
+        private sealed class Console : dotDefenderCM.FormMain
+        {
+            protected override void OnLoad(EventArgs e)
+            {
+                dotDefenderCM.Helper.Instance.InitDB();
+                typeof(dotDefenderCM.FormMain).GetMethod("RenderServers", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this, null);
+            }
+
+            public T Field<T>(string name)
+            {
+                return (T)typeof(dotDefenderCM.FormMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this);
+            }
+
+            public UltraGrid Grid { get { return Field<UltraGrid>("gridServers"); } }
+
+            /// <summary>Clicks an item of the explorer bar.</summary>
+            public void Item(string text)
+            {
+                Field<Control>("explorerMainNavigator").Controls.OfType<Button>().Single(c => c.Text == text).PerformClick();
+            }
+
+            public void Select(params Server[] servers)
+            {
+                foreach (UltraGridRow r in Grid.Rows)
+                    r.Selected = servers.Any(s => s.Id == (int)r.Cells["Server ID"].Value);
+            }
+
+            public List<string> Names()
+            {
+                return Grid.Rows.Select(r => (string)r.Cells["Server Name"].Value).ToList();
+            }
+        }
+
+        /// <summary>A protection-server stand-in with user admin, password secret.</summary>
+        private sealed class ProtectionServer : IDisposable
+        {
+            private readonly Process process_;
+            private readonly string dir_;
+            public readonly int Port;
+
+            public ProtectionServer()
+            {
+                dir_ = Path.Combine(Path.GetTempPath(), "ps-" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(dir_);
+                string root = AppDomain.CurrentDomain.BaseDirectory;
+                while (!File.Exists(Path.Combine(root, "stubs/ProtectionServer/protection_server.py")))
+                    root = Path.GetDirectoryName(root.TrimEnd('/'));
+                ProcessStartInfo psi = new ProcessStartInfo("python3", string.Format("\"{0}/stubs/ProtectionServer/protection_server.py\" --port 0 --user admin --password secret --state-dir \"{1}\"", root, dir_));
+                psi.UseShellExecute = false;
+                psi.RedirectStandardOutput = true;
+                process_ = Process.Start(psi);
+                string line = process_.StandardOutput.ReadLine(); // "listening on 127.0.0.1:PORT"
+                Port = int.Parse(line.Substring(line.LastIndexOf(':') + 1));
+            }
+
+            public XmlDocument Status()
+            {
+                Communicator c = new Communicator("127.0.0.1", Port, Transport.TransportProtocol.Http);
+                c.SetCredentional("admin", "secret", null);
+                return (XmlDocument)c.GetStatus();
+            }
+
+            public void Dispose()
+            {
+                process_.Kill();
+                process_.WaitForExit();
+                Directory.Delete(dir_, true);
+            }
+        }
+
+        /// <summary>
+        /// Runs a handler that opens modal dialogs; a timer on the same thread hands the dialog on
+        /// top to the next answer until it returns true (an answer for another dialog returns
+        /// false and waits). Each answer moves on to a dialog other than the one answered before.
+        /// </summary>
+        private static void Answering(Action handler, params Func<Form, bool>[] answers)
+        {
+            int next = 0;
+            Form answered = null;
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                if (null != top && top != answered && next < answers.Length && answers[next](top))
+                {
+                    answered = top;
+                    next++;
+                }
+            };
+            timer.Start();
+            try
+            {
+                handler();
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+            Assert.Equal(answers.Length, next);
+        }
+
+        private static IEnumerable<Control> All(Control c)
+        {
+            foreach (Control k in c.Controls)
+            {
+                yield return k;
+                foreach (Control d in All(k))
+                    yield return d;
+            }
+        }
+
+        /// <summary>Presses a button of the dialog once the current message is handled.</summary>
+        private static bool Press(Form f, string text)
+        {
+            Button b = All(f).OfType<Button>().First(c => c.Text.Replace("&", "") == text);
+            f.BeginInvoke((MethodInvoker)b.PerformClick);
+            return true;
+        }
+
+        private static string Text(Form f, string name)
+        {
+            return All(f).Single(c => c.Name == name).Text;
+        }
+
+        /// <summary>Fills the server form (name, host, credentials) and presses a button.</summary>
+        private static Func<Form, bool> Fill(string name, string host, string password, string button)
+        {
+            return f =>
+            {
+                dotDefenderCM.FormServer fs = f as dotDefenderCM.FormServer;
+                if (null == fs)
+                    return false;
+                fs.ServerName = name;
+                fs.Hostname = host;
+                fs.UserName = "admin";
+                fs.Password = password;
+                return Press(f, button);
+            };
+        }
+
+        /// <summary>Answers a message box with a button, keeping its text.</summary>
+        private static Func<Form, bool> Message(List<string> texts, string button)
+        {
+            return f =>
+            {
+                if (!f.GetType().FullName.Contains("MessageBox"))
+                    return false;
+                texts.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f)); // Mono's message box
+                return Press(f, button);
+            };
+        }
+
+        private static string Unique(string prefix)
+        {
+            return prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
+        }
+
+        private static Server Stored(string name)
+        {
+            return CMDal.Instance.GetServers().SingleOrDefault(s => s.Name == name);
+        }
+
+        private static Server Store(string host, int port = 80)
+        {
+            Server s = new Server();
+            s.Name = Unique("srv-");
+            s.HostName = host;
+            s.Port = port;
+            s.DotDefenderUserName = "admin";
+            s.DotDefenderPassword = "secret";
+            s.ServerType = ServerType.DotDefender;
+            CMDal.Instance.AddServer(s);
+            return Stored(s.Name);
+        }
+
+        private static Console Open()
+        {
+            Console form = new Console();
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        [Fact]
+        public void AddStoresTheServerWithItsTasksAndHostName()
+        {
+            string name = Unique("add-");
+            string host = Unique("web") + ".test";
+            using (Console form = Open())
+            {
+                Answering(() => form.Item("Add"), Fill(name, host, "secret", "OK"));
+
+                Server s = Stored(name);
+                Assert.Equal(host, s.HostName);
+                Assert.Equal(80, s.Port);
+                Assert.Equal("admin", s.DotDefenderUserName);
+                Assert.Equal(ServerType.DotDefender, s.ServerType);
+                Assert.Equal(new[] { TaskType.ConfigurationChanges, TaskType.Status, TaskType.AttackEvent }.OrderBy(t => t), s.Tasks.Keys.OrderBy(t => t));
+                Assert.All(s.Tasks.Values, t => Assert.NotEqual(0, t.Id));
+                Assert.Contains(name, form.Names());
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void ServerFormWithAnEmptyNameIsRefused()
+        {
+            string host = Unique("web") + ".test";
+            List<string> messages = new List<string>();
+            using (Console form = Open())
+            {
+                int before = CMDal.Instance.GetServers().Count;
+                Answering(() => form.Item("Add"), Fill("", host, "secret", "OK"), Message(messages, "OK"), f => Press(f, "Cancel"));
+
+                Assert.Contains("Server name is undefined", messages.Single());
+                Assert.Equal(before, CMDal.Instance.GetServers().Count);
+                Assert.DoesNotContain(CMDal.Instance.GetServers(), s => s.HostName == host);
+                form.Close();
+            }
+        }
+    }
+}
