@@ -118,19 +118,23 @@ namespace DotDcm.Tests
 
         /// <summary>
         /// Runs a handler that opens modal dialogs; a timer on the same thread hands the dialog on
-        /// top to the next answer until it returns true (an answer for another dialog returns
-        /// false and waits). Each answer moves on to a dialog other than the one answered before.
+        /// top to the next answer until it returns true (an answer for another dialog, or one
+        /// still waiting, returns false). Each answer moves on to a dialog other than the one
+        /// answered before. After 30 seconds the dialogs left open are closed.
         /// </summary>
         private static void Answering(Action handler, params Func<Form, bool>[] answers)
         {
             int next = 0;
             Form answered = null;
+            DateTime deadline = DateTime.UtcNow.AddSeconds(30);
             Timer timer = new Timer();
             timer.Interval = 100;
             timer.Tick += delegate
             {
                 Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-                if (null != top && top != answered && next < answers.Length && answers[next](top))
+                if (null != top && DateTime.UtcNow > deadline)
+                    top.Close();
+                else if (null != top && top != answered && next < answers.Length && answers[next](top))
                 {
                     answered = top;
                     next++;
@@ -169,6 +173,11 @@ namespace DotDcm.Tests
         private static string Text(Form f, string name)
         {
             return All(f).Single(c => c.Name == name).Text;
+        }
+
+        private static bool Enabled(Form f, string name)
+        {
+            return All(f).Single(c => c.Name == name).Enabled;
         }
 
         /// <summary>Fills the server form (name, host, credentials) and presses a button.</summary>
@@ -266,6 +275,120 @@ namespace DotDcm.Tests
                 Assert.DoesNotContain(CMDal.Instance.GetServers(), s => s.HostName == host);
                 form.Close();
             }
+        }
+        [Fact]
+        public void EditStoresTheChangedHostPortAndDescription()
+        {
+            Server s = Store(Unique("web") + ".test");
+            string host = Unique("moved") + ".test";
+            using (Console form = Open())
+            {
+                form.Select(s);
+                Answering(() => form.Item("Edit"), f =>
+                {
+                    dotDefenderCM.FormServer fs = (dotDefenderCM.FormServer)f;
+                    Assert.Equal(s.HostName, fs.Hostname);
+                    fs.Hostname = host + ":8080";
+                    fs.Description = "moved";
+                    return Press(f, "OK");
+                });
+
+                Server e = CMDal.Instance.GetServer(s.Id);
+                Assert.Equal(host, e.HostName);
+                Assert.Equal(8080, e.Port);
+                Assert.Equal("moved", e.Description);
+                Assert.Equal(s.Name, e.Name);
+                // The edit refreshes the server's row from a worker after about 3 seconds.
+                UltraGridRow row = form.Grid.Rows.Single(r => (int)r.Cells["Server ID"].Value == s.Id);
+                for (int i = 0; i < 100 && host != (string)row.Cells["Hostname/IP"].Value; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(100);
+                }
+                Assert.Equal(host, row.Cells["Hostname/IP"].Value);
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void DeleteRemovesTheSelectedServersAndAddingOneAgainRestoresIt()
+        {
+            Server one = Store(Unique("web") + ".test");
+            Server two = Store(Unique("web") + ".test");
+            List<string> messages = new List<string>();
+            using (Console form = Open())
+            {
+                form.Select(one, two);
+                ToolStripItem delete = form.Field<ContextMenuStrip>("contextMenuStrip").Items.Cast<ToolStripItem>().Single(i => i.Text == "&Delete");
+                Answering(delete.PerformClick, Message(messages, "Yes"));
+
+                Assert.Equal(dotDefenderCM.Strings.AreYouSureYouWantRemoveTheServerFromTheList, messages.Single());
+                Assert.DoesNotContain(CMDal.Instance.GetServers(), s => s.Id == one.Id || s.Id == two.Id);
+                Assert.DoesNotContain(one.Name, form.Names());
+                Assert.DoesNotContain(two.Name, form.Names());
+
+                string name = Unique("again-");
+                Answering(() => form.Item("Add"), Fill(name, one.HostName, "secret", "OK"));
+                Server again = Stored(name);
+                Assert.Equal(one.Id, again.Id);
+                Assert.Equal(one.HostName, again.HostName);
+                Assert.Contains(name, form.Names());
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void DetailsShowTheSelectedServersWithPreviousAndNext()
+        {
+            Server one = Store(Unique("web") + ".test");
+            Server two = Store(Unique("web") + ".test");
+            List<string> shown = new List<string>();
+            using (Console form = Open())
+            {
+                form.Select(one, two);
+                string[] order = form.Grid.Selected.Rows.Select(r => (string)r.Cells["Server Name"].Value).ToArray();
+                Assert.Equal(new[] { one.Name, two.Name }.OrderBy(n => n), order.OrderBy(n => n));
+                Answering(() => form.Item("Details"), f =>
+                {
+                    Func<string> shows = () => Text(f, "textBoxName") + (Enabled(f, "buttonPrevious") ? " <" : "") + (Enabled(f, "buttonNext") ? " >" : "");
+                    shown.Add(shows());
+                    Press(f, "Next");
+                    f.BeginInvoke((MethodInvoker)delegate { shown.Add(shows()); });
+                    Press(f, "Previous");
+                    f.BeginInvoke((MethodInvoker)delegate { shown.Add(shows()); });
+                    return Press(f, "OK");
+                });
+                form.Close();
+                Assert.Equal(new[] { order[0] + " >", order[1] + " <", order[0] + " >" }, shown);
+            }
+        }
+        [Fact]
+        public void TestConnectionSucceedsAndTellsOfWrongCredentials()
+        {
+            List<string> results = new List<string>();
+            Func<Form, bool> result = f =>
+            {
+                string text = f is dotDefenderCM.FormConnectionTest ? Text(f, "statusTextBox") : "";
+                // The test ends with an empty line after the success line or after the failure
+                // text, which ends with a line break of its own.
+                if (!text.EndsWith("suceeded" + Environment.NewLine) && !text.EndsWith(Environment.NewLine + Environment.NewLine))
+                    return false;
+                results.Add(text);
+                return Press(f, "Close");
+            };
+            using (ProtectionServer ps = new ProtectionServer())
+            using (Console form = Open())
+            {
+                string host = "127.0.0.1:" + ps.Port;
+                Answering(() => form.Item("Add"),
+                    Fill(Unique("test-"), host, "secret", "Test Connection"), result,
+                    Fill(Unique("test-"), host, "wrong", "Test Connection"), result,
+                    f => Press(f, "Cancel"));
+                form.Close();
+            }
+            Assert.Contains("Connection to the remote server suceeded", results[0]);
+            Assert.Contains("(401)", results[1]);
+            Assert.Contains("Please make sure the username and password you have entered are correct.", results[1]);
         }
     }
 }
