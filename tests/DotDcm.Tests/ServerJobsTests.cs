@@ -390,5 +390,69 @@ namespace DotDcm.Tests
             Assert.Contains("(401)", results[1]);
             Assert.Contains("Please make sure the username and password you have entered are correct.", results[1]);
         }
+        [Fact]
+        public void SetLicenseSendsTheCheckedLicenceToTheSelectedServer()
+        {
+            string licence = Path.Combine(Path.GetTempPath(), Unique("licence-") + ".txt");
+            File.WriteAllText(licence, "Name: Tester\r\nExpires: 01-Dec-2999\r\nKey: a-b-c-d-e\r\n");
+            List<string> messages = new List<string>();
+            using (ProtectionServer ps = new ProtectionServer())
+            {
+                Server s = Store("127.0.0.1", ps.Port);
+                // The version as the service's status check stores it: Set License needs 3.84 or above.
+                s.DotDefenderVersion = ps.Status().SelectSingleNode("status/dotdefender_version/@val").Value;
+                CMDal.Instance.UpdateServerStatuses(s);
+                using (Console form = Open())
+                {
+                    form.Select(s);
+                    Answering(() => form.Item("Set License"), f =>
+                    {
+                        if (!(f.Text == "Choose license file"))
+                            return false;
+                        All(f).OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = licence;
+                        return Press(f, "Open");
+                    }, Message(messages, "OK"));
+                    form.Close();
+                }
+                Assert.Equal(s.Name + ": Set license succeded.\n", messages.Single());
+                XmlDocument status = ps.Status();
+                Assert.Equal("Registered", status.SelectSingleNode("status/dD_License/@val").Value);
+                Assert.Equal(((long)(new DateTime(2999, 12, 1) - new DateTime(1970, 1, 1)).TotalSeconds).ToString(), status.SelectSingleNode("status/dotDefenderExpire/@val").Value);
+            }
+            File.Delete(licence);
+        }
+        [Fact]
+        public void MonitoringTasksSetFromTheServerFormAreStored()
+        {
+            string name = Unique("monitor-");
+            using (Console form = Open())
+            {
+                Answering(() => form.Item("Add"), Fill(name, Unique("web") + ".test", "secret", "Monitoring Tasks"), f =>
+                {
+                    TableLayoutPanel table = All(f).OfType<TableLayoutPanel>().Single();
+                    Func<int, int, Control> cell = (column, row) => table.Controls[row * table.ColumnCount + column]; // added row by row
+                    // Rows 1-3: configuration changes, server status, attack events; columns:
+                    // task, enabled, every, notify, default, notify to, from.
+                    ((CheckBox)cell(1, 1)).Checked = false;
+                    ((NumericUpDown)cell(2, 2)).Value = 5;
+                    ((CheckBox)cell(3, 3)).Checked = true;
+                    ((CheckBox)cell(4, 3)).Checked = false;
+                    cell(5, 3).Text = "sec@web.test;ops@web.test";
+                    cell(6, 3).Text = "cm@web.test";
+                    return Press(f, "OK");
+                }, f => Press(f, "OK"));
+
+                Server s = Stored(name);
+                Assert.False(s.Tasks[TaskType.ConfigurationChanges].Enabled);
+                Assert.Equal(5, s.Tasks[TaskType.Status].SchedlueEvery);
+                Task attacks = s.Tasks[TaskType.AttackEvent];
+                Assert.True(attacks.Enabled);
+                Assert.True(attacks.NotificationEnabled);
+                Assert.Equal("sec@web.test;ops@web.test", attacks.Notification.To);
+                Assert.Equal("cm@web.test", attacks.Notification.From);
+                Assert.Equal(DefaultNotificationUsages.Status | DefaultNotificationUsages.Configuration, s.DefaultNotificationUsages);
+                form.Close();
+            }
+        }
     }
 }
