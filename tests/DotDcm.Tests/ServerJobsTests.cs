@@ -50,8 +50,17 @@ namespace DotDcm.Tests
         {
             protected override void OnLoad(EventArgs e)
             {
+                Call("SetStatusBar");
                 dotDefenderCM.Helper.Instance.InitDB();
-                typeof(dotDefenderCM.FormMain).GetMethod("RenderServers", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this, null);
+                Call("SetStatusBar");
+                Call("RenderServers");
+                Call("RenderLastAttacks");
+                Call("RenderLicenses");
+            }
+
+            private void Call(string method)
+            {
+                typeof(dotDefenderCM.FormMain).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this, null);
             }
 
             public T Field<T>(string name)
@@ -205,6 +214,18 @@ namespace DotDcm.Tests
                     return false;
                 texts.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f)); // Mono's message box
                 return Press(f, button);
+            };
+        }
+
+        /// <summary>Chooses a file in the licence file dialog (Mono's own open-file dialog).</summary>
+        private static Func<Form, bool> Choose(string path)
+        {
+            return f =>
+            {
+                if (f.Text != "Choose license file")
+                    return false;
+                All(f).OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = path;
+                return Press(f, "Open");
             };
         }
 
@@ -405,13 +426,7 @@ namespace DotDcm.Tests
                 using (Console form = Open())
                 {
                     form.Select(s);
-                    Answering(() => form.Item("Set License"), f =>
-                    {
-                        if (!(f.Text == "Choose license file"))
-                            return false;
-                        All(f).OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = licence;
-                        return Press(f, "Open");
-                    }, Message(messages, "OK"));
+                    Answering(() => form.Item("Set License"), Choose(licence), Message(messages, "OK"));
                     form.Close();
                 }
                 Assert.Equal(s.Name + ": Set license succeded.\n", messages.Single());
@@ -453,6 +468,36 @@ namespace DotDcm.Tests
                 Assert.Equal(DefaultNotificationUsages.Status | DefaultNotificationUsages.Configuration, s.DefaultNotificationUsages);
                 form.Close();
             }
+        }
+        [Fact]
+        public void SetLicenseRefusesAnExpiredLicenceSeveralServersAndVersionsBelow384()
+        {
+            string licence = Path.Combine(Path.GetTempPath(), Unique("licence-") + ".txt");
+            File.WriteAllText(licence, "Name: Tester\nExpires: 01-Jan-2001\nKey: a-b-c-d-e\n");
+            List<string> messages = new List<string>();
+            using (ProtectionServer ps = new ProtectionServer())
+            {
+                Server current = Store("127.0.0.1", ps.Port);
+                current.DotDefenderVersion = "3-84";
+                CMDal.Instance.UpdateServerStatuses(current);
+                Server old = Store("127.0.0.1", ps.Port);
+                old.DotDefenderVersion = "3.83";
+                CMDal.Instance.UpdateServerStatuses(old);
+                using (Console form = Open())
+                {
+                    form.Select(current);
+                    Answering(() => form.Item("Set License"), Choose(licence), Message(messages, "OK"));
+                    form.Select(current, old);
+                    Answering(() => form.Item("Set License"), Message(messages, "OK"));
+                    form.Select(old);
+                    Answering(() => form.Item("Set License"), Message(messages, "OK"));
+                    form.Close();
+                }
+                Assert.Equal(new[] { "Set license failed, License has expired.", "Please select just one server for setting a license",
+                    "\"Set License\" feature is supported by version 3.84 and above." }, messages);
+                Assert.Equal("Unregistered", ps.Status().SelectSingleNode("status/dD_License/@val").Value);
+            }
+            File.Delete(licence);
         }
     }
 }
