@@ -38,7 +38,7 @@ namespace dotDefenderCM
             StartPosition = FormStartPosition.CenterParent;
             MaximizeBox = false;
             MinimizeBox = false;
-            ClientSize = new Size(860, 190);
+            ClientSize = new Size(1010, 190);
 
             TableLayoutPanel table = new TableLayoutPanel();
             table.Dock = DockStyle.Fill;
