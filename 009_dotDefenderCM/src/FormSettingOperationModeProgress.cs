@@ -81,7 +81,7 @@ namespace dotDefenderCM
                 subItems[1] = s.Server.HostName;
                 switch (s.State) {
                 case ServerPublish.PublishState.Publishing:
-                    subItems[2] = String.Format(Strings.SettingOperationMode,
+                    subItems[2] = String.Format(Strings.SettingOperaiontModeAttempt,
                                                                 s.Attempt, Replies);
                     break;
                 case ServerPublish.PublishState.GettingDsp:

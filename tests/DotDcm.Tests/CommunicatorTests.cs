@@ -16,7 +16,7 @@ namespace DotDcm.Tests
     /// </summary>
     public class CommunicatorTests
     {
-        private sealed class ProtectionServer : IDisposable
+        internal sealed class ProtectionServer : IDisposable
         {
             private readonly Process process_;
             private readonly string dir_;

@@ -216,10 +216,13 @@ namespace Infragistics.Win.UltraWinListView
 
         public void Add(UltraListViewItem item) { item.Selected = true; }
 
-        /// <summary>Selects the item; with clearExisting the others are deselected first.</summary>
+        /// <summary>Selects the item; with clearExisting the others are deselected first (the item itself stays selected, so selecting it again changes nothing).</summary>
         public void Add(UltraListViewItem item, bool clearExisting)
         {
-            if (clearExisting) Clear();
+            if (clearExisting)
+            {
+                foreach (UltraListViewItem i in new List<UltraListViewItem>(this)) if (i != item) i.Selected = false;
+            }
             item.Selected = true;
         }
 
