@@ -1,0 +1,207 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using DotDcmBusinessObjects;
+using DotDcmBusinessObjects.Enums;
+using DotDcmDal;
+using dotDcmLogViewer;
+using dotDcmReporter;
+using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
+using Xunit;
+
+namespace DotDcm.Tests
+{
+    // The reporters (007) and the log viewer's pages (010) on data stored through CMDal in the SQL
+    // Server stand-in; charts need an X display (XDisplay).
+    [Collection("Database")]
+    public class ReporterTests : IClassFixture<XDisplay>
+    {
+        private static SqlStandIn stored_;
+        private static Server server_;
+        private readonly SqlStandIn sql_;
+
+        public ReporterTests(SqlStandIn sql)
+        {
+            sql_ = sql;
+            CMDal.Instance.Init(sql.ConnectionString());
+            if (!CMDal.Instance.Initialized)
+            {
+                CMDal.Instance.CreateDatabase();
+                CMDal.Instance.Init(sql.ConnectionString());
+            }
+            if (stored_ == sql)
+                return;
+            // One server with two sites: shop has 2 SQL Injection from 10.1.1.1 and 1 Cross Site
+            // Scripting from 10.1.1.2, blog has 1 Path Traversal from 10.1.1.1; all in the last hour.
+            server_ = new Server();
+            server_.Name = "Report Web";
+            server_.HostName = "report.test";
+            CMDal.Instance.AddServer(server_);
+            // the licence as the service stores it from the server's status
+            server_.DotDefenderLicense = "LIC-REPORT-1";
+            server_.DotDefenderLicenseType = "Enterprise";
+            server_.DotDefenderExpire = 0;
+            server_.Status = ServerStatus.running;
+            server_.DspID = DspIDType.Protection;
+            CMDal.Instance.UpdateServerStatuses(server_);
+            long t = DotDcmLib.Utility.DateTime2LongTimeUtc_Long(DateTime.UtcNow.AddMinutes(-30));
+            CMDal.Instance.AddAttackEvents(server_, new List<AttackEvent>
+            {
+                Event(t, "shop.report.test", "SQL Injection", "10.1.1.1", "rep-1"),
+                Event(t + 1, "shop.report.test", "SQL Injection", "10.1.1.1", "rep-2"),
+                Event(t + 2, "shop.report.test", "Cross Site Scripting", "10.1.1.2", "rep-3"),
+                Event(t + 3, "blog.report.test", "Path Traversal", "10.1.1.1", "rep-4"),
+            });
+            stored_ = sql;
+        }
+
+        private static AttackEvent Event(long date, string site, string category, string clientIp, string reference)
+        {
+            AttackEvent e = new AttackEvent();
+            e.ServerId = server_.Id;
+            e.Date = date;
+            e.HostName = site;
+            e.Category = category;
+            e.ClientIPAddress = clientIp;
+            e.ReferenceId = reference;
+            e.Policy = PolicyType.Deny;
+            e.DestUrl = "/cart.aspx?id=1";
+            e.HttpHeaders = "Host: " + site + "\r\nUser-Agent: probe";
+            e.Severity = 3;
+            return e;
+        }
+
+        // the report parameters as the service builds them for an account's recipient
+        private static string ReportXml(ReportTemplate kind, string logo, int severity = -1)
+        {
+            Account account = new Account();
+            foreach (string name in new[] { "shop.report.test", "blog.report.test" })
+            {
+                Site site = new Site();
+                site.ServerID = server_.Id;
+                site.Name = name;
+                site.Hostname = name;
+                account.Sites.Add(site);
+            }
+            Recipient recipient = new Recipient();
+            recipient.ReportType = kind;
+            recipient.Logo = logo;
+            recipient.Severity = severity;
+            account.Recipients.Add(recipient);
+            return Account.CreatePdfReportXml(account, 0);
+        }
+
+        private static string ProgramDir(params string[] parts)
+        {
+            return Path.GetFullPath(Path.Combine(new[] { AppDomain.CurrentDomain.BaseDirectory }.Concat(parts).ToArray()));
+        }
+
+        [Theory]
+        [InlineData(ReportTemplate.Executive)]
+        [InlineData(ReportTemplate.Technical)]
+        [InlineData(ReportTemplate.Full)]
+        public void HtmlReportHoldsTheSectionsOfItsKindAndTheFigures(ReportTemplate kind)
+        {
+            Assert.Equal(0, new HtmlReporter().Generate(ReportXml(kind, "")));
+
+            string html = File.ReadAllText(ProgramDir("..", "temp", "HtmlReport.html"));
+            Assert.Contains("Executive Summary", html);
+            Assert.Contains(">Server View<", html);
+            Assert.Contains(">Web Site View<", html);
+            Assert.Contains(">Glossary<", html);
+            Assert.Equal(kind != ReportTemplate.Executive, html.Contains(">Events Listing<"));
+            Assert.Equal(kind == ReportTemplate.Full, html.Contains(">Detailed View<"));
+            Assert.Contains("Report Web", html);
+            Assert.Contains("shop.report.test", html);
+            Assert.Contains("10.1.1.1", html);
+        }
+
+        [Fact]
+        public void HtmlReportLeavesOutEventsBelowTheRecipientsSeverity()
+        {
+            new HtmlReporter().Generate(ReportXml(ReportTemplate.Executive, "", 4));
+
+            string html = File.ReadAllText(ProgramDir("..", "temp", "HtmlReport.html"));
+            Assert.Contains("Executive Summary", html);
+            Assert.DoesNotContain("shop.report.test", html);
+        }
+
+        [Fact]
+        public void PdfReportIsAPdfHoldingTheReport()
+        {
+            string logo = ProgramDir("..", "lib", "resources", "images", "DD_logo600.tif");
+            MemoryStream pdf = new PdfReporter().GeneratePdfReport(ReportXml(ReportTemplate.Full, logo), false);
+
+            Assert.Equal("%PDF", Encoding.ASCII.GetString(pdf.ToArray(), 0, 4));
+            string text = PdfText(pdf.ToArray());
+            foreach (string part in new[] { "(Application Level Attacks Report)", "(Executive Summary)", "(Report Web)", "(shop.report.test)", "(SQL Injection)", "(10.1.1.1)", "(Glossary)" })
+                Assert.Contains(part, text);
+            Assert.DoesNotContain("(Logo Not Found)", text);
+            Assert.True(File.Exists(ProgramDir("..", "temp", "PDFReport.pdf")));
+        }
+
+        // the text drawn on all pages, as the PDF's content streams hold it: (string) Tj
+        private static string PdfText(byte[] pdf)
+        {
+            iTextSharp.text.pdf.PdfReader reader = new iTextSharp.text.pdf.PdfReader(pdf);
+            StringBuilder text = new StringBuilder();
+            for (int page = 1; page <= reader.NumberOfPages; page++)
+                text.Append(Encoding.GetEncoding(1252).GetString(reader.GetPageContent(page)));
+            return text.ToString();
+        }
+
+        [Fact]
+        public void LicenceReportListsTheServersLicences()
+        {
+            string xls = Path.Combine(Path.GetTempPath(), "CM Report " + Guid.NewGuid().ToString("N") + ".xls");
+            try
+            {
+                LicensesReporter.Instance.BuildReport(ReportType.DetailedReport, xls);
+
+                using (FileStream stream = File.OpenRead(xls))
+                {
+                    HSSFWorkbook book = new HSSFWorkbook(stream);
+                    IRow server = Rows(book.GetSheet("Servers")).Single(r => r.GetCell(0).StringCellValue == "Report Web");
+                    Assert.Equal("LIC-REPORT-1", server.GetCell(3).StringCellValue);
+                    Assert.Equal("Enterprise", server.GetCell(4).StringCellValue);
+                    Assert.Equal("Never Expires", server.GetCell(5).StringCellValue);
+                    IRow type = Rows(book.GetSheet("License Types")).Single(r => r.GetCell(0).StringCellValue == "Enterprise");
+                    Assert.Equal(1, type.GetCell(1).NumericCellValue);
+                    Assert.Equal(1, type.GetCell(2).NumericCellValue);
+                }
+            }
+            finally
+            {
+                File.Delete(xls);
+            }
+        }
+
+        private static IEnumerable<IRow> Rows(ISheet sheet)
+        {
+            for (int i = 1; i <= sheet.LastRowNum; i++)
+                yield return sheet.GetRow(i);
+        }
+
+        [Fact]
+        public void LogViewerPagesShowTheStoredEvents()
+        {
+            HtmlGenerator pages = new HtmlGenerator(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'));
+            long from = DotDcmLib.Utility.DateTime2LongTimeUtc_Long(DateTime.UtcNow.AddHours(-1));
+            long to = DotDcmLib.Utility.DateTime2LongTimeUtc_Long(DateTime.UtcNow.AddHours(1));
+
+            string summary = pages.GenerateReportServerSummary(from, to, CMDal.Instance.GetServerSites(server_.Id).ToArray(), null, null, -1);
+            Assert.Contains(">shop.report.test</a></td>", summary);
+            Assert.Contains(">3\u00A0</td>", summary);
+            Assert.Contains(">4\u00A0</td>", summary);
+            Assert.True(File.Exists(ProgramDir("..", "temp", "serverSum_" + server_.Id + ".jpg")));
+
+            string page = pages.GenerateReportAttackEvent(CMDal.Instance.GetAttackEvent("rep-3"), "");
+            Assert.Contains("Cross Site Scripting", page);
+            Assert.Contains("10.1.1.2", page);
+            Assert.Contains("Host: shop.report.test<br>User-Agent: probe", page);
+        }
+    }
+}
