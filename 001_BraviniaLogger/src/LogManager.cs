@@ -32,8 +32,8 @@ namespace Bravinia.Logger
         }
 
         /// <summary>
-        /// Plugins are created only for settings enabled at startup. A plugin that is disabled here
-        /// is never created, so changing its settings later finds no plugin object.
+        /// Every plugin is created at startup with its Enable setting, so SetConfigurationXML finds
+        /// it and can switch it later. A disabled file plugin opens its file when it is enabled.
         /// </summary>
         private LogManager(string ModuleName)
         {
@@ -52,7 +52,6 @@ namespace Bravinia.Logger
                 m_LogPlugins = new List<ILogPlugin>();
 
                 /* Debug Plugin */
-                if (m_Con.DebugPluginEnable)
                 {
                     ILogPlugin plugin = new DebugPlugin(m_Con.DebugPluginEnable, m_Con.DebugPluginMinimalSeverity);
                     if (plugin.Init())
@@ -62,20 +61,18 @@ namespace Bravinia.Logger
                 }
 
                 /* File Plugin */
-                if (m_Con.FilePluginEnable)
                 {
                     OutputDebug("before ctor: FilePlugin");
                     // The sizes come from settings that the configuration output labels as MB.
                     ILogPlugin plugin = new FilePlugin(m_Con.FilePluginEnable, m_Con.FilePluginMinimalSeverity, m_Con.FilePluginDirectory, m_Con.FilePluginMaxFileSize, m_Con.FilePluginMaxDirectorySize);
                     OutputDebug("before Init: FilePlugin");
-                    if (plugin.Init())
+                    if (!m_Con.FilePluginEnable || plugin.Init())
                         m_LogPlugins.Add(plugin);
                     else
                         OutputDebug("Unable to init file plugin");
                 }
 
                 /* Database Plugin */
-                if (m_Con.DatabasePluginEnable)
                 {
                     ILogPlugin plugin = new DatabasePlugin(m_Con.DatabasePluginEnable, m_Con.DatabasePluginMinimalSeverity, m_Con.DatabasePluginQueueSize, m_ConnectionString, m_Con.DatabasePluginMaintenanceEnable, m_Con.DatabasePluginMaintenanceKeepMB);
                     if (plugin.Init())
@@ -85,7 +82,6 @@ namespace Bravinia.Logger
                 }
 
                 /* Mail Plugin */
-                if (m_Con.MailPluginEnable)
                 {
                     ILogPlugin plugin = new MailPlugin(m_Con.MailPluginEnable, m_Con.MailPluginMinimalSeverity, m_Con.MailPluginSMTPServerIP, m_Con.MailPluginRecipients, m_Con.MailPluginQueueSize, m_ModuleName, m_Con.MailPluginFromEmail);
                     if (plugin.Init())
@@ -786,9 +782,8 @@ namespace Bravinia.Logger
                         }
                         break;
                     case "DatabasePluginMaintenanceKeepMB":
-                        byte dp_maintenance_keep_mb = 0;
-                        // Parsed as a byte, so values outside 0 to 255 fail validation.
-                        if (!byte.TryParse(ThisNode.InnerText, out dp_maintenance_keep_mb)) return false;
+                        int dp_maintenance_keep_mb = 0;
+                        if (!int.TryParse(ThisNode.InnerText, out dp_maintenance_keep_mb)) return false;
                         if (!OnlyValidate)
                         {
                             m_Con.DatabasePluginMaintenanceKeepMB = dp_maintenance_keep_mb;

@@ -1,0 +1,101 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using System.Xml;
+using Bravinia.Logger;
+using Xunit;
+
+namespace DotDcm.Tests
+{
+    /// <summary>
+    /// The logger jobs on the process-wide LogManager: each test sets what it needs through
+    /// SetConfigurationXML and puts the previous configuration back.
+    /// </summary>
+    public class LoggerTests
+    {
+        private static string StubPath(string relative)
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, relative)))
+                dir = Path.GetDirectoryName(dir.TrimEnd('/'));
+            return Path.Combine(dir, relative);
+        }
+
+        private static void SetConfiguration(XmlDocument doc)
+        {
+            Assert.True(LogManager.Instance.SetConfigurationXML(doc.DocumentElement));
+        }
+
+        /// <summary>
+        /// The current configuration with the given settings (name, value, ...) changed.
+        /// </summary>
+        private static XmlDocument Configuration(params string[] nameValues)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(LogManager.Instance.GetConfiguration());
+            for (int i = 0; i < nameValues.Length; i += 2)
+                doc.DocumentElement[nameValues[i]].InnerText = nameValues[i + 1];
+            return doc;
+        }
+
+        [Fact]
+        public void SetConfigurationXmlIsWhatGetConfigurationReturns()
+        {
+            XmlDocument before = Configuration();
+            // KeepMB above 255 and the settings of plugins that are off by default.
+            XmlDocument doc = Configuration("DatabasePluginMaintenanceKeepMB", "1000", "MailPluginRecipients", "ops@example.test", "DatabasePluginQueueSize", "400");
+            try
+            {
+                SetConfiguration(doc);
+                Assert.Equal(doc.OuterXml, LogManager.Instance.GetConfiguration());
+            }
+            finally
+            {
+                SetConfiguration(before);
+            }
+        }
+
+        [Fact]
+        public void MailPluginMessageReachesTheSmtpServer()
+        {
+            // The mail plugin sends to port 25 of its SMTP server; Debian's python3 has aiosmtpd.
+            string folder = Path.Combine(Path.GetTempPath(), "smtp-" + Guid.NewGuid().ToString("N"));
+            ProcessStartInfo psi = new ProcessStartInfo("/usr/bin/python3", "\"" + StubPath("stubs/Smtp/smtp_server.py") + "\" 25 \"" + folder + "\"");
+            psi.UseShellExecute = false;
+            psi.RedirectStandardOutput = true;
+            Process smtp = Process.Start(psi);
+            XmlDocument before = Configuration();
+            try
+            {
+                Assert.Equal("listening", smtp.StandardOutput.ReadLine());
+                SetConfiguration(Configuration("MailPluginSMTPServerIP", "127.0.0.1", "MailPluginRecipients", "ops@example.test",
+                    "MailPluginFromEmail", "logger@example.test", "MailPluginQueueSize", "1", "MailPluginMinimalSeverity", "70", "MailPluginEnable", "true"));
+                string message = "mail test " + Guid.NewGuid();
+                LogManager.Instance.Report(LogSeverity.Fatal, message);
+
+                for (int i = 0; i < 100; i++)
+                {
+                    foreach (string file in Directory.GetFiles(folder, "*.eml"))
+                    {
+                        string mail = File.ReadAllText(file);
+                        if (mail.Contains(message))
+                        {
+                            Assert.Contains("To: ops@example.test", mail);
+                            return;
+                        }
+                    }
+                    Thread.Sleep(100);
+                }
+                Assert.Fail("no mail holds the message");
+            }
+            finally
+            {
+                SetConfiguration(before);
+                smtp.Kill();
+                smtp.WaitForExit();
+                if (Directory.Exists(folder)) Directory.Delete(folder, true);
+            }
+        }
+    }
+}
