@@ -91,10 +91,10 @@ namespace DotDcm.Tests
             }
             finally
             {
-                SetConfiguration(before);
                 smtp.Kill();
                 smtp.WaitForExit();
                 if (Directory.Exists(folder)) Directory.Delete(folder, true);
+                SetConfiguration(before);
             }
         }
     }
