@@ -35,11 +35,14 @@ namespace SqlServerStandIn
     class Engine
     {
         class Db { public SqliteConnection Conn; public int Depth; }
+        class Proc { public List<KeyValuePair<string, string>> Params = new List<KeyValuePair<string, string>>(); public string Body; }
 
         const RegexOptions I = RegexOptions.IgnoreCase | RegexOptions.Singleline;
         readonly string dir_;
         readonly Dictionary<string, Db> dbs_ = new Dictionary<string, Db>();
         readonly object gate_ = new object();
+        // stored procedures by "database.name"; each parameter with its default (null: none)
+        readonly Dictionary<string, Proc> procs_ = new Dictionary<string, Proc>();
 
         public Engine(string dir)
         {
@@ -163,6 +166,17 @@ namespace SqlServerStandIn
                 return new Result();
             }
 
+            m = Regex.Match(sql, @"^CREATE\s+PROC(EDURE)?\s+(\[?dbo\]?\.)?\[?(\w+)\]?(.*?)\s+AS\s+(.+)$", I);
+            if (m.Success)
+            {
+                // the body is kept as it is and run when the procedure is called
+                Proc proc = new Proc { Body = m.Groups[5].Value };
+                foreach (Match p in Regex.Matches(m.Groups[4].Value, @"(@\w+)[^,=]*(=\s*('[^']*'|[^,\s]+))?", I))
+                    proc.Params.Add(new KeyValuePair<string, string>(p.Groups[1].Value, p.Groups[3].Success ? p.Groups[3].Value : null));
+                procs_[(database + "." + m.Groups[3].Value).ToLowerInvariant()] = proc;
+                return new Result();
+            }
+
             string text = Translate(sql);
             if (text == null) return new Result();
             using (SqliteCommand cmd = Get(database).Conn.CreateCommand())
@@ -201,6 +215,33 @@ namespace SqlServerStandIn
                     return res;
                 }
             }
+        }
+
+        /// <summary>Runs a stored procedure's body with its parameters; a missing one takes its default.</summary>
+        public List<Result> Call(string database, string name, List<KeyValuePair<string, object>> args, out SqlError error)
+        {
+            Proc proc;
+            lock (gate_)
+            {
+                if (!procs_.TryGetValue((database + "." + name).ToLowerInvariant(), out proc))
+                {
+                    error = new SqlError(2812, "Could not find stored procedure '" + name + "'.");
+                    return new List<Result>();
+                }
+            }
+            List<KeyValuePair<string, object>> bound = new List<KeyValuePair<string, object>>();
+            foreach (KeyValuePair<string, string> p in proc.Params)
+            {
+                KeyValuePair<string, object> a = args.Find(x => string.Equals(x.Key, p.Key, StringComparison.OrdinalIgnoreCase));
+                if (a.Key != null) bound.Add(a);
+                else if (p.Value != null) bound.Add(new KeyValuePair<string, object>(p.Key, p.Value.Equals("NULL", StringComparison.OrdinalIgnoreCase) ? null : p.Value.Trim('\'')));
+                else
+                {
+                    error = new SqlError(201, "Procedure or function '" + name + "' expects parameter '" + p.Key + "', which was not supplied.");
+                    return new List<Result>();
+                }
+            }
+            return Run(database, proc.Body, bound, out error);
         }
 
         /// <summary>The wire type follows the declared T-SQL type; expressions go by their values.</summary>
@@ -294,6 +335,7 @@ namespace SqlServerStandIn
                 s = Regex.Replace(s, @"\b(n?varchar|n?text)\b(\s*\(\s*\d+\s*\))?", "$0 COLLATE NOCASE", I);
                 s = Regex.Replace(s, @",\s*\)", ")");
             }
+            s = Regex.Replace(s, @"\bDATALENGTH\s*\(", "LENGTH(", I);
             s = Regex.Replace(s, @"\bSCOPE_IDENTITY\s*\(\s*\)", "last_insert_rowid()", I);
             s = Regex.Replace(s, @"\b(\d+)(and|or)\b", "$1 $2", I);
 

@@ -1,11 +1,12 @@
 // Stand-in for SQL Server: a TDS 7.4 server on 127.0.0.1 for System.Data.SqlClient (no encryption).
-// Usage: SqlServer [port=1433] [dataFolder=sqldata] [login=sa] [password=]
+// Usage: SqlServer [port=1433] [dataFolder=sqldata] [login=sa] [password=] [script.sql ...]
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 
 namespace SqlServerStandIn
@@ -18,6 +19,7 @@ namespace SqlServerStandIn
             Engine engine = new Engine(args.Length > 1 ? args[1] : "sqldata");
             string login = args.Length > 2 ? args[2] : "sa";
             string password = args.Length > 3 ? args[3] : "";
+            for (int i = 4; i < args.Length; i++) Load(engine, args[i]);
             TcpListener listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
             Console.WriteLine("SQL Server stand-in listening on 127.0.0.1:" + port);
@@ -25,6 +27,23 @@ namespace SqlServerStandIn
             {
                 TcpClient client = listener.AcceptTcpClient();
                 new Thread(() => new Session(client, engine, login, password).Run()) { IsBackground = true }.Start();
+            }
+        }
+
+        /// <summary>
+        /// Runs a T-SQL script at start, batch by batch (split at GO lines, USE switches the
+        /// database); a batch that fails, e.g. as its database exists already, is reported and skipped.
+        /// </summary>
+        static void Load(Engine engine, string script)
+        {
+            string database = "master";
+            foreach (string batch in Regex.Split(Regex.Replace(File.ReadAllText(script), @"^\s*--.*$", "", RegexOptions.Multiline), @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase))
+            {
+                Match use = Regex.Match(batch, @"^\s*USE\s+\[?(\w+)\]?\s*$", RegexOptions.IgnoreCase);
+                SqlError error = null;
+                if (use.Success) database = use.Groups[1].Value;
+                else if (batch.Trim().Length > 0) engine.Run(database, batch, new List<KeyValuePair<string, object>>(), out error);
+                if (error != null) Console.WriteLine(script + ": " + error.Message);
             }
         }
     }
@@ -229,7 +248,7 @@ namespace SqlServerStandIn
             Send(w);
         }
 
-        /// <summary>sp_executesql (10) and sp_prepexec (13); other procedures are not here.</summary>
+        /// <summary>sp_executesql (10), sp_prepexec (13) and procedures called by name (CREATE PROCEDURE).</summary>
         void Rpc(byte[] m)
         {
             BinaryReader r = AfterHeaders(m);
@@ -246,12 +265,13 @@ namespace SqlServerStandIn
             }
             W w = new W();
             SqlError error = null;
-            int sqlAt = procId == 10 ? 0 : procId == 13 ? 2 : -1;
+            int sqlAt = name != null || procId == 10 ? 0 : procId == 13 ? 2 : -1;
             if (sqlAt < 0)
                 error = new SqlError(2812, "Could not find stored procedure '" + (name ?? "#" + procId) + "'.");
             else
             {
-                List<Result> results = engine_.Run(database_, (string)ps[sqlAt].Value, ps.GetRange(sqlAt + 1, ps.Count - sqlAt - 1), out error);
+                List<Result> results = name != null ? engine_.Call(database_, name, ps, out error)
+                    : engine_.Run(database_, (string)ps[sqlAt].Value, ps.GetRange(sqlAt + 1, ps.Count - sqlAt - 1), out error);
                 Results(w, results, error, 0xFF);
             }
             if (error == null && procId == 13)

@@ -12,8 +12,16 @@ namespace DotDcm.Tests
     /// The logger jobs on the process-wide LogManager: each test sets what it needs through
     /// SetConfigurationXML and puts the previous configuration back.
     /// </summary>
+    [Collection("Database")]
     public class LoggerTests
     {
+        private readonly SqlStandIn sql_;
+
+        public LoggerTests(SqlStandIn sql)
+        {
+            sql_ = sql;
+        }
+
         private static string StubPath(string relative)
         {
             string dir = AppDomain.CurrentDomain.BaseDirectory;
@@ -49,6 +57,41 @@ namespace DotDcm.Tests
             {
                 SetConfiguration(doc);
                 Assert.Equal(doc.OuterXml, LogManager.Instance.GetConfiguration());
+            }
+            finally
+            {
+                SetConfiguration(before);
+            }
+        }
+
+        [Fact]
+        public void DatabasePluginMessageIsReadBackByGetLogEntries()
+        {
+            XmlDocument before = Configuration();
+            try
+            {
+                SetConfiguration(Configuration("DatabasePluginSQLServerIP", sql_.Server, "DatabasePluginDatabaseName", "DefaultLogManager",
+                    "DatabasePluginSQLServerUser", SqlStandIn.Login, "DatabasePluginSQLServerPassword", SqlStandIn.Password,
+                    "DatabasePluginSQLServerAuthenticationMode", "SQL", "DatabasePluginMinimalSeverity", "10", "DatabasePluginEnable", "true"));
+                string message = "database test " + Guid.NewGuid();
+                LogManager.Instance.Report(LogSeverity.Error, message);
+
+                LogCriteria criteria = new LogCriteria();
+                criteria.Severities = new LogSeverity[] { LogSeverity.Warn, LogSeverity.Error };
+                criteria.Message = message;
+                MessageEventInfo[] entries = new MessageEventInfo[0];
+                for (int i = 0; i < 100 && entries.Length == 0; i++)
+                {
+                    Thread.Sleep(100);
+                    entries = LogManager.Instance.getLogEntries(criteria);
+                }
+                Assert.Single(entries);
+                Assert.Equal(LogSeverity.Error, entries[0].Severity);
+                Assert.Equal(message, entries[0].Message);
+
+                // the severity filter leaves it out
+                criteria.Severities = new LogSeverity[] { LogSeverity.Fatal };
+                Assert.Empty(LogManager.Instance.getLogEntries(criteria));
             }
             finally
             {

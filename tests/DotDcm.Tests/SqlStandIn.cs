@@ -35,7 +35,9 @@ namespace DotDcm.Tests
             port_ = ((IPEndPoint)free.LocalEndpoint).Port;
             free.Stop();
             data_ = Path.Combine(Path.GetTempPath(), "sqlstandin-" + Guid.NewGuid().ToString("N"));
-            ProcessStartInfo start = new ProcessStartInfo("dotnet", string.Format("\"{0}\" {1} \"{2}\" {3} {4}", dll, port_, data_, Login, Password));
+            // with the logger's log database (001_BraviniaLogger/sql/LogManager.sql)
+            ProcessStartInfo start = new ProcessStartInfo("dotnet", string.Format("\"{0}\" {1} \"{2}\" {3} {4} \"{5}\"", dll, port_, data_, Login, Password,
+                Path.Combine(root, "001_BraviniaLogger", "sql", "LogManager.sql")));
             start.UseShellExecute = false;
             start.RedirectStandardOutput = true;
             process_ = Process.Start(start);
@@ -51,6 +53,11 @@ namespace DotDcm.Tests
                     Thread.Sleep(200);
                 }
             }
+        }
+
+        public string Server
+        {
+            get { return "127.0.0.1," + port_; }
         }
 
         /// <summary>As the console builds it (Main.BuildConnectionString), for a SQL login.</summary>
