@@ -65,6 +65,15 @@ namespace DotDcm.Tests
         }
 
         [Fact]
+        public void SetConfigurationXmlRefusesBadValuesAndOnlyValidateChangesNothing()
+        {
+            string current = LogManager.Instance.GetConfiguration();
+            Assert.False(LogManager.Instance.SetConfigurationXML(Configuration("DatabasePluginMaintenanceKeepMB", "many").DocumentElement));
+            Assert.True(LogManager.Instance.SetConfigurationXML(Configuration("MailPluginRecipients", "other@example.test").DocumentElement, true));
+            Assert.Equal(current, LogManager.Instance.GetConfiguration());
+        }
+
+        [Fact]
         public void DatabasePluginMessageIsReadBackByGetLogEntries()
         {
             XmlDocument before = Configuration();
