@@ -36,6 +36,8 @@ namespace DotDcm.Tests
             }
             SqlConnectionStringBuilder b = new SqlConnectionStringBuilder(sql.ConnectionString());
             dotDefenderCM.Helper.Instance.SetConenctionString(b.DataSource, b.UserID, b.Password, dotDefenderCM.DatabaseAuthenticationType.SqlServer);
+            // the console's database, opened as its main window does before any dialog
+            dotDefenderCM.Helper.Instance.InitDB();
             string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
             server_ = new Server();
             server_.Name = "Attack web " + tag;
@@ -206,6 +208,35 @@ namespace DotDcm.Tests
                 Assert.Contains(site_, page);
                 Assert.Contains(server_.Name, page);
                 form.Close();
+            }
+        }
+
+        [Fact]
+        public void ReportDialogWritesTheHtmlAndThePdfReportOfTheChosenSites()
+        {
+            using (dotDefenderCM.FormHtmlReport dialog = new dotDefenderCM.FormHtmlReport())
+            {
+                dialog.Show();
+                Application.DoEvents();
+                Field<Infragistics.Win.UltraWinTree.UltraTree>(dialog, "treeSites").Nodes.Cast<Infragistics.Win.UltraWinTree.UltraTreeNode>()
+                    .Single(n => n.Key == server_.Id.ToString()).CheckedState = CheckState.Checked;
+                Field<Infragistics.Win.UltraWinGrid.UltraCombo>(dialog, "comboReportType").Value = "Technical";
+                Infragistics.Win.UltraWinGrid.UltraCombo display = Field<Infragistics.Win.UltraWinGrid.UltraCombo>(dialog, "ComboDisplayT");
+                File.Delete(Temp("HtmlReport.html"));
+                File.Delete(Temp("PDFReport.pdf"));
+
+                display.Value = "HTML Report";
+                Call(dialog, "btnSearch_Click", dialog, EventArgs.Empty);
+                display.Value = "PDF Report";
+                Call(dialog, "btnSearch_Click", dialog, EventArgs.Empty);
+
+                string html = File.ReadAllText(Temp("HtmlReport.html"));
+                Assert.Contains(site_, html);
+                Assert.Contains(">Events Listing<", html);
+                Assert.DoesNotContain(">Detailed View<", html);
+                iTextSharp.text.pdf.PdfReader pdf = new iTextSharp.text.pdf.PdfReader(Temp("PDFReport.pdf"));
+                Assert.Contains(Enumerable.Range(1, pdf.NumberOfPages), page => System.Text.Encoding.GetEncoding(1252).GetString(pdf.GetPageContent(page)).Contains("(" + site_ + ")"));
+                dialog.Close();
             }
         }
     }
