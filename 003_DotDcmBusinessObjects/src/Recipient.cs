@@ -115,10 +115,9 @@ namespace DotDcmBusinessObjects
         /// </summary>
         public Recipient()
         {
-            // Taken from the running executable's folder, so the default logo path depends on
-            // where the process was started from.
-            FileInfo fileInfo = new FileInfo(Process.GetCurrentProcess().MainModule.FileName);
-            mOutputDirectory = fileInfo.DirectoryName;
+            // Taken from the program's folder (the application base), so the default logo path
+            // depends on where the program is installed.
+            mOutputDirectory = Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory);
             address = "";
             ReportType = ReportTemplate.Full;
             // Resolves to a lib folder that sits next to the executable's folder, one level up.

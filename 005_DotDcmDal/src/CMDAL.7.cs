@@ -390,7 +390,7 @@ namespace DotDcmDal
                         email.TemplateId = (int)dr[RecipientColumn_RecipientAccountTemplateId];
 
                         // Only the exact strings "Full" and "Technical" are matched; any other
-                        // value, including a different case, maps to Technical_Full.
+                        // value, including a different case, maps to Executive.
                         // AddAccountEmails stores reportType.ToString(), which produces these
                         // names.
                         if((string)dr[RecipientColumn_RecipientAccountReportType] == "Full")

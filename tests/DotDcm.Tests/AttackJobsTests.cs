@@ -239,5 +239,82 @@ namespace DotDcm.Tests
                 dialog.Close();
             }
         }
+
+        [Fact]
+        public void AccountSavedFromTheReportsTabReadsBackWithItsSitesAndRecipientTypes()
+        {
+            using (Console form = new Console())
+            {
+                form.Show();
+                Application.DoEvents();
+                Infragistics.Win.UltraWinTabControl.UltraTabControl tabs = Field<Infragistics.Win.UltraWinTabControl.UltraTabControl>(form, "ultraTabControl1");
+                tabs.SelectedTab = tabs.Tabs[3];
+                Application.DoEvents();
+
+                Call(form, "reportsNewButton_Click", form, EventArgs.Empty);
+                string name = "Account " + server_.Name.Substring(11);
+                Field<Infragistics.Win.UltraWinEditors.UltraTextEditor>(form, "reportsAccountNameText").Text = name;
+                Field<Infragistics.Win.UltraWinEditors.UltraNumericEditor>(form, "reportsSchedulingText").Value = 12;
+                Field<Infragistics.Win.UltraWinTree.UltraTree>(form, "reportsSitesTree").Nodes.Cast<Infragistics.Win.UltraWinTree.UltraTreeNode>()
+                    .Single(n => n.Key == server_.Id.ToString()).Nodes[0].CheckedState = CheckState.Checked;
+                DataGridView recipients = Field<DataGridView>(form, "recipientsGrid");
+                string[][] rows = { new[] { "boss@example.test", "Executive" }, new[] { "gone@example.test", "Full" }, new[] { "ops@example.test", "Technical" } };
+                foreach (string[] row in rows)
+                {
+                    Call(form, "reportsAddRecipientButton_Click", form, EventArgs.Empty);
+                    DataGridViewRow added = recipients.Rows[recipients.Rows.Count - 1];
+                    added.Cells["Email Address"].Value = row[0];
+                    added.Cells["Report Type"].Value = row[1];
+                }
+                recipients.CurrentCell = recipients.Rows[1].Cells[0];
+                Call(form, "reportsRemoveRecipientButton_Click", form, EventArgs.Empty);
+                Call(form, "reportsSaveButton_Click", form, EventArgs.Empty);
+
+                Account account = CMDal.Instance.GetAccounts().Single(a => a.Name == name);
+                Assert.Equal(12, account.SchedulingTime);
+                Assert.Equal(new[] { site_ }, account.Sites.Select(s => s.Name));
+                Assert.Equal(new[] { "boss@example.test Executive", "ops@example.test Technical" },
+                    account.Recipients.Select(r => r.Address + " " + r.reportType).OrderBy(r => r));
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void TemplateSavedFromThePropertiesFormReadsBackAndIsUpdatedAndDeleted()
+        {
+            string name = "Template " + server_.Name.Substring(11);
+            string logo = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "lib", "resources", "images", "ddlogo_top.gif");
+            using (dotDefenderCM.PropertiesForm form = new dotDefenderCM.PropertiesForm(new Recipient(), dotDefenderCM.Program.CurrentDirectoryPath))
+            {
+                form.Show();
+                Application.DoEvents();
+                Field<Infragistics.Win.UltraWinGrid.UltraCombo>(form, "reportTemplateCombo").Text = name;
+                // the colours the colour dialogs gave
+                SetField(form, "tempMajorBgColor", System.Drawing.Color.FromArgb(10, 20, 30));
+                SetField(form, "tempMinorBgColor", System.Drawing.Color.FromArgb(200, 210, 220));
+                Field<Infragistics.Win.UltraWinGrid.UltraCombo>(form, "LogoCombo").Text = logo;
+                Field<Infragistics.Win.UltraWinEditors.UltraTextEditor>(form, "EventsText").Text = "120";
+                Field<Infragistics.Win.UltraWinEditors.UltraCheckEditor>(form, "checkSeverity").Checked = true;
+                Field<Infragistics.Win.UltraWinEditors.UltraNumericEditor>(form, "numSeverity").Value = 3;
+                Call(form, "SaveTemplateButton_Click", form, EventArgs.Empty);
+
+                Template saved = CMDal.Instance.GetTemplates().Single(t => t.Name == name);
+                Assert.Equal(System.Drawing.Color.FromArgb(10, 20, 30).ToArgb(), saved.Header1.ToArgb());
+                Assert.Equal(System.Drawing.Color.FromArgb(200, 210, 220).ToArgb(), saved.Header2.ToArgb());
+                Assert.Equal(logo, saved.Logo);
+                Assert.Equal(120, saved.Events);
+                Assert.Equal(3, saved.Severity);
+
+                Field<Infragistics.Win.UltraWinEditors.UltraCheckEditor>(form, "checkSeverity").Checked = false;
+                Call(form, "SaveTemplateButton_Click", form, EventArgs.Empty);
+                Template updated = CMDal.Instance.GetTemplates().Single(t => t.Name == name);
+                Assert.Equal(saved.Id, updated.Id);
+                Assert.Equal(-1, updated.Severity);
+
+                Call(form, "DeleteTemplateButton_Click", form, EventArgs.Empty);
+                Assert.DoesNotContain(CMDal.Instance.GetTemplates(), t => t.Name == name);
+                form.Close();
+            }
+        }
     }
 }
