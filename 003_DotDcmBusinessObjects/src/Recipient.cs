@@ -117,7 +117,7 @@ namespace DotDcmBusinessObjects
         {
             // Taken from the program's folder (the application base), so the default logo path
             // depends on where the program is installed.
-            mOutputDirectory = Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory);
+            mOutputDirectory = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
             address = "";
             ReportType = ReportTemplate.Full;
             // Resolves to a lib folder that sits next to the executable's folder, one level up.

@@ -247,7 +247,7 @@ namespace dotDefenderCM
 
                 // load logo
                 if (File.Exists(this.tAccount.Recipients[this.recipientsGrid.ActiveRow.Index].Logo))
-                    this.reportsPreviewLogo.Image = Image.FromFile(this.tAccount.Recipients[this.recipientsGrid.ActiveRow.Index].Logo);
+                    this.reportsPreviewLogo.Image = Image.FromFile(Path.GetFullPath(this.tAccount.Recipients[this.recipientsGrid.ActiveRow.Index].Logo)); // full path: Mono's image loader takes no '\'
                 else
                     this.reportsPreviewLogo.Image = null;
 
@@ -297,7 +297,7 @@ namespace dotDefenderCM
             {
                 // Load logo image to preview report panel
                 if (File.Exists(string.Format("{0}\\..\\lib\\resources\\images\\DD_logo600.tif", mOutputDirectory)))
-                    this.reportsPreviewLogo.Image = Image.FromFile(string.Format("{0}\\..\\lib\\resources\\images\\DD_logo600.tif", mOutputDirectory));
+                    this.reportsPreviewLogo.Image = Image.FromFile(Path.GetFullPath(string.Format("{0}\\..\\lib\\resources\\images\\DD_logo600.tif", mOutputDirectory)));
                 else
                     this.reportsPreviewLogo.Image = null;
 
