@@ -117,8 +117,7 @@ namespace DotDcmBusinessObjects
         {
             // Taken from the running executable's folder, so the default logo path depends on
             // where the process was started from.
-            FileInfo fileInfo = new FileInfo(Process.GetCurrentProcess().MainModule.FileName);
-            mOutputDirectory = fileInfo.DirectoryName;
+            mOutputDirectory = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
             address = "";
             ReportType = ReportTemplate.Full;
             // Resolves to a lib folder that sits next to the executable's folder, one level up.
