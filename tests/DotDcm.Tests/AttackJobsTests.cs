@@ -6,7 +6,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DotDcmBusinessObjects;
-using DotDcmBusinessObjects.Enums;
 using DotDcmDal;
 using Xunit;
 
@@ -266,6 +265,7 @@ namespace DotDcm.Tests
                     added.Cells["Email Address"].Value = row[0];
                     added.Cells["Report Type"].Value = row[1];
                 }
+                // the activated row shows its recipient in the preview, logo included
                 recipients.CurrentCell = recipients.Rows[1].Cells[0];
                 Call(form, "reportsRemoveRecipientButton_Click", form, EventArgs.Empty);
                 Call(form, "reportsSaveButton_Click", form, EventArgs.Empty);
