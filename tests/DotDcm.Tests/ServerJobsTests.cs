@@ -30,6 +30,8 @@ namespace DotDcm.Tests
         public ServerJobsTests(SqlStandIn sql)
         {
             sql_ = sql;
+            // Mono's open-file dialog starts on the desktop folder and complains when it is absent.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
             CMDal dal = CMDal.Instance;
             dal.Init(sql_.ConnectionString());
             if (!dal.Initialized)
