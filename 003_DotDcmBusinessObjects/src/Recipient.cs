@@ -117,7 +117,7 @@ namespace DotDcmBusinessObjects
         {
             // Taken from the running executable's folder, so the default logo path depends on
             // where the process was started from.
-            FileInfo fileInfo = new FileInfo(Process.GetCurrentProcess().MainModule.FileName);
+            FileInfo fileInfo = new FileInfo(System.Reflection.Assembly.GetEntryAssembly().Location);
             mOutputDirectory = fileInfo.DirectoryName;
             address = "";
             ReportType = ReportTemplate.Full;

@@ -533,8 +533,32 @@ namespace DotDcmDal
             }
         }
 
+        /// <summary>
+        /// Deletes the toDelete audit histories with the lowest ids, their parameters first.
+        /// </summary>
         public void CleanAudits(long toDelete)
         {
+            SqlConnection sqlConnection = new SqlConnection(m_ConnectionString);
+
+            string sql = "DELETE FROM AuditParams WHERE audit_history_id in (SELECT TOP(@ToDelete) id FROM AuditHistory ORDER BY id);"
+                       + " DELETE FROM AuditHistory WHERE id in (SELECT TOP(@ToDelete) id FROM AuditHistory ORDER BY id)";
+
+            SqlCommand cmd = new SqlCommand(sql, sqlConnection);
+            cmd.Parameters.AddWithValue("@ToDelete", toDelete);
+            cmd.CommandTimeout = 600;
+            try
+            {
+                sqlConnection.Open();
+                cmd.ExecuteNonQuery();
+            }
+            catch (SqlException sqlEx)
+            {
+                throwDalException(sqlEx);
+            }
+            finally
+            {
+                sqlConnection.Close();
+            }
         }
 
         private void ConnectToServer()

@@ -64,6 +64,7 @@ namespace DotDcmLib
         public static readonly string CM_REPORTS_KEY_REPORTSDIR = "ReportsDir";
 
         public static readonly string DOTDEFENDER_SERVICE_REG_KEY_LASTPING = "LastPing";
+        public static readonly string DOTDEFENDER_SERVICE_REG_KEY_PINGURL = "PingUrl";   // overrides PingUrl when set
         public static readonly string PingUrl = "http://updates.example/updates/cm/version.php";
 
         // Messages 

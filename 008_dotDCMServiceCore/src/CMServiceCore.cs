@@ -1002,7 +1002,8 @@ namespace dotDCMServiceCore
             {
                 try
                 {
-                    WebRequest Page = WebRequest.Create(Constants.PingUrl);
+                    string pingUrl = RegUtil.GetStringValue(Constants.DOTDEFENDER_SERVICE_REG_PATH, Constants.DOTDEFENDER_SERVICE_REG_KEY_PINGURL);
+                    WebRequest Page = WebRequest.Create(string.IsNullOrEmpty(pingUrl) ? Constants.PingUrl : pingUrl);
                     Page.GetResponse();
                     RegUtil.SetLongValue(Constants.DOTDEFENDER_SERVICE_REG_PATH, Constants.DOTDEFENDER_SERVICE_REG_KEY_LASTPING, now);
                 }
@@ -2252,7 +2253,8 @@ namespace dotDCMServiceCore
 
         static private DateTime FormatEventTime(long value)
         {
-            return GetTime((uint)value);
+            // Local time through .NET: GetTime's kernel32 call exists on Windows only.
+            return DotDcmLib.Utility.DateTimeLocalFromLongTimeT_Long(value);
         }
 
         /// <summary>
@@ -2278,6 +2280,21 @@ namespace dotDCMServiceCore
         private List<AuditHistory> GetAuditHistoryList(DotDcmBusinessObjects.Server server, XmlDocument data)
         {
             List<AuditHistory> listToReturn = new List<AuditHistory>();
+
+            // One history row per event: the event id names its AuditEvents row (NA when the
+            // name is not there) and is kept, with the event text, as parameters.
+            foreach (XmlNode node in data.SelectNodes(AuditSelectNodesTag))
+            {
+                AuditHistory auditHistory = new AuditHistory();
+                auditHistory.ServerId = server.Id;
+                auditHistory.Source = AuditSource.SourceDotDefender;
+                auditHistory.Date = long.Parse(node.Attributes[AuditEventAttributeDateTime].Value);
+                auditHistory.UserName = node.Attributes[AuditEventAttributeUserName].Value;
+                auditHistory.AuditEventID = DalAudit.GetAuditEventIdByName(node.Attributes[AuditEventAttributeEventID].Value);
+                auditHistory.AddAuditParam(AuditEventAttributeEventID, node.Attributes[AuditEventAttributeEventID].Value);
+                auditHistory.AddAuditParam(AuditEventAttributeEventString, node.Attributes[AuditEventAttributeEventString].Value);
+                listToReturn.Add(auditHistory);
+            }
 
             return listToReturn;
         }

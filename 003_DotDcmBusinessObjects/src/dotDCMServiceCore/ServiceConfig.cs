@@ -211,12 +211,10 @@ namespace dotDCMServiceCore
                     data_.PercentToDelete = DefaultPercentToDelete;
                 }
 
-                regValue = dotDefenderService.GetValue("SendConfigNotificaton4NA;");
+                regValue = dotDefenderService.GetValue("SendConfigNotificaton4NA");
                 if (null != regValue)
                 {
-                    // The cast succeeds only when the stored value is a DWord; any other kind
-                    // throws and is wrapped below.
-                    if ((int)regValue == 1)
+                    if (bool.Parse(regValue as string))
                         data_.SendConfigNotificaton4NA = true;
                     else
                         data_.SendConfigNotificaton4NA = false;
