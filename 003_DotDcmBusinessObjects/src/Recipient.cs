@@ -115,10 +115,9 @@ namespace DotDcmBusinessObjects
         /// </summary>
         public Recipient()
         {
-            // Taken from the running executable's folder, so the default logo path depends on
-            // where the process was started from.
-            FileInfo fileInfo = new FileInfo(System.Reflection.Assembly.GetEntryAssembly().Location);
-            mOutputDirectory = fileInfo.DirectoryName;
+            // Taken from the program's folder (the application base: under Mono the process's
+            // main module is the runtime itself), so the default logo path depends on it.
+            mOutputDirectory = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
             address = "";
             ReportType = ReportTemplate.Full;
             // Resolves to a lib folder that sits next to the executable's folder, one level up.

@@ -1,0 +1,247 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using DotDcmBusinessObjects;
+using DotDcmBusinessObjects.Enums;
+using DotDcmDal;
+using DotDcmLib;
+using Utility = DotDcmLib.Utility;
+using dotDCMServiceCore;
+using Microsoft.Win32;
+using Xunit;
+
+namespace DotDcm.Tests
+{
+    /// <summary>
+    /// The service (008) started through its host, as mono-service starts it, against stand-ins this
+    /// fixture starts: a SQL Server stand-in with no database yet, a protection server holding 8
+    /// attack events and 3 audits, the SMTP stand-in keeping mails in a folder and an HTTP server
+    /// for the ping. Settings go to the registry first (tick 1 s, at most 5 attack-event rows with
+    /// 20% more trimmed, at most 2 audit rows).
+    /// </summary>
+    [Collection("Database")]
+    public class ServiceTests : IClassFixture<ServiceTests.Stand>
+    {
+        private sealed class Host : CMService
+        {
+            public void Begin() { OnStart(null); }
+            public void End() { OnStop(); }
+        }
+
+        public sealed class Stand : IDisposable
+        {
+            public readonly SqlStandIn Sql = new SqlStandIn();
+            public readonly string Dir = Path.Combine(Path.GetTempPath(), "svc-" + Guid.NewGuid().ToString("N"));
+            public readonly bool DatabaseWasAbsent;
+            public readonly Server Server = new Server();
+            private readonly Process smtp_;
+            private readonly Process protection_;
+            private readonly Process web_;
+            private readonly Host host_ = new Host();
+
+            public Stand()
+            {
+                try
+                {
+                    new XDisplay();
+                    string root = AppDomain.CurrentDomain.BaseDirectory;
+                    while (!File.Exists(Path.Combine(root, "dotDefenderCM.slnx")))
+                        root = Path.GetDirectoryName(root.TrimEnd('/'));
+                    Directory.CreateDirectory(Dir);
+                    StringWriter events = new StringWriter();
+                    for (int i = 1; i <= 8; i++)
+                        events.Write("{0}{{\"date\": {1}, \"reference_id\": \"ref-{2}\", \"host_name\": \"site1\", \"site_profile\": \"site1\", \"category\": \"SQL Injection\", \"client_ip\": \"10.0.0.{2}\", \"policy\": \"Deny\", \"request_method\": \"GET\", \"severity\": 3, \"dest_url\": \"/a?id={2}\", \"http_headers\": \"Host: site1\", \"text\": \"x\"}}",
+                            i == 1 ? "" : ",", Utility.DateTime2LongTimeUtc_Long(DateTime.UtcNow.AddMinutes(i - 30)), i);
+                    File.WriteAllText(Path.Combine(Dir, "events.json"), "{\"attackEvents\": [" + events + "], \"audits\": ["
+                        + "{\"eventid\": \"dotdefender_started\", \"datetime\": 1000, \"user\": \"admin\", \"eventstring\": \"dotDefender started\"},"
+                        + " {\"eventid\": \"rules_viewed\", \"datetime\": 2000, \"user\": \"admin\", \"eventstring\": \"rules viewed\"},"
+                        + " {\"eventid\": \"configuration_changed\", \"datetime\": 3000, \"user\": \"admin\", \"eventstring\": \"profile changed\"}]}");
+                    protection_ = Run("python3", string.Format("\"{0}/stubs/ProtectionServer/protection_server.py\" --port 0 --events \"{1}/events.json\"", root, Dir));
+                    string line = protection_.StandardOutput.ReadLine(); // "listening on 127.0.0.1:PORT"
+                    int protectionPort = int.Parse(line.Substring(line.LastIndexOf(':') + 1));
+                    int smtpPort = FreePort();
+                    smtp_ = Run("/usr/bin/python3", string.Format("\"{0}/stubs/Smtp/smtp_server.py\" {1} \"{2}/mails\"", root, smtpPort, Dir));
+                    smtp_.StandardOutput.ReadLine(); // "listening"
+                    int webPort = FreePort();
+                    web_ = Run("python3", string.Format("-m http.server --bind 127.0.0.1 --directory \"{0}\" {1}", Dir, webPort));
+
+                    string hklm = @"HKEY_LOCAL_MACHINE\";
+                    Registry.SetValue(hklm + Constants.DOTDEFENDER_SERVICE_REG_PATH, Constants.DOTDEFENDER_SERVICE_REG_KEY_TICKINTERVAL, 1);
+                    Registry.SetValue(hklm + Constants.DOTDEFENDER_SERVICE_REG_PATH, "MaxRows", 5);
+                    Registry.SetValue(hklm + Constants.DOTDEFENDER_SERVICE_REG_PATH, "PercentToDelete", 20);
+                    Registry.SetValue(hklm + Constants.DOTDEFENDER_SERVICE_REG_PATH, "MaxRowsAudits", 2);
+                    Registry.SetValue(hklm + Constants.DOTDEFENDER_SERVICE_REG_PATH, Constants.DOTDEFENDER_SERVICE_REG_KEY_PINGURL, "http://127.0.0.1:" + webPort + "/");
+                    Registry.SetValue(hklm + Constants.SMTPSERVER_REG_PATH, Constants.SMTPSERVER_REG_KEY_IP, "127.0.0.1");
+                    Registry.SetValue(hklm + Constants.SMTPSERVER_REG_PATH, Constants.SMTPSERVER_REG_KEY_PORT, smtpPort);
+                    Registry.SetValue(hklm + Constants.SMTPSERVER_REG_PATH, Constants.SMTPSERVER_REG_KEY_USESLL, 0);
+                    Registry.SetValue(hklm + Constants.SYSTEM_EMAIL_NOTIFICATION_REG_PATH, Constants.SYSTEM_EMAIL_NOTIFICATION_REG_KEY_FROM, "cm@localhost");
+                    Registry.SetValue(hklm + Constants.SYSTEM_EMAIL_NOTIFICATION_REG_PATH, Constants.SYSTEM_EMAIL_NOTIFICATION_REG_KEY_TO, "admin@localhost");
+                    Registry.SetValue(hklm + Constants.APPLICATION_EMAIL_NOTIFICATION_REG_PATH, Constants.APPLICATION_EMAIL_NOTIFICATION_REG_KEY_FROM, "cm@localhost");
+                    Registry.SetValue(hklm + Constants.APPLICATION_EMAIL_NOTIFICATION_REG_PATH, Constants.APPLICATION_EMAIL_NOTIFICATION_REG_KEY_TO, "ops@localhost");
+                    Registry.SetValue(hklm + Constants.APPLICATION_EMAIL_NOTIFICATION_REG_PATH, Constants.APPLICATION_EMAIL_NOTIFICATION_REG_KEY_SUBJECT, "CM notification");
+                    Registry.SetValue(hklm + Constants.APPLICATION_EMAIL_NOTIFICATION_REG_PATH, Constants.APPLICATION_EMAIL_NOTIFICATION_REG_KEY_PRIORITY, "Normal");
+                    Registry.SetValue(hklm + Constants.CM_REPORTS_REG_PATH, Constants.CM_REPORTS_KEY_REPORTSDIR, Path.Combine(Dir, "reports"));
+                    EncryptionUtil.SetStringValueEncrypted(Constants.DATABASE_REG_PATH, Constants.DATABASE_REG_KEY_CONNECTIONSTRING, Sql.ConnectionString());
+
+                    DatabaseWasAbsent = 0 == Scalar("SELECT count(*) FROM sysdatabases WHERE name = 'dotDefenderCM'");
+                    host_.Begin();
+                    Until(() => CMServiceCore.Instance.Status == ServiceCoreStatus.Running);
+
+                    Server.Name = "web1";
+                    Server.HostName = "127.0.0.1";
+                    Server.Port = protectionPort;
+                    Server.AttackEventsMaxResponseSize = 100000;
+                    CMDal.Instance.AddServer(Server);
+
+                    Account account = new Account();
+                    account.Name = "Acme";
+                    account.SchedulingTime = 1;
+                    account.LastTime = Utility.DateTime2LongTimeUtc_Long(DateTime.Now.AddHours(-2));
+                    Recipient recipient = new Recipient();
+                    recipient.Address = "acme@localhost";
+                    account.Recipients.Add(recipient);
+                    Site site = new Site();
+                    site.Name = "site1";
+                    site.Hostname = "site1";
+                    site.ServerID = Server.Id;
+                    account.Sites.Add(site);
+                    CMDal.Instance.AddAccount(account);
+                }
+                catch
+                {
+                    Dispose();
+                    throw;
+                }
+            }
+
+            private static Process Run(string file, string args)
+            {
+                ProcessStartInfo start = new ProcessStartInfo(file, args);
+                start.UseShellExecute = false;
+                start.RedirectStandardOutput = true;
+                return Process.Start(start);
+            }
+
+            private static int FreePort()
+            {
+                TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+                free.Start();
+                int port = ((IPEndPoint)free.LocalEndpoint).Port;
+                free.Stop();
+                return port;
+            }
+
+            private int Scalar(string sql)
+            {
+                using (System.Data.SqlClient.SqlConnection c = new System.Data.SqlClient.SqlConnection(Sql.ConnectionString().Replace("dotDefenderCM", "master")))
+                {
+                    c.Open();
+                    return Convert.ToInt32(new System.Data.SqlClient.SqlCommand(sql, c).ExecuteScalar());
+                }
+            }
+
+            /// <summary>Mails the SMTP stand-in kept, as text.</summary>
+            public string[] Mails()
+            {
+                string dir = Path.Combine(Dir, "mails");
+                return Directory.Exists(dir) ? Directory.GetFiles(dir, "*.eml").Select(File.ReadAllText).ToArray() : new string[0];
+            }
+
+            public void Dispose()
+            {
+                smtp_?.Kill();
+                web_?.Kill();
+                protection_?.Kill();
+                Sql.Dispose();
+                Directory.Delete(Dir, true);
+                host_.End();
+            }
+        }
+
+        private readonly Stand stand_;
+
+        public ServiceTests(Stand stand)
+        {
+            stand_ = stand;
+        }
+
+        /// <summary>Waits up to a minute for the service's ticks to make the condition true.</summary>
+        private static void Until(Func<bool> condition)
+        {
+            for (int i = 0; i < 600 && !condition(); i++)
+                Thread.Sleep(100);
+            Assert.True(condition());
+        }
+
+        private static long Count(string sql)
+        {
+            return Convert.ToInt64(CMDal.Instance.ExecuteSqlDataTable(sql).Rows[0][0]);
+        }
+
+        [Fact]
+        public void StartCreatesTheAbsentDatabase()
+        {
+            Assert.True(stand_.DatabaseWasAbsent);
+            Assert.True(CMDal.Instance.Initialized);
+            Assert.Equal(Enum.GetValues(typeof(DcmAuditType)).Length, Count("select count(*) from AuditEvents"));
+        }
+
+        [Fact]
+        public void TickStoresTheServersStatus()
+        {
+            Until(() => CMDal.Instance.GetServer(stand_.Server.Id).Status == ServerStatus.running);
+            Server stored = CMDal.Instance.GetServer(stand_.Server.Id);
+            Assert.Equal("4.0", stored.DotDefenderVersion);
+            Assert.Equal(DspIDType.Protection, stored.DspID);
+        }
+
+        [Fact]
+        public void TickStoresTheServersAudits()
+        {
+            Until(() => CMDal.Instance.GetServer(stand_.Server.Id).LastAuditQuery == 3000);
+            Assert.Equal(1, Count("select count(*) from AuditParams where [key] = 'eventid' and [value] = 'configuration_changed'"));
+            Assert.Equal(1, Count("select count(*) from AuditHistory where user_name = 'admin' and date = 3000"));
+        }
+
+        [Fact]
+        public void TickStoresTheAttackEvents()
+        {
+            Until(() => "ref-8" == CMDal.Instance.GetServer(stand_.Server.Id).LastAttackEventsReferenceID);
+            Assert.Equal(1, Count("select count(*) from AttackEvents where reference_id = 'ref-8'"));
+        }
+
+        [Fact]
+        public void StatusChangeMailsTheTaskNotification()
+        {
+            Until(() => stand_.Mails().Any(m => m.Contains("dotDefender status has been changed.")));
+            string mail = stand_.Mails().First(m => m.Contains("dotDefender status has been changed."));
+            Assert.Contains("Subject: CM notification", mail);
+            Assert.Contains("Current Status: running", mail);
+        }
+
+        [Fact]
+        public void DueAccountGetsThePdfReportMail()
+        {
+            Until(() => stand_.Mails().Any(m => m.Contains("acme@localhost") && m.Contains("AttackReport.pdf")));
+            string mail = stand_.Mails().First(m => m.Contains("acme@localhost") && m.Contains("AttackReport.pdf"));
+            Assert.Contains("JVBERi0", mail); // base64 of "%PDF-"
+        }
+
+        [Fact]
+        public void RowLimitsTrimTheOldestAttackEventsAndAudits()
+        {
+            // 8 stored past a limit of 5: the 3 over it and 20% of 5 go, the newest 4 stay.
+            Until(() => Count("select count(*) from AttackEvents") == 4);
+            Assert.Equal(0, Count("select count(*) from AttackEvents where reference_id = 'ref-4'"));
+            Assert.Equal(1, Count("select count(*) from AttackEvents where reference_id = 'ref-5'"));
+            // 3 audits past a limit of 2 (10% of 2 is none): the oldest goes with its parameters.
+            Until(() => Count("select count(*) from AuditHistory") == 2);
+            Assert.Equal(0, Count("select count(*) from AuditHistory where date = 1000"));
+            Assert.Equal(4, Count("select count(*) from AuditParams"));
+        }
+    }
+}
