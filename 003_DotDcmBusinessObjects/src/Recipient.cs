@@ -115,8 +115,8 @@ namespace DotDcmBusinessObjects
         /// </summary>
         public Recipient()
         {
-            // Taken from the program's folder (the application base: under Mono the process's
-            // main module is the runtime itself), so the default logo path depends on it.
+            // Taken from the program's folder (the application base), so the default logo path
+            // depends on where the program is installed.
             mOutputDirectory = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
             address = "";
             ReportType = ReportTemplate.Full;
