@@ -339,8 +339,8 @@ namespace SqlServerStandIn
             s = Regex.Replace(s, @"\bSCOPE_IDENTITY\s*\(\s*\)", "last_insert_rowid()", I);
             s = Regex.Replace(s, @"\b(\d+)(and|or)\b", "$1 $2", I);
 
-            // TOP n / TOP(n) becomes LIMIT n at the end of the same SELECT
-            for (m = Regex.Match(s, @"\bTOP\s*\(?\s*(\d+)\s*\)?", I); m.Success; m = Regex.Match(s, @"\bTOP\s*\(?\s*(\d+)\s*\)?", I))
+            // TOP n / TOP(n) / TOP(@p) becomes LIMIT n (or @p) at the end of the same SELECT
+            for (m = Regex.Match(s, @"\bTOP\s*\(?\s*(\d+|@\w+)\s*\)?", I); m.Success; m = Regex.Match(s, @"\bTOP\s*\(?\s*(\d+|@\w+)\s*\)?", I))
             {
                 s = s.Remove(m.Index, m.Length);
                 int end = m.Index, depth = 0;

@@ -47,7 +47,7 @@ namespace DotDcm.Tests
             {
                 try
                 {
-                    new XDisplay();
+                    new XDisplay(); // the PDF report's charts are Windows Forms controls
                     string root = AppDomain.CurrentDomain.BaseDirectory;
                     while (!File.Exists(Path.Combine(root, "dotDefenderCM.slnx")))
                         root = Path.GetDirectoryName(root.TrimEnd('/'));
