@@ -1,0 +1,505 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml;
+using DotDcmBusinessObjects;
+using DotDcmBusinessObjects.Enums;
+using DotDcmComm;
+using DotDcmDal;
+using DotDcmLib;
+using Infragistics.Win.UltraWinGrid;
+using Xunit;
+
+namespace DotDcm.Tests
+{
+    /// <summary>
+    /// The console's jobs on servers from its own controls (explorer bar, context menu, grid) in the
+    /// main window behind the checks, with the dialogs they open answered by the test, against the
+    /// SQL Server stand-in and stubs/ProtectionServer instances (admin/secret) the tests start.
+    /// </summary>
+    [Collection("Database")]
+    public class ServerJobsTests : IClassFixture<XDisplay>
+    {
+        private readonly SqlStandIn sql_;
+
+        public ServerJobsTests(SqlStandIn sql)
+        {
+            sql_ = sql;
+            // Mono's open-file dialog starts on the desktop folder and complains when it is absent.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
+            CMDal dal = CMDal.Instance;
+            dal.Init(sql_.ConnectionString());
+            if (!dal.Initialized)
+            {
+                dal.CreateDatabase();
+                dal.Init(sql_.ConnectionString());
+            }
+            // What the settings wizard stores: the database and the application notification addresses.
+            SqlConnectionStringBuilder b = new SqlConnectionStringBuilder(sql_.ConnectionString());
+            dotDefenderCM.Helper.Instance.SetConenctionString(b.DataSource, b.UserID, b.Password, dotDefenderCM.DatabaseAuthenticationType.SqlServer);
+            RegUtil.SetStringValue(Constants.APPLICATION_EMAIL_NOTIFICATION_REG_PATH, Constants.APPLICATION_EMAIL_NOTIFICATION_REG_KEY_TO, "admin@cm.test");
+            RegUtil.SetStringValue(Constants.APPLICATION_EMAIL_NOTIFICATION_REG_PATH, Constants.APPLICATION_EMAIL_NOTIFICATION_REG_KEY_FROM, "cm@cm.test");
+            RegUtil.SetStringValue(Constants.APPLICATION_EMAIL_NOTIFICATION_REG_PATH, Constants.APPLICATION_EMAIL_NOTIFICATION_REG_KEY_SUBJECT, "dotDefender CM");
+        }
+
+        /// <summary>FormMain whose OnLoad skips the licence check and runs what follows it.</summary>
+        private sealed class Console : dotDefenderCM.FormMain
+        {
+            protected override void OnLoad(EventArgs e)
+            {
+                Call("SetStatusBar");
+                dotDefenderCM.Helper.Instance.InitDB();
+                Call("SetStatusBar");
+                Call("RenderServers");
+                Call("RenderLastAttacks");
+                Call("RenderLicenses");
+            }
+
+            private void Call(string method)
+            {
+                typeof(dotDefenderCM.FormMain).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this, null);
+            }
+
+            public T Field<T>(string name)
+            {
+                return (T)typeof(dotDefenderCM.FormMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this);
+            }
+
+            public UltraGrid Grid { get { return Field<UltraGrid>("gridServers"); } }
+
+            /// <summary>Clicks an item of the explorer bar.</summary>
+            public void Item(string text)
+            {
+                Field<Control>("explorerMainNavigator").Controls.OfType<Button>().Single(c => c.Text == text).PerformClick();
+            }
+
+            public void Select(params Server[] servers)
+            {
+                foreach (UltraGridRow r in Grid.Rows)
+                    r.Selected = servers.Any(s => s.Id == (int)r.Cells["Server ID"].Value);
+            }
+
+            public List<string> Names()
+            {
+                return Grid.Rows.Select(r => (string)r.Cells["Server Name"].Value).ToList();
+            }
+        }
+
+        /// <summary>A protection-server stand-in with user admin, password secret.</summary>
+        private sealed class ProtectionServer : IDisposable
+        {
+            private readonly Process process_;
+            private readonly string dir_;
+            public readonly int Port;
+
+            public ProtectionServer()
+            {
+                dir_ = Path.Combine(Path.GetTempPath(), "ps-" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(dir_);
+                string root = AppDomain.CurrentDomain.BaseDirectory;
+                while (!File.Exists(Path.Combine(root, "stubs/ProtectionServer/protection_server.py")))
+                    root = Path.GetDirectoryName(root.TrimEnd('/'));
+                ProcessStartInfo psi = new ProcessStartInfo("python3", string.Format("\"{0}/stubs/ProtectionServer/protection_server.py\" --port 0 --user admin --password secret --state-dir \"{1}\"", root, dir_));
+                psi.UseShellExecute = false;
+                psi.RedirectStandardOutput = true;
+                process_ = Process.Start(psi);
+                string line = process_.StandardOutput.ReadLine(); // "listening on 127.0.0.1:PORT"
+                Port = int.Parse(line.Substring(line.LastIndexOf(':') + 1));
+            }
+
+            public XmlDocument Status()
+            {
+                Communicator c = new Communicator("127.0.0.1", Port, Transport.TransportProtocol.Http);
+                c.SetCredentional("admin", "secret", null);
+                return (XmlDocument)c.GetStatus();
+            }
+
+            public void Dispose()
+            {
+                process_.Kill();
+                process_.WaitForExit();
+                Directory.Delete(dir_, true);
+            }
+        }
+
+        /// <summary>
+        /// Runs a handler that opens modal dialogs; a timer on the same thread hands the dialog on
+        /// top to the next answer until it returns true (an answer for another dialog, or one
+        /// still waiting, returns false). Each answer moves on to a dialog other than the one
+        /// answered before. After 30 seconds the dialogs left open are closed.
+        /// </summary>
+        private static void Answering(Action handler, params Func<Form, bool>[] answers)
+        {
+            int next = 0;
+            Form answered = null;
+            DateTime deadline = DateTime.UtcNow.AddSeconds(30);
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                if (null != top && DateTime.UtcNow > deadline)
+                    top.Close();
+                else if (null != top && top != answered && next < answers.Length && answers[next](top))
+                {
+                    answered = top;
+                    next++;
+                }
+            };
+            timer.Start();
+            try
+            {
+                handler();
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+            Assert.Equal(answers.Length, next);
+        }
+
+        private static IEnumerable<Control> All(Control c)
+        {
+            foreach (Control k in c.Controls)
+            {
+                yield return k;
+                foreach (Control d in All(k))
+                    yield return d;
+            }
+        }
+
+        /// <summary>Presses a button of the dialog once the current message is handled.</summary>
+        private static bool Press(Form f, string text)
+        {
+            Button b = All(f).OfType<Button>().First(c => c.Text.Replace("&", "") == text);
+            f.BeginInvoke((MethodInvoker)b.PerformClick);
+            return true;
+        }
+
+        private static string Text(Form f, string name)
+        {
+            return All(f).Single(c => c.Name == name).Text;
+        }
+
+        private static bool Enabled(Form f, string name)
+        {
+            return All(f).Single(c => c.Name == name).Enabled;
+        }
+
+        /// <summary>Fills the server form (name, host, credentials) and presses a button.</summary>
+        private static Func<Form, bool> Fill(string name, string host, string password, string button)
+        {
+            return f =>
+            {
+                dotDefenderCM.FormServer fs = f as dotDefenderCM.FormServer;
+                if (null == fs)
+                    return false;
+                fs.ServerName = name;
+                fs.Hostname = host;
+                fs.UserName = "admin";
+                fs.Password = password;
+                return Press(f, button);
+            };
+        }
+
+        /// <summary>Answers a message box with a button, keeping its text.</summary>
+        private static Func<Form, bool> Message(List<string> texts, string button)
+        {
+            return f =>
+            {
+                if (!f.GetType().FullName.Contains("MessageBox"))
+                    return false;
+                texts.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f)); // Mono's message box
+                return Press(f, button);
+            };
+        }
+
+        /// <summary>Chooses a file in the licence file dialog (Mono's own open-file dialog).</summary>
+        private static Func<Form, bool> Choose(string path)
+        {
+            return f =>
+            {
+                if (f.Text != "Choose license file")
+                    return false;
+                All(f).OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = path;
+                return Press(f, "Open");
+            };
+        }
+
+        private static string Unique(string prefix)
+        {
+            return prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
+        }
+
+        private static Server Stored(string name)
+        {
+            return CMDal.Instance.GetServers().SingleOrDefault(s => s.Name == name);
+        }
+
+        private static Server Store(string host, int port = 80)
+        {
+            Server s = new Server();
+            s.Name = Unique("srv-");
+            s.HostName = host;
+            s.Port = port;
+            s.DotDefenderUserName = "admin";
+            s.DotDefenderPassword = "secret";
+            s.ServerType = ServerType.DotDefender;
+            CMDal.Instance.AddServer(s);
+            return Stored(s.Name);
+        }
+
+        private static Console Open()
+        {
+            Console form = new Console();
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        [Fact]
+        public void AddStoresTheServerWithItsTasksAndHostName()
+        {
+            string name = Unique("add-");
+            string host = Unique("web") + ".test";
+            using (Console form = Open())
+            {
+                Answering(() => form.Item("Add"), Fill(name, host, "secret", "OK"));
+
+                Server s = Stored(name);
+                Assert.Equal(host, s.HostName);
+                Assert.Equal(80, s.Port);
+                Assert.Equal("admin", s.DotDefenderUserName);
+                Assert.Equal(ServerType.DotDefender, s.ServerType);
+                Assert.Equal(new[] { TaskType.ConfigurationChanges, TaskType.Status, TaskType.AttackEvent }.OrderBy(t => t), s.Tasks.Keys.OrderBy(t => t));
+                Assert.All(s.Tasks.Values, t => Assert.NotEqual(0, t.Id));
+                Assert.Contains(name, form.Names());
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void ServerFormWithAnEmptyNameIsRefused()
+        {
+            string host = Unique("web") + ".test";
+            List<string> messages = new List<string>();
+            using (Console form = Open())
+            {
+                int before = CMDal.Instance.GetServers().Count;
+                Answering(() => form.Item("Add"), Fill("", host, "secret", "OK"), Message(messages, "OK"), f => Press(f, "Cancel"));
+
+                Assert.Contains("Server name is undefined", messages.Single());
+                Assert.Equal(before, CMDal.Instance.GetServers().Count);
+                Assert.DoesNotContain(CMDal.Instance.GetServers(), s => s.HostName == host);
+                form.Close();
+            }
+        }
+        [Fact]
+        public void EditStoresTheChangedHostPortAndDescription()
+        {
+            Server s = Store(Unique("web") + ".test");
+            string host = Unique("moved") + ".test";
+            using (Console form = Open())
+            {
+                form.Select(s);
+                Answering(() => form.Item("Edit"), f =>
+                {
+                    dotDefenderCM.FormServer fs = (dotDefenderCM.FormServer)f;
+                    Assert.Equal(s.HostName, fs.Hostname);
+                    fs.Hostname = host + ":8080";
+                    fs.Description = "moved";
+                    return Press(f, "OK");
+                });
+
+                Server e = CMDal.Instance.GetServer(s.Id);
+                Assert.Equal(host, e.HostName);
+                Assert.Equal(8080, e.Port);
+                Assert.Equal("moved", e.Description);
+                Assert.Equal(s.Name, e.Name);
+                // The edit refreshes the server's row from a worker after about 3 seconds.
+                UltraGridRow row = form.Grid.Rows.Single(r => (int)r.Cells["Server ID"].Value == s.Id);
+                for (int i = 0; i < 100 && host != (string)row.Cells["Hostname/IP"].Value; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(100);
+                }
+                Assert.Equal(host, row.Cells["Hostname/IP"].Value);
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void DeleteRemovesTheSelectedServersAndAddingOneAgainRestoresIt()
+        {
+            Server one = Store(Unique("web") + ".test");
+            Server two = Store(Unique("web") + ".test");
+            List<string> messages = new List<string>();
+            using (Console form = Open())
+            {
+                form.Select(one, two);
+                ToolStripItem delete = form.Field<ContextMenuStrip>("contextMenuStrip").Items.Cast<ToolStripItem>().Single(i => i.Text == "&Delete");
+                Answering(delete.PerformClick, Message(messages, "Yes"));
+
+                Assert.Equal(dotDefenderCM.Strings.AreYouSureYouWantRemoveTheServerFromTheList, messages.Single());
+                Assert.DoesNotContain(CMDal.Instance.GetServers(), s => s.Id == one.Id || s.Id == two.Id);
+                Assert.DoesNotContain(one.Name, form.Names());
+                Assert.DoesNotContain(two.Name, form.Names());
+
+                string name = Unique("again-");
+                Answering(() => form.Item("Add"), Fill(name, one.HostName, "secret", "OK"));
+                Server again = Stored(name);
+                Assert.Equal(one.Id, again.Id);
+                Assert.Equal(one.HostName, again.HostName);
+                Assert.Contains(name, form.Names());
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void DetailsShowTheSelectedServersWithPreviousAndNext()
+        {
+            Server one = Store(Unique("web") + ".test");
+            Server two = Store(Unique("web") + ".test");
+            List<string> shown = new List<string>();
+            using (Console form = Open())
+            {
+                form.Select(one, two);
+                string[] order = form.Grid.Selected.Rows.Select(r => (string)r.Cells["Server Name"].Value).ToArray();
+                Assert.Equal(new[] { one.Name, two.Name }.OrderBy(n => n), order.OrderBy(n => n));
+                Answering(() => form.Item("Details"), f =>
+                {
+                    Func<string> shows = () => Text(f, "textBoxName") + (Enabled(f, "buttonPrevious") ? " <" : "") + (Enabled(f, "buttonNext") ? " >" : "");
+                    shown.Add(shows());
+                    Press(f, "Next");
+                    f.BeginInvoke((MethodInvoker)delegate { shown.Add(shows()); });
+                    Press(f, "Previous");
+                    f.BeginInvoke((MethodInvoker)delegate { shown.Add(shows()); });
+                    return Press(f, "OK");
+                });
+                form.Close();
+                Assert.Equal(new[] { order[0] + " >", order[1] + " <", order[0] + " >" }, shown);
+            }
+        }
+        [Fact]
+        public void TestConnectionSucceedsAndTellsOfWrongCredentials()
+        {
+            List<string> results = new List<string>();
+            Func<Form, bool> result = f =>
+            {
+                string text = f is dotDefenderCM.FormConnectionTest ? Text(f, "statusTextBox") : "";
+                // The test ends with an empty line after the success line or after the failure
+                // text, which ends with a line break of its own.
+                if (!text.EndsWith("suceeded" + Environment.NewLine) && !text.EndsWith(Environment.NewLine + Environment.NewLine))
+                    return false;
+                results.Add(text);
+                return Press(f, "Close");
+            };
+            using (ProtectionServer ps = new ProtectionServer())
+            using (Console form = Open())
+            {
+                string host = "127.0.0.1:" + ps.Port;
+                Answering(() => form.Item("Add"),
+                    Fill(Unique("test-"), host, "secret", "Test Connection"), result,
+                    Fill(Unique("test-"), host, "wrong", "Test Connection"), result,
+                    f => Press(f, "Cancel"));
+                form.Close();
+            }
+            Assert.Contains("Connection to the remote server suceeded", results[0]);
+            Assert.Contains("(401)", results[1]);
+            Assert.Contains("Please make sure the username and password you have entered are correct.", results[1]);
+        }
+        [Fact]
+        public void SetLicenseSendsTheCheckedLicenceToTheSelectedServer()
+        {
+            string licence = Path.Combine(Path.GetTempPath(), Unique("licence-") + ".txt");
+            File.WriteAllText(licence, "Name: Tester\r\nExpires: 01-Dec-2999\r\nKey: a-b-c-d-e\r\n");
+            List<string> messages = new List<string>();
+            using (ProtectionServer ps = new ProtectionServer())
+            {
+                Server s = Store("127.0.0.1", ps.Port);
+                // The version as the service's status check stores it: Set License needs 3.84 or above.
+                s.DotDefenderVersion = ps.Status().SelectSingleNode("status/dotdefender_version/@val").Value;
+                CMDal.Instance.UpdateServerStatuses(s);
+                using (Console form = Open())
+                {
+                    form.Select(s);
+                    Answering(() => form.Item("Set License"), Choose(licence), Message(messages, "OK"));
+                    form.Close();
+                }
+                Assert.Equal(s.Name + ": Set license succeded.\n", messages.Single());
+                XmlDocument status = ps.Status();
+                Assert.Equal("Registered", status.SelectSingleNode("status/dD_License/@val").Value);
+                Assert.Equal(((long)(new DateTime(2999, 12, 1) - new DateTime(1970, 1, 1)).TotalSeconds).ToString(), status.SelectSingleNode("status/dotDefenderExpire/@val").Value);
+            }
+            File.Delete(licence);
+        }
+        [Fact]
+        public void MonitoringTasksSetFromTheServerFormAreStored()
+        {
+            string name = Unique("monitor-");
+            using (Console form = Open())
+            {
+                Answering(() => form.Item("Add"), Fill(name, Unique("web") + ".test", "secret", "Monitoring Tasks"), f =>
+                {
+                    TableLayoutPanel table = All(f).OfType<TableLayoutPanel>().Single();
+                    Func<int, int, Control> cell = (column, row) => table.Controls[row * table.ColumnCount + column]; // added row by row
+                    // Rows 1-3: configuration changes, server status, attack events; columns:
+                    // task, enabled, every, notify, default, notify to, from.
+                    ((CheckBox)cell(1, 1)).Checked = false;
+                    ((NumericUpDown)cell(2, 2)).Value = 5;
+                    ((CheckBox)cell(3, 3)).Checked = true;
+                    ((CheckBox)cell(4, 3)).Checked = false;
+                    cell(5, 3).Text = "sec@web.test;ops@web.test";
+                    cell(6, 3).Text = "cm@web.test";
+                    return Press(f, "OK");
+                }, f => Press(f, "OK"));
+
+                Server s = Stored(name);
+                Assert.False(s.Tasks[TaskType.ConfigurationChanges].Enabled);
+                Assert.Equal(5, s.Tasks[TaskType.Status].SchedlueEvery);
+                Task attacks = s.Tasks[TaskType.AttackEvent];
+                Assert.True(attacks.Enabled);
+                Assert.True(attacks.NotificationEnabled);
+                Assert.Equal("sec@web.test;ops@web.test", attacks.Notification.To);
+                Assert.Equal("cm@web.test", attacks.Notification.From);
+                Assert.Equal(DefaultNotificationUsages.Status | DefaultNotificationUsages.Configuration, s.DefaultNotificationUsages);
+                form.Close();
+            }
+        }
+        [Fact]
+        public void SetLicenseRefusesAnExpiredLicenceSeveralServersAndVersionsBelow384()
+        {
+            string licence = Path.Combine(Path.GetTempPath(), Unique("licence-") + ".txt");
+            File.WriteAllText(licence, "Name: Tester\nExpires: 01-Jan-2001\nKey: a-b-c-d-e\n");
+            List<string> messages = new List<string>();
+            using (ProtectionServer ps = new ProtectionServer())
+            {
+                Server current = Store("127.0.0.1", ps.Port);
+                current.DotDefenderVersion = "3-84";
+                CMDal.Instance.UpdateServerStatuses(current);
+                Server old = Store("127.0.0.1", ps.Port);
+                old.DotDefenderVersion = "3.83";
+                CMDal.Instance.UpdateServerStatuses(old);
+                using (Console form = Open())
+                {
+                    form.Select(current);
+                    Answering(() => form.Item("Set License"), Choose(licence), Message(messages, "OK"));
+                    form.Select(current, old);
+                    Answering(() => form.Item("Set License"), Message(messages, "OK"));
+                    form.Select(old);
+                    Answering(() => form.Item("Set License"), Message(messages, "OK"));
+                    form.Close();
+                }
+                Assert.Equal(new[] { "Set license failed, License has expired.", "Please select just one server for setting a license",
+                    "\"Set License\" feature is supported by version 3.84 and above." }, messages);
+                Assert.Equal("Unregistered", ps.Status().SelectSingleNode("status/dD_License/@val").Value);
+            }
+            File.Delete(licence);
+        }
+    }
+}
