@@ -1,0 +1,451 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DotDcmBusinessObjects;
+using DotDcmDal;
+using DotDcmLib;
+using Microsoft.Win32;
+using NPOI.HSSF.UserModel;
+using Xunit;
+
+namespace DotDcm.Tests
+{
+    /// <summary>
+    /// The console's jobs on its own setup (settings wizard, licence import, licence report) from the
+    /// main window behind the checks or from the forms themselves, against the SQL Server stand-in
+    /// and the SMTP stand-in (stubs/Smtp) the tests start; a timer answers the dialogs in turn. The
+    /// registry is machine-wide under Mono: what a test changes there it puts back.
+    /// </summary>
+    [Collection("Database")]
+    public class SetupJobsTests : IClassFixture<XDisplay>
+    {
+        private readonly SqlStandIn sql_;
+
+        public SetupJobsTests(SqlStandIn sql)
+        {
+            sql_ = sql;
+            // Mono's file dialogs start on the desktop folder and complain when it is absent.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
+            CMDal dal = CMDal.Instance;
+            dal.Init(sql_.ConnectionString());
+            if (!dal.Initialized)
+            {
+                dal.CreateDatabase();
+                dal.Init(sql_.ConnectionString());
+            }
+        }
+
+        /// <summary>FormMain whose OnLoad skips the licence check and only opens the database.</summary>
+        private sealed class FormMainBehindChecks : dotDefenderCM.FormMain
+        {
+            protected override void OnLoad(EventArgs e)
+            {
+                dotDefenderCM.Helper.Instance.InitDB();
+            }
+        }
+
+        /// <summary>Registry values a test changes, put back when it ends.</summary>
+        private sealed class SavedSettings : IDisposable
+        {
+            private readonly List<Action> restore_ = new List<Action>();
+
+            public SavedSettings Plain(string path, params string[] names)
+            {
+                foreach (string name in names)
+                {
+                    object value = Registry.GetValue(@"HKEY_LOCAL_MACHINE\" + path, name, null);
+                    restore_.Add(() =>
+                    {
+                        using (RegistryKey key = Registry.LocalMachine.CreateSubKey(path))
+                        {
+                            if (value == null)
+                                key.DeleteValue(name, false);
+                            else
+                                key.SetValue(name, value);
+                        }
+                    });
+                }
+                return this;
+            }
+
+            public SavedSettings Encrypted(string path, params string[] names)
+            {
+                foreach (string name in names)
+                {
+                    string value = RegUtil.GetStringValueDecrypted(path, name);
+                    restore_.Add(() => RegUtil.SetStringValueEncrypted(path, name, value ?? ""));
+                }
+                return this;
+            }
+
+            public void Dispose()
+            {
+                restore_.ForEach(a => a());
+            }
+        }
+
+        /// <summary>A dialog step: when the dialog on top matches, the action is run on it once.</summary>
+        private sealed class Step
+        {
+            public Func<Form, bool> Match;
+            public Action<Form> Act;
+        }
+
+        private static Step On<T>(Action<T> act, Func<T, bool> when = null) where T : Form
+        {
+            return new Step { Match = f => f is T && (when == null || when((T)f)), Act = f => act((T)f) };
+        }
+
+        /// <summary>Answers Mono's message box with a button, keeping its text.</summary>
+        private static Step Answer(List<string> messages, string button)
+        {
+            return new Step
+            {
+                Match = f => f.GetType().FullName == "System.Windows.Forms.MessageBox+MessageBoxForm",
+                Act = f =>
+                {
+                    messages.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
+                    Press(f, button);
+                }
+            };
+        }
+
+        /// <summary>Types a file name into Mono's open or save dialog and presses its button.</summary>
+        private static Step Choose(string path, string button)
+        {
+            return new Step
+            {
+                Match = f => f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm",
+                Act = f =>
+                {
+                    All(f).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                    Press(f, button);
+                }
+            };
+        }
+
+        /// <summary>
+        /// Runs what opens the dialogs; a timer on the UI thread hands the modal dialog on top to the
+        /// next step once it matches, the step running from the dialog's own message queue (a message
+        /// box of a worker thread included). Fails when a step throws or the steps are not done within
+        /// a minute (the dialogs left are then cancelled).
+        /// </summary>
+        private static void Run(Action open, params Step[] steps)
+        {
+            Queue<Step> queue = new Queue<Step>(steps);
+            Exception failure = null;
+            DateTime deadline = DateTime.Now.AddMinutes(1);
+            using (Timer timer = new Timer())
+            {
+                timer.Interval = 100;
+                timer.Tick += delegate
+                {
+                    Form top;
+                    try
+                    {
+                        top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        return; // a worker thread's message box came or went meanwhile
+                    }
+                    if (top == null)
+                        return;
+                    if (failure != null || DateTime.Now > deadline)
+                    {
+                        failure = failure ?? new TimeoutException("steps left: " + queue.Count + ", on top: " + top.Text);
+                        top.BeginInvoke((MethodInvoker)delegate { top.DialogResult = DialogResult.Cancel; });
+                    }
+                    else if (queue.Count > 0 && queue.Peek().Match(top))
+                    {
+                        Step step = queue.Dequeue();
+                        top.BeginInvoke((MethodInvoker)delegate
+                        {
+                            try
+                            {
+                                step.Act(top);
+                            }
+                            catch (Exception ex)
+                            {
+                                failure = ex;
+                            }
+                        });
+                    }
+                };
+                timer.Start();
+                open();
+            }
+            if (failure != null)
+                throw new Exception("dialog step failed", failure);
+            Assert.Empty(queue);
+        }
+
+        /// <summary>Opens the main window behind the checks and clicks an item of a group of its explorer bar.</summary>
+        private static void RunItem(string group, string item, params Step[] steps)
+        {
+            using (FormMainBehindChecks main = new FormMainBehindChecks())
+            {
+                main.Show();
+                List<Button> bar = Field<Control>(main, "explorerMainNavigator").Controls.OfType<Button>().ToList();
+                bar.Single(b => b.Text == group).PerformClick();
+                Run(bar.Single(b => b.Text == item).PerformClick, steps);
+                main.Close();
+            }
+        }
+
+        private static T Field<T>(object o, string name)
+        {
+            Type type = o.GetType();
+            while (type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance) == null)
+                type = type.BaseType;
+            return (T)type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        }
+
+        private static IEnumerable<Control> All(Control c)
+        {
+            foreach (Control k in c.Controls)
+            {
+                yield return k;
+                foreach (Control d in All(k))
+                    yield return d;
+            }
+        }
+
+        private static void Press(Form f, string text)
+        {
+            All(f).OfType<Button>().First(b => b.Text.Replace("&", "") == text).PerformClick();
+        }
+
+        private static string TempDir()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "setup-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        [Fact]
+        public void SettingsWizardSavesTheSettingsAndReopensTheDatabase()
+        {
+            string host = new System.Data.SqlClient.SqlConnectionStringBuilder(sql_.ConnectionString()).DataSource;
+            List<string> messages = new List<string>();
+            using (new SavedSettings()
+                .Plain(Constants.SMTPSERVER_REG_PATH, Constants.SMTPSERVER_REG_KEY_IP, Constants.SMTPSERVER_REG_KEY_PORT, Constants.SMTPSERVER_REG_KEY_USESLL)
+                .Plain(Constants.SYSTEM_EMAIL_NOTIFICATION_REG_PATH, Constants.SYSTEM_EMAIL_NOTIFICATION_REG_KEY_TO, Constants.SYSTEM_EMAIL_NOTIFICATION_REG_KEY_FROM)
+                .Plain(Constants.APPLICATION_EMAIL_NOTIFICATION_REG_PATH, Constants.APPLICATION_EMAIL_NOTIFICATION_REG_KEY_TO, Constants.APPLICATION_EMAIL_NOTIFICATION_REG_KEY_FROM,
+                    Constants.APPLICATION_EMAIL_NOTIFICATION_REG_KEY_SUBJECT, Constants.APPLICATION_EMAIL_NOTIFICATION_REG_KEY_PRIORITY)
+                .Encrypted(Constants.SMTPSERVER_REG_PATH, Constants.SMTPSERVER_REG_KEY_USER, Constants.SMTPSERVER_REG_KEY_PASSWORD)
+                .Encrypted(Constants.DATABASE_REG_PATH, Constants.DATABASE_REG_KEY_CONNECTIONSTRING))
+            {
+                // the console starts with a password the SQL Server refuses
+                dotDefenderCM.Helper.Instance.SetConenctionString(host, SqlStandIn.Login, "wrong", dotDefenderCM.DatabaseAuthenticationType.SqlServer);
+
+                RunItem("Tools", "Settings Wizard",
+                    On<dotDefenderCM.FormOptionsWizardPageWelcome>(p => Press(p, "Next >")),
+                    On<dotDefenderCM.FormOptionsWizardPageSystemEmail>(p =>
+                    {
+                        Assert.False(CMDal.Instance.Initialized);
+                        p.To = "admin@wizard.test";
+                        p.From = "cm@wizard.test";
+                        Press(p, "Next >");
+                    }),
+                    On<dotDefenderCM.FormOptionsWizardPageApplicationMail>(p =>
+                    {
+                        p.To = "ops@wizard.test;dev@wizard.test";
+                        p.From = "cm@wizard.test";
+                        p.Subject = "Wizard notification";
+                        p.Priority = "High";
+                        Press(p, "Next >");
+                    }),
+                    On<dotDefenderCM.FormOptionsWizardPageSmtp>(p =>
+                    {
+                        p.HostName = "127.0.0.1";
+                        p.Port = 2525;
+                        p.UseSsl = false;
+                        p.Authentication = true;
+                        p.UserName = "mailer";
+                        p.UserPassword = "mail-secret";
+                        Press(p, "Next >");
+                    }),
+                    On<dotDefenderCM.FormOptionsWizardPageSqlServer>(p =>
+                    {
+                        p.DatabaseServerName = host;
+                        p.DatabaseAuthentication = 1;
+                        p.DatabaseLogin = SqlStandIn.Login;
+                        p.DatabasePassword = SqlStandIn.Password;
+                        Press(p, "Next >");
+                    }),
+                    On<dotDefenderCM.FormOptionsWizardPageFinish>(p => Press(p, "Apply")),
+                    Answer(messages, "OK")); // from the wait dialog: no service manager under Mono
+
+                Assert.Equal(new[] { dotDefenderCM.Strings.ServiceIsNotInstalled }, messages);
+                Assert.Equal("127.0.0.1", RegUtil.GetStringValue(Constants.SMTPSERVER_REG_PATH, Constants.SMTPSERVER_REG_KEY_IP));
+                Assert.Equal(2525, RegUtil.GetIntValue(Constants.SMTPSERVER_REG_PATH, Constants.SMTPSERVER_REG_KEY_PORT));
+                Assert.Equal(0, RegUtil.GetIntValue(Constants.SMTPSERVER_REG_PATH, Constants.SMTPSERVER_REG_KEY_USESLL));
+                Assert.Equal("mailer", RegUtil.GetStringValueDecrypted(Constants.SMTPSERVER_REG_PATH, Constants.SMTPSERVER_REG_KEY_USER));
+                Assert.Equal("mail-secret", RegUtil.GetStringValueDecrypted(Constants.SMTPSERVER_REG_PATH, Constants.SMTPSERVER_REG_KEY_PASSWORD));
+                Assert.Equal("admin@wizard.test", RegUtil.GetStringValue(Constants.SYSTEM_EMAIL_NOTIFICATION_REG_PATH, Constants.SYSTEM_EMAIL_NOTIFICATION_REG_KEY_TO));
+                Assert.Equal("ops@wizard.test;dev@wizard.test", RegUtil.GetStringValue(Constants.APPLICATION_EMAIL_NOTIFICATION_REG_PATH, Constants.APPLICATION_EMAIL_NOTIFICATION_REG_KEY_TO));
+                Assert.Equal("Wizard notification", RegUtil.GetStringValue(Constants.APPLICATION_EMAIL_NOTIFICATION_REG_PATH, Constants.APPLICATION_EMAIL_NOTIFICATION_REG_KEY_SUBJECT));
+                Assert.Equal("High", RegUtil.GetStringValue(Constants.APPLICATION_EMAIL_NOTIFICATION_REG_PATH, Constants.APPLICATION_EMAIL_NOTIFICATION_REG_KEY_PRIORITY));
+                Assert.Equal(sql_.ConnectionString(), RegUtil.GetStringValueDecrypted(Constants.DATABASE_REG_PATH, Constants.DATABASE_REG_KEY_CONNECTIONSTRING));
+                Assert.Equal(sql_.ConnectionString(), dotDefenderCM.Helper.Instance.GetConnectionString());
+                Assert.True(dotDefenderCM.Helper.Instance.Dal.Initialized);
+            }
+        }
+
+        [Fact]
+        public void WizardPageWithAnInvalidAddressIsRefused()
+        {
+            List<string> messages = new List<string>();
+            using (dotDefenderCM.FormOptionsWizardPageSystemEmail page = new dotDefenderCM.FormOptionsWizardPageSystemEmail())
+            {
+                Run(() => page.ShowDialog(),
+                    On<dotDefenderCM.FormOptionsWizardPageSystemEmail>(p =>
+                    {
+                        p.To = "admin@wizard.test;not an address";
+                        p.From = "cm@wizard.test";
+                        Press(p, "Next >");
+                    }),
+                    Answer(messages, "OK"),
+                    On<dotDefenderCM.FormOptionsWizardPageSystemEmail>(p => Press(p, "Cancel")),
+                    Answer(messages, "Yes"));
+
+                Assert.Equal(new[] { dotDefenderCM.Strings.FieldToInvalid, dotDefenderCM.Strings.AreUSureCancelSettingsWizard }, messages);
+                Assert.Equal(dotDefenderCM.OptionsWizard.PropertyResult.Cancel, page.Result);
+            }
+        }
+
+        [Fact]
+        public void CheckSettingsSendsATestMailTheSmtpServerReceives()
+        {
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "stubs/Smtp/smtp_server.py")))
+                root = Path.GetDirectoryName(root.TrimEnd('/'));
+            string mails = TempDir();
+            System.Net.Sockets.TcpListener free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            ProcessStartInfo start = new ProcessStartInfo("/usr/bin/python3", string.Format("\"{0}/stubs/Smtp/smtp_server.py\" {1} \"{2}\"", root, port, mails));
+            start.UseShellExecute = false;
+            start.RedirectStandardOutput = true;
+            Process smtp = Process.Start(start);
+            try
+            {
+                smtp.StandardOutput.ReadLine(); // "listening"
+                dotDefenderCM.FormOptionsWizardPageSystemEmail system = new dotDefenderCM.FormOptionsWizardPageSystemEmail();
+                system.To = "admin@wizard.test";
+                system.From = "cm@wizard.test";
+                dotDefenderCM.FormOptionsWizardPageSmtp smtpPage = new dotDefenderCM.FormOptionsWizardPageSmtp();
+                smtpPage.HostName = "127.0.0.1";
+                smtpPage.Port = port;
+                dotDefenderCM.FormOptionsWizardPageSqlServer sqlPage = new dotDefenderCM.FormOptionsWizardPageSqlServer();
+                sqlPage.DatabaseServerName = new System.Data.SqlClient.SqlConnectionStringBuilder(sql_.ConnectionString()).DataSource;
+                sqlPage.DatabaseAuthentication = 1;
+                sqlPage.DatabaseLogin = SqlStandIn.Login;
+                sqlPage.DatabasePassword = SqlStandIn.Password;
+                string report = null;
+                List<string> messages = new List<string>();
+                using (dotDefenderCM.FormOptionsWizardPageFinish finish = new dotDefenderCM.FormOptionsWizardPageFinish(
+                    new dotDefenderCM.FormOptionsWizardPageApplicationMail(), sqlPage, smtpPage, system))
+                {
+                    Run(() => finish.ShowDialog(),
+                        On<dotDefenderCM.FormOptionsWizardPageFinish>(p => Press(p, "Check Settings")),
+                        On<dotDefenderCM.FormCheckSettings>(f =>
+                        {
+                            report = All(f).OfType<TextBox>().Single(t => t.Multiline).Text;
+                            Press(f, "Close");
+                        }, f => All(f).OfType<Button>().Single().Enabled),
+                        On<dotDefenderCM.FormOptionsWizardPageFinish>(p => Press(p, "Cancel")),
+                        Answer(messages, "Yes"));
+                }
+
+                Assert.Contains(dotDefenderCM.Strings.MessageWasSentSuccessfully, report);
+                Assert.Contains(dotDefenderCM.Strings.ConnectionSucceeded, report);
+                string mail = File.ReadAllText(Directory.GetFiles(mails, "*.eml").Single());
+                Assert.Contains("To: admin@wizard.test", mail);
+                Assert.Contains("From: cm@wizard.test", mail);
+                Assert.Contains("Subject: dotDefender CM test e-mail", mail);
+            }
+            finally
+            {
+                smtp.Kill();
+                smtp.WaitForExit();
+                Directory.Delete(mails, true);
+            }
+        }
+
+        [Fact]
+        public void LicenceImportRefusesAFileWhoseKeyDoesNotMatchAndKeepsTheCurrentOne()
+        {
+            string dir = TempDir();
+            // the licence path the console builds: <AppRoot>etc\license.dat
+            string current = Path.Combine(dir, "etc", "license.dat");
+            Directory.CreateDirectory(Path.GetDirectoryName(current));
+            File.WriteAllText(current, "Name: Current\nType: EndUser\nExpires: NEVER\nKey: current-key\n");
+            string offered = Path.Combine(dir, "offered.txt");
+            File.WriteAllText(offered, "Name: Someone\nType: EndUser\nExpires: NEVER\nKey: 0123-4567-89ab-cdef-0123-4567-89ab-cdef\n");
+            string log = @"SOFTWARE\Bravinia\dotDefender CM\Central Log\aclogsvc";
+            bool invalidShown = false;
+            string button = null;
+            try
+            {
+                using (new SavedSettings().Plain(log, "AppRoot"))
+                {
+                    Registry.SetValue(@"HKEY_LOCAL_MACHINE\" + log, "AppRoot", dir + "/");
+                    RunItem("Tools", "Configure License",
+                        On<dotDefenderCM.FormLicense>(f => Press(f, "Import License")),
+                        Choose(offered, "Open"),
+                        On<dotDefenderCM.FormLicense>(f =>
+                        {
+                            invalidShown = Field<Label>(f, "invalidLabel").Visible && !Field<Label>(f, "validLabel").Visible;
+                            button = Field<Button>(f, "ImportButton").Text;
+                            f.Close();
+                        }));
+                }
+
+                Assert.True(invalidShown);
+                Assert.Equal("Import License", button);
+                Assert.Equal("Name: Current\nType: EndUser\nExpires: NEVER\nKey: current-key\n", File.ReadAllText(current));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void LicenceReportIsWrittenAtTheChosenPath()
+        {
+            Server server = new Server();
+            server.Name = "Licensed " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            server.HostName = "licensed.test";
+            CMDal.Instance.AddServer(server);
+            string dir = TempDir();
+            string xls = Path.Combine(dir, "licences.xls");
+            try
+            {
+                using (new SavedSettings().Encrypted(Constants.DATABASE_REG_PATH, Constants.DATABASE_REG_KEY_CONNECTIONSTRING))
+                {
+                    System.Data.SqlClient.SqlConnectionStringBuilder b = new System.Data.SqlClient.SqlConnectionStringBuilder(sql_.ConnectionString());
+                    dotDefenderCM.Helper.Instance.SetConenctionString(b.DataSource, b.UserID, b.Password, dotDefenderCM.DatabaseAuthenticationType.SqlServer);
+                    RunItem("Export License Reports", "Detailed Report", Choose(xls, "Save"));
+                }
+
+                using (FileStream stream = File.OpenRead(xls))
+                {
+                    NPOI.SS.UserModel.ISheet servers = new HSSFWorkbook(stream).GetSheet("Servers");
+                    Assert.Contains(Enumerable.Range(1, servers.LastRowNum).Select(i => servers.GetRow(i).GetCell(0).StringCellValue), n => n == server.Name);
+                }
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}
