@@ -272,6 +272,11 @@ namespace DotDcmComm
         {
           logger_.Report(LogSeverity.Error, string.Format("WebException: server - {0}, error - {1}", host_.ToString(), ex.Message), ex);
           SetStatus(TransportStatus.Error);
+          // An error reply holds its connection until it is closed.
+          if (null != ex.Response)
+          {
+            ex.Response.Close();
+          }
         }
 
         if (null != callback)
@@ -393,6 +398,11 @@ namespace DotDcmComm
         {
           logger_.Report(LogSeverity.Error, string.Format("WebException: server - {0}, error - {1}", host_.ToString(), ex.Message), ex);
           connectionResult = new ConnectionResult(HttpStatusCode.Unused, ex);
+          // An error reply holds its connection until it is closed.
+          if (null != ex.Response)
+          {
+            ex.Response.Close();
+          }
         }
 
         if (null != callback)

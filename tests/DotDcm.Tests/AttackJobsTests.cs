@@ -96,7 +96,7 @@ namespace DotDcm.Tests
                 timer.Interval = 100;
                 timer.Tick += delegate
                 {
-                    foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !f.IsDisposed && f.Visible).ToList())
                     {
                         timer.Stop();
                         if (open is TDialog)

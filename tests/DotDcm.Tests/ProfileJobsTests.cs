@@ -113,7 +113,7 @@ namespace DotDcm.Tests
                 timer.Interval = 100;
                 timer.Tick += delegate
                 {
-                    List<Form> open = Application.OpenForms.Cast<Form>().Where(f => f != main).ToList();
+                    List<Form> open = Application.OpenForms.Cast<Form>().Where(f => f != main && !f.IsDisposed && f.Visible).ToList();
                     if (failure != null || DateTime.Now > deadline)
                     {
                         failure = failure ?? new TimeoutException("steps left: " + queue.Count);
