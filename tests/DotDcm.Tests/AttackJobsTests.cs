@@ -26,13 +26,7 @@ namespace DotDcm.Tests
         {
             // the program's folder as Program finds it when the console runs (not the test host's)
             dotDefenderCM.Program.CurrentDirectoryPath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
-            CMDal dal = CMDal.Instance;
-            dal.Init(sql.ConnectionString());
-            if (!dal.Initialized)
-            {
-                dal.CreateDatabase();
-                dal.Init(sql.ConnectionString());
-            }
+            CMDal dal = sql.OpenDal();
             SqlConnectionStringBuilder b = new SqlConnectionStringBuilder(sql.ConnectionString());
             dotDefenderCM.Helper.Instance.SetConenctionString(b.DataSource, b.UserID, b.Password, dotDefenderCM.DatabaseAuthenticationType.SqlServer);
             // the console's database, opened as its main window does before any dialog

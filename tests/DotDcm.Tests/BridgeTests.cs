@@ -23,13 +23,7 @@ namespace DotDcm.Tests
         {
             // The database as the service makes it, with two servers, and the console's registry
             // connection string pointing at it, which DataBase.open reads.
-            CMDal dal = CMDal.Instance;
-            dal.Init(sql_.ConnectionString());
-            if (!dal.Initialized)
-            {
-                dal.CreateDatabase();
-                dal.Init(sql_.ConnectionString());
-            }
+            CMDal dal = sql_.OpenDal();
             string prefix = "Bridge " + Guid.NewGuid().ToString("N").Substring(0, 6);
             Server first = new Server();
             first.Name = prefix + " 1";

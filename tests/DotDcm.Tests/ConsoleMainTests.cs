@@ -60,13 +60,7 @@ namespace DotDcm.Tests
         /// </summary>
         private Server StoreServer()
         {
-            CMDal dal = CMDal.Instance;
-            dal.Init(sql_.ConnectionString());
-            if (!dal.Initialized)
-            {
-                dal.CreateDatabase();
-                dal.Init(sql_.ConnectionString());
-            }
+            CMDal dal = sql_.OpenDal();
             Server web = new Server();
             web.Name = "Console web " + Guid.NewGuid().ToString("N").Substring(0, 6);
             web.HostName = "console-web.test";

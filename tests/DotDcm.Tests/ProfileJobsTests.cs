@@ -70,13 +70,7 @@ namespace DotDcm.Tests
         /// </summary>
         private List<Server> StoreServers(string license, params ProtectionServer[] standIns)
         {
-            CMDal dal = CMDal.Instance;
-            dal.Init(sql_.ConnectionString());
-            if (!dal.Initialized)
-            {
-                dal.CreateDatabase();
-                dal.Init(sql_.ConnectionString());
-            }
+            CMDal dal = sql_.OpenDal();
             List<Server> servers = new List<Server>();
             foreach (ProtectionServer standIn in standIns)
             {

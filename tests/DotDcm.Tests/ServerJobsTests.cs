@@ -32,13 +32,7 @@ namespace DotDcm.Tests
             sql_ = sql;
             // Mono's open-file dialog starts on the desktop folder and complains when it is absent.
             Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
-            CMDal dal = CMDal.Instance;
-            dal.Init(sql_.ConnectionString());
-            if (!dal.Initialized)
-            {
-                dal.CreateDatabase();
-                dal.Init(sql_.ConnectionString());
-            }
+            CMDal dal = sql_.OpenDal();
             // What the settings wizard stores: the database and the application notification addresses.
             SqlConnectionStringBuilder b = new SqlConnectionStringBuilder(sql_.ConnectionString());
             dotDefenderCM.Helper.Instance.SetConenctionString(b.DataSource, b.UserID, b.Password, dotDefenderCM.DatabaseAuthenticationType.SqlServer);

@@ -30,13 +30,7 @@ namespace DotDcm.Tests
             sql_ = sql;
             // Mono's file dialogs start on the desktop folder and complain when it is absent.
             Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
-            CMDal dal = CMDal.Instance;
-            dal.Init(sql_.ConnectionString());
-            if (!dal.Initialized)
-            {
-                dal.CreateDatabase();
-                dal.Init(sql_.ConnectionString());
-            }
+            CMDal dal = sql_.OpenDal();
         }
 
         /// <summary>FormMain whose OnLoad skips the licence check and only opens the database.</summary>

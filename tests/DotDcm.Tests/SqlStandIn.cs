@@ -66,6 +66,19 @@ namespace DotDcm.Tests
             return "Server=127.0.0.1," + port_ + ";Database=dotDefenderCM;UID=" + Login + ";PWD=" + password + ";Trusted_Connection=False;Connection timeout=3";
         }
 
+        /// <summary>The DAL opened on this server's database, created first when absent.</summary>
+        public DotDcmDal.CMDal OpenDal()
+        {
+            DotDcmDal.CMDal dal = DotDcmDal.CMDal.Instance;
+            dal.Init(ConnectionString());
+            if (!dal.Initialized)
+            {
+                dal.CreateDatabase();
+                dal.Init(ConnectionString());
+            }
+            return dal;
+        }
+
         public void Dispose()
         {
             process_.Kill();
