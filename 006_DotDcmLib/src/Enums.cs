@@ -29,7 +29,9 @@ namespace DotDcmLib
         CheckFailed = Invalid,
         OUT_OF_DATE = Old,
         Expired = Old,
-        NO_LICENSE = NotFound
+        NO_LICENSE = NotFound,
+        ValidationWarning = ALL_SERVERS_IN_USE,
+        ValidationFailed = Never
     };
 
     /// <summary>

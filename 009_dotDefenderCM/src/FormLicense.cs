@@ -39,7 +39,7 @@ namespace dotDefenderCM
 			ValidationResult licenseValidationResult = CmLicense.CheckLicense(licenseDestinationPath);
 
 			if (licenseValidationResult == ValidationResult.ValidationPassed ||
-				licenseValidationResult == ValidationResult.Never)
+				licenseValidationResult == ValidationResult.ValidationWarning)
 			{
 				DisplayLicenseInformation();
 			}
@@ -64,9 +64,9 @@ namespace dotDefenderCM
 				{
 					ValidationResult licenseValidationResult = CmLicense.CheckLicense(LicenseFileDialog.FileName);
 
-					// A licence that never expires counts as acceptable, the same as in the constructor.
+					// A warning counts as acceptable, the same as in the constructor.
 					if (licenseValidationResult == ValidationResult.ValidationPassed ||
-						licenseValidationResult == ValidationResult.Never)
+						licenseValidationResult == ValidationResult.ValidationWarning)
 					{
 						// If the copy fails, neither label changes and the button stays on import,
 						// so the user can try again.

@@ -717,10 +717,10 @@ namespace dotDefenderCM
                 {
                     Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Error, "Unable to check license file", ex);
                 }
-                // A licence that never expires is accepted along with ValidationOk, so only Expired
-                // and other results stop the push. CheckFailed is the default and stays the result if the
+                // ValidationFailed is accepted along with ValidationOk, so only Expired and other
+                // results stop the push. CheckFailed is the default and stays the result if the
                 // check throws, so an exception there ends in the "may be corrupted" message.
-                if ((result == ValidationResult.ValidationOk) || (result == ValidationResult.Never))
+                if ((result == ValidationResult.ValidationOk) || (result == ValidationResult.ValidationFailed))
                 {
                     // Carriage returns are removed so the body sent to every server uses bare "\n"
                     // line endings.

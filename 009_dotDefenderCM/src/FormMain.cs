@@ -444,7 +444,6 @@ namespace dotDefenderCM
                             licenseExists = true;
                         }
                         break;
-                    case ValidationResult.Never:
                     case ValidationResult.VALID:
                         licenseExists = true;
                         break;

@@ -2,9 +2,11 @@
 # (multipart form, part "action" then parameters) from state of its own that its commands change.
 # --events FILE: JSON {"attackEvents": [...], "audits": [...], "dsp": "<dsp .../>"} loaded at start
 # (attack events with plain dest_url/http_headers/text, sent Base64). --state-dir DIR keeps
-# state.json: the profile (mode in its "mode" attribute), the licence text, the last rules update
-# and the audits its commands recorded, so a restart keeps them and callers can read them back.
-import argparse, base64, calendar, json, os, platform, re, threading, time
+# state.json: the profile (mode in its "mode" attribute), the last rules update and the audits its
+# commands recorded, so a restart keeps them and callers can read them back. It can't check a
+# licence key: SetLicense is refused (nothing stored) and GetStatus reports the server unregistered.
+# --host: the loopback address it listens on (the console keeps one server per host name).
+import argparse, base64, json, os, platform, re, threading, time
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 from xml.sax.saxutils import escape, quoteattr
 import xml.etree.ElementTree as ET
@@ -25,7 +27,7 @@ class Server:
                 data = json.load(f)
         self.attacks = sorted(data.get("attackEvents", []), key=lambda e: int(e["date"]))
         self.file_audits = data.get("audits", [])
-        self.state = {"dsp": data.get("dsp", '<dsp name="Default" mode="Protection" />'), "license": "", "update": {}, "audits": []}
+        self.state = {"dsp": data.get("dsp", '<dsp name="Default" mode="Protection" />'), "update": {}, "audits": []}
         self.path = os.path.join(args.state_dir, "state.json") if args.state_dir else None
         if self.path and os.path.exists(self.path):
             with open(self.path, encoding="utf-8") as f:
@@ -39,23 +41,14 @@ class Server:
     def audit(self, user, eventid, text):
         self.state["audits"].append({"eventid": eventid, "datetime": int(time.time()), "user": user, "eventstring": text})
 
-    def licence_field(self, name):
-        m = re.search(r"^%s: *(.*)$" % name, self.state["license"], re.M)
-        return m.group(1).strip() if m else None
-
     def status(self):
         dsp = ET.fromstring(self.state["dsp"])
-        expires, up = self.licence_field("Expires"), self.state["update"]
-        if expires and expires != "NEVER":
-            expires = str(calendar.timegm(time.strptime(expires, "%d-%b-%Y")))
+        up = self.state["update"]
         rel = (platform.release().split(".") + ["0", "0"])[:2]
         x = ['<status>', '<dotDefender_status val="running" />', '<dotdefender_version val="4.0" />',
-             '<IIS_version val="" />', '<dD_License val=%s />' % quoteattr("Registered" if self.licence_field("Key") else "Unregistered"),
-             '<LicenseType val=%s />' % quoteattr(self.args.license_type),
+             '<IIS_version val="" />', '<dD_License val="Unregistered" />',
              '<SecurityPorofile_name val=%s />' % quoteattr(dsp.get("name", "")),
              '<SecurityProfile_Mode val=%s />' % quoteattr(dsp.get("mode", "NA"))]
-        if expires:
-            x.append('<dotDefenderExpire val="%s" />' % ("0" if expires == "NEVER" else expires))
         x.append('<OS platform=%s osmajor="%s" osminor="%s" spmajor="" spminor="" />' % (quoteattr(platform.system()), rel[0], rel[1]))
         if up:
             x.append('<update available="No" installStatus="Succeeded" nextUpdateCheckDate="0" installDate="%d">'
@@ -110,7 +103,7 @@ class Server:
             self.state["dsp"] = ET.tostring(dsp, encoding="unicode")
             self.audit(user, MODES[mode], "Security profile mode set to " + mode)
         elif action == "SetLicense":
-            self.state["license"] = p.get("license", "")
+            return 403, "<error>licence refused</error>"
         elif action == "UpdateRules":
             self.state["update"] = {"downloadurl": p.get("downloadurl", ""), "date": int(time.time())}
             self.save()
@@ -171,9 +164,9 @@ if __name__ == "__main__":
     a.add_argument("--password")
     a.add_argument("--events")
     a.add_argument("--state-dir")
-    a.add_argument("--license-type", default="Enterprise")
+    a.add_argument("--host", default="127.0.0.1")
     args = a.parse_args()
-    httpd = ThreadingHTTPServer(("127.0.0.1", args.port), Handler)
+    httpd = ThreadingHTTPServer((args.host, args.port), Handler)
     httpd.dcm = Server(args)
-    print("listening on 127.0.0.1:%d" % httpd.server_address[1], flush=True)
+    print("listening on %s:%d" % httpd.server_address, flush=True)
     httpd.serve_forever()

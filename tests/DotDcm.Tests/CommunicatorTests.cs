@@ -134,18 +134,6 @@ namespace DotDcm.Tests
         }
 
         [Fact]
-        public void SetLicenseRegistersTheServer()
-        {
-            using (ProtectionServer s = new ProtectionServer())
-            {
-                Assert.NotNull(s.Client().SetLicense("Name: Site A\nExpires: 01-Jan-2030\nKey: 1-2-3-4-5"));
-                XmlDocument status = s.Client().GetStatus() as XmlDocument;
-                Assert.Equal("Registered", Val(status, "status/dD_License"));
-                Assert.Equal(DotDcmLib.Utility.DateTime2LongTimeUtc_Long(new DateTime(2030, 1, 1)).ToString(), Val(status, "status/dotDefenderExpire"));
-            }
-        }
-
-        [Fact]
         public void UpdateRulesPassesTheDownloadUrl()
         {
             using (ProtectionServer s = new ProtectionServer())

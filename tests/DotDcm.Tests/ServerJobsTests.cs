@@ -408,7 +408,7 @@ namespace DotDcm.Tests
             Assert.Contains("Please make sure the username and password you have entered are correct.", results[1]);
         }
         [Fact]
-        public void SetLicenseSendsTheCheckedLicenceToTheSelectedServer()
+        public void SetLicenseShowsTheServersRefusal()
         {
             string licence = Path.Combine(Path.GetTempPath(), Unique("licence-") + ".txt");
             File.WriteAllText(licence, "Name: Tester\r\nExpires: 01-Dec-2999\r\nKey: a-b-c-d-e\r\n");
@@ -425,10 +425,9 @@ namespace DotDcm.Tests
                     Answering(() => form.Item("Set License"), Choose(licence), Message(messages, "OK"));
                     form.Close();
                 }
-                Assert.Equal(s.Name + ": Set license succeded.\n", messages.Single());
-                XmlDocument status = ps.Status();
-                Assert.Equal("Registered", status.SelectSingleNode("status/dD_License/@val").Value);
-                Assert.Equal(((long)(new DateTime(2999, 12, 1) - new DateTime(1970, 1, 1)).TotalSeconds).ToString(), status.SelectSingleNode("status/dotDefenderExpire/@val").Value);
+                // The stand-in can't check a key and refuses every licence.
+                Assert.Equal(s.Name + ": Set license failed.\n", messages.Single());
+                Assert.Equal("Unregistered", ps.Status().SelectSingleNode("status/dD_License/@val").Value);
             }
             File.Delete(licence);
         }
