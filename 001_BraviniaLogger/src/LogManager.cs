@@ -1190,8 +1190,7 @@ namespace Bravinia.Logger
             Starting = 1,
             Started = 2,
             Stopping = 3,
-            Stopped = 4,
-            Initiated = Started
+            Stopped = 4
         };
     }
 }

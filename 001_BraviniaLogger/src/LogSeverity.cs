@@ -40,21 +40,6 @@ namespace Bravinia.Logger
 	   /// <summary>
 	   /// Fatal errors.
 	   /// </summary>
-	   Fatal = 70,
-
-	   // Other names the callers use for the levels above.
-	   Debug5 = Debug3,
-	   Temp = Debug3,
-	   Report = Info,
-	   General = Info,
-	   Notice = Info,
-	   SERVICE_STATUS = Info,
-	   Warning = Warn,
-	   Alert = Warn,
-	   RoutineErrorOrHandled = Warn,
-	   ERROR = Error,
-	   Err = Error,
-	   High = Error,
-	   Critical = Fatal
+	   Fatal = 70
 	}
 }

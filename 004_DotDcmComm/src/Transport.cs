@@ -17,8 +17,7 @@ namespace DotDcmComm
   {
     //==================================== member fields ===================================
 
-    public enum TransportProtocol {Http=0, Https,
-        TCP = Http, HTTP = Http, SSL = Https, TLS = Https, HTTPS = Https};
+    public enum TransportProtocol {Http=0, Https};
     public enum TransportStatus {NA=0, SendingRequest, ReceivingResponse, Done, Error}
 
     /// <summary>

@@ -22,7 +22,6 @@ namespace DotDcmDal
             NA,
             Available,   // Site status is available.
             Unavailable, // Site status is unavailable.
-            Unknown = NA
         }
 
         //***************************

@@ -34,7 +34,7 @@ namespace dotDcmReporter
             }
             catch (Exception ex)
             {
-                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.RoutineErrorOrHandled, "Get style file failed.",ex);
+                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Warn, "Get style file failed.",ex);
             }
             str.AppendLine(@"</style>");
             return str.ToString();
@@ -82,7 +82,7 @@ namespace dotDcmReporter
             }
             catch (Exception ex)
             {
-                 Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.RoutineErrorOrHandled, "Create report info table part failed",ex);
+                 Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Warn, "Create report info table part failed",ex);
             }
             try
             {
@@ -90,7 +90,7 @@ namespace dotDcmReporter
             }
             catch (Exception ex)
             {
-                 Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.RoutineErrorOrHandled, "Create Table Content part failed.",ex);
+                 Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Warn, "Create Table Content part failed.",ex);
             }
             try
             {
@@ -98,7 +98,7 @@ namespace dotDcmReporter
             }
             catch (Exception ex)
             {
-                 Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.RoutineErrorOrHandled, "Create Most attacked servers part Failed",ex);
+                 Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Warn, "Create Most attacked servers part Failed",ex);
             }
             try
             {
@@ -106,7 +106,7 @@ namespace dotDcmReporter
             }
             catch (Exception ex)
             {
-                 Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.RoutineErrorOrHandled, "Create Most Attacked WebSite Table part failed",ex);
+                 Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Warn, "Create Most Attacked WebSite Table part failed",ex);
             }
             try
             {
@@ -114,7 +114,7 @@ namespace dotDcmReporter
             }
             catch (Exception ex)
             {
-                 Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.RoutineErrorOrHandled, "Create Most Common Attacks Table part failed",ex);
+                 Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Warn, "Create Most Common Attacks Table part failed",ex);
             }
             try
             {
@@ -122,7 +122,7 @@ namespace dotDcmReporter
             }
             catch (Exception ex)
             {
-                 Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.RoutineErrorOrHandled, "Create Overview Part Failed", ex);
+                 Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Warn, "Create Overview Part Failed", ex);
             }
             try
             {
@@ -130,7 +130,7 @@ namespace dotDcmReporter
             }
             catch (Exception ex)
             {
-                 Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.RoutineErrorOrHandled, "Create Server View part failed",ex);
+                 Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Warn, "Create Server View part failed",ex);
             }
             try
             {
@@ -138,7 +138,7 @@ namespace dotDcmReporter
             }
             catch (Exception ex)
             {
-                 Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.RoutineErrorOrHandled, "Create WebSite View part failed",ex);
+                 Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Warn, "Create WebSite View part failed",ex);
             }
             // The match is exact and case-sensitive: "Full" adds the event list and detail view,
             // "Technical" adds only the event list, and any other value adds neither.
@@ -150,7 +150,7 @@ namespace dotDcmReporter
                 }
                 catch (Exception ex)
                 {
-                     Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.RoutineErrorOrHandled, "Create Start Event List part failed",ex);
+                     Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Warn, "Create Start Event List part failed",ex);
                 }
                 if (Reporttype == "Full")
                 {
@@ -160,7 +160,7 @@ namespace dotDcmReporter
                     }
                     catch (Exception ex)
                     {
-                         Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.RoutineErrorOrHandled, "Create Detail View part failed", ex);
+                         Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Warn, "Create Detail View part failed", ex);
                     }
                 }
             }

@@ -50,7 +50,7 @@ namespace dotDcmReporter
             }
             catch (Exception e)
             {
-                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Critical, "Get directory name info failed.", e);
+                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Fatal, "Get directory name info failed.", e);
             }
             ImageWebSiteNameCounter = 0;
         }
@@ -188,7 +188,7 @@ namespace dotDcmReporter
             }// try
             catch (Exception e)
             {
-                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Critical, "Read xml string failed. (html report)", e);
+                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Fatal, "Read xml string failed. (html report)", e);
             }
             mServersSummariesList = new List<ServerAttacksDetailedSummary>();
             // Servers appear in Hashtable enumeration order, which is not the order of the
@@ -233,7 +233,7 @@ namespace dotDcmReporter
             }
             catch (Exception e)
             {
-                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Critical, "Create html file failed", e);
+                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Fatal, "Create html file failed", e);
             }
             htmlFile.Remove(0, htmlFile.Length);
             // Errors are logged, not returned, so this is 0 on every path that returns.

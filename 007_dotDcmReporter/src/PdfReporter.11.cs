@@ -279,7 +279,7 @@ namespace dotDcmReporter
                             // The raw category name is logged so the value FixLegend failed on can
                             // be traced. The exception is not rethrown, so one bad name does not
                             // stop the chart.
-                            Helper.Instance.Log.Report(LogSeverity.High, String.Format("FixLegend function, the value(AttackCategory): {0}", attackClass.CategoryName), ex);
+                            Helper.Instance.Log.Report(LogSeverity.Error, String.Format("FixLegend function, the value(AttackCategory): {0}", attackClass.CategoryName), ex);
 
                         }
                         // Adding the row converts Amount to the Int32 column. A value that cannot

@@ -249,7 +249,7 @@ namespace dotDcmReporter
                         {
                             // This is logged at Notice severity together with the raw
                             // CategoryName, so the offending value can be found in the log.
-                            Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Notice,
+                            Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Info,
                                  String.Format("FixLegend function, the value(CategoryName): {0}", CategorycSummary.CategoryName), exc);
                         }
                         // This runs whether or not FixLegend succeeded, so every category always

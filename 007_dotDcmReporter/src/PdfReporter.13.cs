@@ -235,7 +235,7 @@ namespace dotDcmReporter
                                 }
                                 catch (Exception ex)
                                 {
-                                    Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Critical, string.Format("FixLegend function, the value(AttackCategory): {0}", AttackCategory.Category), ex);
+                                    Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Fatal, string.Format("FixLegend function, the value(AttackCategory): {0}", AttackCategory.Category), ex);
                                 }
                                 data.Rows.Add(temp,
                                                 AttackCategory.Amount);

@@ -368,7 +368,7 @@ namespace dotDcmReporter
                 {
                     // The exception is logged with the raw server name and then swallowed, so one
                     // bad name does not stop the chart. The row is still added.
-                    Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.SERVICE_STATUS, string.Format("FixLegend function, the value(ServerName): {0}", asa.ServerName), ex);
+                    Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Info, string.Format("FixLegend function, the value(ServerName): {0}", asa.ServerName), ex);
                 }
                 dt.Rows.Add(sLegend, asa.Amount);
             }

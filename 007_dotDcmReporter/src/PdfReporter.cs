@@ -275,7 +275,7 @@ namespace dotDcmReporter
             }
             catch (Exception e)
             {
-                Helper.Instance.Log.Report(LogSeverity.Critical, "Read xml string Failed. (Pdf Report)", e);
+                Helper.Instance.Log.Report(LogSeverity.Fatal, "Read xml string Failed. (Pdf Report)", e);
             }
 
             //Deserialize server summaries HashTable ---> List
@@ -366,7 +366,7 @@ namespace dotDcmReporter
             }
             catch (Exception ex)
             {
-                Helper.Instance.Log.Report(LogSeverity.Critical, String.Format("Load logo failed. Logo path: {0}", logoPath), ex);
+                Helper.Instance.Log.Report(LogSeverity.Fatal, String.Format("Load logo failed. Logo path: {0}", logoPath), ex);
             }
             #region Report Header
             {
@@ -456,7 +456,7 @@ namespace dotDcmReporter
                 }
                 catch (System.Exception ex)
                 {
-                    Helper.Instance.Log.Report(LogSeverity.Critical, "Date To Error", ex);
+                    Helper.Instance.Log.Report(LogSeverity.Fatal, "Date To Error", ex);
                 }
 
 
@@ -467,7 +467,7 @@ namespace dotDcmReporter
                 }
                 catch (System.Exception ex)
                 {
-                    Helper.Instance.Log.Report(LogSeverity.Critical, "Date From Error", ex);
+                    Helper.Instance.Log.Report(LogSeverity.Fatal, "Date From Error", ex);
                 }
             
 
@@ -595,7 +595,7 @@ namespace dotDcmReporter
                 }
                 catch (System.Exception ex)
                 {
-                    Helper.Instance.Log.Report(LogSeverity.Critical, "Build executive summery part Failed", ex);
+                    Helper.Instance.Log.Report(LogSeverity.Fatal, "Build executive summery part Failed", ex);
                 }
 
                 try
@@ -604,7 +604,7 @@ namespace dotDcmReporter
                 }
                 catch (System.Exception ex)
                 {
-                    Helper.Instance.Log.Report(LogSeverity.Critical, "Build Application level attack summery part Failed", ex);
+                    Helper.Instance.Log.Report(LogSeverity.Fatal, "Build Application level attack summery part Failed", ex);
                 }
 
                 try
@@ -613,7 +613,7 @@ namespace dotDcmReporter
                 }
                 catch (System.Exception ex)
                 {
-                    Helper.Instance.Log.Report(LogSeverity.Critical, "Build server view part Failed", ex);
+                    Helper.Instance.Log.Report(LogSeverity.Fatal, "Build server view part Failed", ex);
                 }
 
                 try
@@ -622,7 +622,7 @@ namespace dotDcmReporter
                 }
                 catch (System.Exception ex)
                 {
-                    Helper.Instance.Log.Report(LogSeverity.Critical, "Build website view part Failed", ex);
+                    Helper.Instance.Log.Report(LogSeverity.Fatal, "Build website view part Failed", ex);
                 }
 
 
@@ -636,7 +636,7 @@ namespace dotDcmReporter
                     }
                     catch (System.Exception ex)
                     {
-                        Helper.Instance.Log.Report(LogSeverity.Critical, "Build event list part Failed", ex);
+                        Helper.Instance.Log.Report(LogSeverity.Fatal, "Build event list part Failed", ex);
                     }
 
                     if (ReportT == "Full")
@@ -647,7 +647,7 @@ namespace dotDcmReporter
                         }
                         catch (System.Exception ex)
                         {
-                            Helper.Instance.Log.Report(LogSeverity.Critical, "Build detailed view part Failed", ex);
+                            Helper.Instance.Log.Report(LogSeverity.Fatal, "Build detailed view part Failed", ex);
                         }
                     }
                 }
@@ -660,7 +660,7 @@ namespace dotDcmReporter
                     }
                     catch (System.Exception ex)
                     {
-                        Helper.Instance.Log.Report(LogSeverity.Critical, "Build Glossary part Failed", ex);
+                        Helper.Instance.Log.Report(LogSeverity.Fatal, "Build Glossary part Failed", ex);
                     }
                 }
                 #endregion
@@ -693,7 +693,7 @@ namespace dotDcmReporter
                 }
                 catch (System.Exception ex)
                 {
-                    Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Critical, "Unable to create temp folder", ex);
+                    Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Fatal, "Unable to create temp folder", ex);
 
                 }
 
@@ -732,7 +732,7 @@ namespace dotDcmReporter
                 }
                 catch (Exception e)
                 {
-                    Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Critical, "Creating pdf file failed.", e);
+                    Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Fatal, "Creating pdf file failed.", e);
                     System.Windows.Forms.MessageBox.Show("Please close old pdf report and try again.");
                     return null;
                 }
@@ -763,7 +763,7 @@ namespace dotDcmReporter
                 // On failure the method still returns a stream, empty or partly filled, not null.
                 // Callers can get either null from a failed Publish or an empty stream from a
                 // failed read.
-                Helper.Instance.Log.Report(LogSeverity.Critical, "Get report Memory Stream Failed.", ex);
+                Helper.Instance.Log.Report(LogSeverity.Fatal, "Get report Memory Stream Failed.", ex);
             }
             return ms;
         }

@@ -108,7 +108,7 @@ namespace dotDCMServiceCore
 
         ~CMServiceCore()
         {
-            if (LogManager.Status == LogManager.LogManagerStatus.Initiated)
+            if (LogManager.Status == LogManager.LogManagerStatus.Started)
             {
                 LogManager.Instance.Exit();
             }
@@ -147,7 +147,7 @@ namespace dotDCMServiceCore
 
         private CMServiceCore()
         {
-            LogManager.Instance.Report(LogSeverity.Debug5, "Constructing CMServiceCore");
+            LogManager.Instance.Report(LogSeverity.Debug3, "Constructing CMServiceCore");
 
             ServiceConfig.Instance = new ServiceConfig();
 
@@ -163,7 +163,7 @@ namespace dotDCMServiceCore
         #region Start()
         public void Start()
         {
-            LogManager.Instance.Report(LogSeverity.Debug5, "Starting CMServiceCore");
+            LogManager.Instance.Report(LogSeverity.Debug3, "Starting CMServiceCore");
             try
             {
                 m_Status = ServiceCoreStatus.Starting;
@@ -173,7 +173,7 @@ namespace dotDCMServiceCore
             catch (Exception ex)
             {
                 m_Status = ServiceCoreStatus.Stopped;
-                LogManager.Instance.Report(LogSeverity.Critical, "Failed to start CMServiceCore", ex);
+                LogManager.Instance.Report(LogSeverity.Fatal, "Failed to start CMServiceCore", ex);
             }
         }
 
@@ -182,7 +182,7 @@ namespace dotDCMServiceCore
         #region Stop()
         public void Stop()
         {
-            LogManager.Instance.Report(LogSeverity.Debug5, "Stopping CMServiceCore");
+            LogManager.Instance.Report(LogSeverity.Debug3, "Stopping CMServiceCore");
             StopCore();
         }
 
@@ -215,7 +215,7 @@ namespace dotDCMServiceCore
                 catch (Exception ex)
                 {
                     timerInterval = DEFAULT_TIMER_INTERVAL_IN_SECONDS;
-                    LogManager.Instance.Report(LogSeverity.Warning, "Failed to read registry key. Name: TimerInterval. Using default value: " + DEFAULT_TIMER_INTERVAL_IN_SECONDS.ToString() + " seconds.", ex);
+                    LogManager.Instance.Report(LogSeverity.Warn, "Failed to read registry key. Name: TimerInterval. Using default value: " + DEFAULT_TIMER_INTERVAL_IN_SECONDS.ToString() + " seconds.", ex);
                 }
 
                 // The registry value is in seconds, the timer wants milliseconds. For example, 30
@@ -229,7 +229,7 @@ namespace dotDCMServiceCore
                 catch (Exception ex)
                 {
                     m_SmtpHostName = DEFAULT_SMTP_HOSTNAME;
-                    LogManager.Instance.Report(LogSeverity.Warning, "Failed to read registry key. Name: SmtpHostName. Using default value: " + DEFAULT_SMTP_HOSTNAME, ex);
+                    LogManager.Instance.Report(LogSeverity.Warn, "Failed to read registry key. Name: SmtpHostName. Using default value: " + DEFAULT_SMTP_HOSTNAME, ex);
                 }
 
                 try
@@ -239,7 +239,7 @@ namespace dotDCMServiceCore
                 catch (Exception ex)
                 {
                     m_SmtpPort = DEFAULT_SMTP_PORT;
-                    LogManager.Instance.Report(LogSeverity.Warning, "Failed to read registry key. Name: SmtpPortName. Using default value: " + DEFAULT_SMTP_PORT.ToString(), ex);
+                    LogManager.Instance.Report(LogSeverity.Warn, "Failed to read registry key. Name: SmtpPortName. Using default value: " + DEFAULT_SMTP_PORT.ToString(), ex);
                 }
 
                 try
@@ -275,7 +275,7 @@ namespace dotDCMServiceCore
                 catch (Exception ex)
                 {
                     m_SmtpUseSsl = DEFAULT_SMTP_USE_SSL;
-                    LogManager.Instance.Report(LogSeverity.Warning, "Failed to read registry key. Name: SmtpUseSsl. Using default value: " + DEFAULT_SMTP_USE_SSL.ToString(), ex);
+                    LogManager.Instance.Report(LogSeverity.Warn, "Failed to read registry key. Name: SmtpUseSsl. Using default value: " + DEFAULT_SMTP_USE_SSL.ToString(), ex);
                 }
 
                 try
@@ -285,7 +285,7 @@ namespace dotDCMServiceCore
                 catch (Exception ex)
                 {
                     m_SystemEmailFrom = string.Empty;
-                    LogManager.Instance.Report(LogSeverity.Warning, "Failed to read registry key. Name: SystemEmailFrom. No system email notifications will be sent.", ex);
+                    LogManager.Instance.Report(LogSeverity.Warn, "Failed to read registry key. Name: SystemEmailFrom. No system email notifications will be sent.", ex);
                 }
 
                 try
@@ -295,7 +295,7 @@ namespace dotDCMServiceCore
                 catch (Exception ex)
                 {
                     m_SystemEmailTo = string.Empty;
-                    LogManager.Instance.Report(LogSeverity.Warning, "Failed to read registry key. Name: SystemEmailTo. No system email notifications will be sent.", ex);
+                    LogManager.Instance.Report(LogSeverity.Warn, "Failed to read registry key. Name: SystemEmailTo. No system email notifications will be sent.", ex);
                 }
 
                 StartDAL();
@@ -318,12 +318,12 @@ namespace dotDCMServiceCore
 
                 System.Threading.Thread.CurrentThread.Name = "CMServiceCore Main Thread";
                 m_Status = ServiceCoreStatus.Running;
-                LogManager.Instance.Report(LogSeverity.Debug5, "CMServiceCore was started successfully");
+                LogManager.Instance.Report(LogSeverity.Debug3, "CMServiceCore was started successfully");
             }
             catch (Exception ex)
             {
                 m_Status = ServiceCoreStatus.Stopped;
-                LogManager.Instance.Report(LogSeverity.Critical, "Failed to start CMServiceCore", ex);
+                LogManager.Instance.Report(LogSeverity.Fatal, "Failed to start CMServiceCore", ex);
             }
         }
         #endregion
@@ -331,7 +331,7 @@ namespace dotDCMServiceCore
         #region StartDAL()
         private void StartDAL()
         {
-            LogManager.Instance.Report(LogSeverity.Debug5, "Starting DotCMDal");
+            LogManager.Instance.Report(LogSeverity.Debug3, "Starting DotCMDal");
 
             string connectionString = GetDatabaseConnectionString();
 
@@ -359,11 +359,11 @@ namespace dotDCMServiceCore
                         DalAudit.FillAuditEventsTable();
                     }
                 }
-                LogManager.Instance.Report(LogSeverity.Debug5, "DotCMDal was started successfully");
+                LogManager.Instance.Report(LogSeverity.Debug3, "DotCMDal was started successfully");
             }
             catch (DalException dEx)
             {
-                LogManager.Instance.Report(LogSeverity.Warning, "Failed to initialize CMDal.", dEx);
+                LogManager.Instance.Report(LogSeverity.Warn, "Failed to initialize CMDal.", dEx);
                 LogManager.Instance.Report(LogSeverity.Error, "The system will be running without the database. Check the connection string / database access and restart the service");
             }
         }
@@ -384,7 +384,7 @@ namespace dotDCMServiceCore
             if (!m_InsideIteration)
             {
                 m_Status = ServiceCoreStatus.Stopped;
-                LogManager.Instance.Report(LogSeverity.Debug5, "CMServiceCore was stopped successfully");
+                LogManager.Instance.Report(LogSeverity.Debug3, "CMServiceCore was stopped successfully");
                 m_Timer.Enabled = false;
                 LogManager.Instance.Exit();
             }
@@ -704,12 +704,12 @@ namespace dotDCMServiceCore
 
         private void m_Timer_Elapsed(object sender, ElapsedEventArgs e)
         {
-            LogManager.Instance.Report(LogSeverity.Temp, "Timer elapsed.");
+            LogManager.Instance.Report(LogSeverity.Debug3, "Timer elapsed.");
 
             // StopCore reads this flag. While it is true, StopCore leaves the final shutdown
             // (status Stopped, logger exit) to the finally block of this handler.
             m_InsideIteration = true;
-            CMDal.Status currentDalStatus = CMDal.Status.Unknown;
+            CMDal.Status currentDalStatus = CMDal.Status.NA;
             Exception firstDalException = null;
             // The timer is disabled for the whole iteration, so a slow tick never overlaps the
             // next one. It is re-enabled in the finally below, unless a stop was requested
@@ -818,11 +818,11 @@ namespace dotDCMServiceCore
                 {
                     currentDalStatus = CMDal.Status.Unavailable;
                     firstDalException = dalEx;
-                    LogManager.Instance.Report(LogSeverity.Warning, "Error while executing tasks due to database error.", dalEx);
+                    LogManager.Instance.Report(LogSeverity.Warn, "Error while executing tasks due to database error.", dalEx);
                 }
                 catch (Exception ex)
                 {
-                    LogManager.Instance.Report(LogSeverity.Warning, "Error while executing tasks", ex);
+                    LogManager.Instance.Report(LogSeverity.Warn, "Error while executing tasks", ex);
                 }
 
             }
@@ -832,7 +832,7 @@ namespace dotDCMServiceCore
                 // After iterating over servers
                 if (m_LastDalStatus != currentDalStatus && !m_FirstTime)
                 {
-                    LogManager.Instance.Report(LogSeverity.Temp, "Last DAL status: " + m_LastDalStatus.ToString() + ". Current DAL status: " + currentDalStatus.ToString());
+                    LogManager.Instance.Report(LogSeverity.Debug3, "Last DAL status: " + m_LastDalStatus.ToString() + ". Current DAL status: " + currentDalStatus.ToString());
 
                     if (firstDalException != null)
                     {
@@ -856,7 +856,7 @@ namespace dotDCMServiceCore
                 // finished here, and the timer stays off.
                 if (m_Status == ServiceCoreStatus.Stopping && m_StopEvent.WaitOne(0, true))
                 {
-                    LogManager.Instance.Report(LogSeverity.Debug5, "CMService was stoped successfully during iteration.");
+                    LogManager.Instance.Report(LogSeverity.Debug3, "CMService was stoped successfully during iteration.");
                     m_Status = ServiceCoreStatus.Stopped;
                     m_Timer.Enabled = false;
                     LogManager.Instance.Exit();
@@ -948,7 +948,7 @@ namespace dotDCMServiceCore
                     catch (Exception ex)
                     {
                         DotDcmBusinessObjects.Utility.Trace(string.Format(Constants.MsgFailedToSendEmail, ex.Message));
-                        LogManager.Instance.Report(LogSeverity.Warning, "Failed to send attack report to: " + recipient.ToString() + ". Body: " + body, ex);
+                        LogManager.Instance.Report(LogSeverity.Warn, "Failed to send attack report to: " + recipient.ToString() + ". Body: " + body, ex);
                     }
 
                     attachment.Dispose();
@@ -958,7 +958,7 @@ namespace dotDCMServiceCore
             }
             else
             {
-                dotDcmReporter.Helper.Instance.Log.Report(LogSeverity.Debug5, string.Format("Account (\"{0}\") have empty sites list. Cancel sending", account.Name));
+                dotDcmReporter.Helper.Instance.Log.Report(LogSeverity.Debug3, string.Format("Account (\"{0}\") have empty sites list. Cancel sending", account.Name));
             }
         }
 
@@ -1009,7 +1009,7 @@ namespace dotDCMServiceCore
                 }
                 catch (Exception ex)
                 {
-                    LogManager.Instance.Report(LogSeverity.Warning, "Ping failed!", ex);
+                    LogManager.Instance.Report(LogSeverity.Warn, "Ping failed!", ex);
                 }
             }
         }
@@ -1063,7 +1063,7 @@ namespace dotDCMServiceCore
 
                 task = objects[0] as DotDcmBusinessObjects.Task;
                 server = objects[1] as DotDcmBusinessObjects.Server;
-                LogManager.Instance.Report(LogSeverity.Debug5, "Task was started. Server: " + server.Name + ". Type: " + task.Type.ToString());
+                LogManager.Instance.Report(LogSeverity.Debug3, "Task was started. Server: " + server.Name + ". Type: " + task.Type.ToString());
 
 
                 // The task is persisted as Running before work starts. shouldRunTask skips Running
@@ -1085,7 +1085,7 @@ namespace dotDCMServiceCore
 
                 switch (task.Type)
                 {
-                    case TaskType.Audit:
+                    case TaskType.ConfigurationChanges:
                         {
                             System.Threading.Thread.Sleep(1000);
 
@@ -1125,7 +1125,7 @@ namespace dotDCMServiceCore
                                     }
                                     catch (Exception dalAuditEx)
                                     {
-                                        LogManager.Instance.Report(LogSeverity.Warning, dalAuditEx.Message, dalAuditEx);
+                                        LogManager.Instance.Report(LogSeverity.Warn, dalAuditEx.Message, dalAuditEx);
                                     }
 
                                     // Counts down the events added since the last cleanup. When it
@@ -1159,7 +1159,7 @@ namespace dotDCMServiceCore
                         }
                         break;
 
-                    case TaskType.ServerStatus:
+                    case TaskType.Status:
                         {
                             XmlDocument responseServerStatus = GetServerStatus(server);
 
@@ -1198,7 +1198,7 @@ namespace dotDCMServiceCore
 
                                 if (newServerStatus != server.Status)
                                 {
-                                    LogManager.Instance.Report(LogSeverity.Debug5, "Server status has been changed to " + newServerStatus + ". Sending email.");
+                                    LogManager.Instance.Report(LogSeverity.Debug3, "Server status has been changed to " + newServerStatus + ". Sending email.");
                                     LogManager.Instance.Debug3(string.Format("Previous server status is \"{0}\", current server status is \"{1}\"", server.Status.ToString(), newServerStatus.ToString()));
                                     // With NA notifications on, every status change mails. With
                                     // them off, changes to or from NA are silent and only changes
@@ -1255,7 +1255,7 @@ namespace dotDCMServiceCore
                                     }
                                     catch (Exception parseEx)
                                     {
-                                        LogManager.Instance.Report(LogSeverity.Warning, "Error occur when attempt to convert expire date. Server: " + server.Name + ". Type: " + task.Type.ToString(), parseEx);
+                                        LogManager.Instance.Report(LogSeverity.Warn, "Error occur when attempt to convert expire date. Server: " + server.Name + ". Type: " + task.Type.ToString(), parseEx);
                                         // -999 marks an expiry that is missing or unparsable.
                                         server.DotDefenderExpire = -999;
                                     }
@@ -1367,7 +1367,7 @@ namespace dotDCMServiceCore
                         }
                         break;
 
-                    case TaskType.AttackEvents:
+                    case TaskType.AttackEvent:
                         {
                             XmlDocument responseAttackEvents = null;
                             try
@@ -1437,7 +1437,7 @@ namespace dotDCMServiceCore
             catch (Exception ex)
             {
                 string taskName = "NA";
-                TaskType taskType = TaskType.UnKnown;
+                TaskType taskType = TaskType.NA;
 
                 if (server != null)
                 {
@@ -1454,7 +1454,7 @@ namespace dotDCMServiceCore
                     taskType = task.Type;
                 }
 
-                LogManager.Instance.Report(LogSeverity.Warning, "Unhandled error occur when execting task. Server: " + taskName + ". Type: " + taskType.ToString(), ex);
+                LogManager.Instance.Report(LogSeverity.Warn, "Unhandled error occur when execting task. Server: " + taskName + ". Type: " + taskType.ToString(), ex);
 
             }
 
@@ -1463,7 +1463,7 @@ namespace dotDCMServiceCore
                 LogManager.Instance.Report(LogSeverity.Debug, "In Finally");
                 // For AttackEvents tasks, neither the server statuses nor the task's Stopped
                 // status are written back here.
-                if (TaskType.AttackEvents != task.Type)
+                if (TaskType.AttackEvent != task.Type)
                 {
                     try
                     {
@@ -1487,7 +1487,7 @@ namespace dotDCMServiceCore
                     }
                     catch (Exception finallyEx)
                     {
-                        LogManager.Instance.Report(LogSeverity.Warning, "In Finally. Ex:" + finallyEx.Message);
+                        LogManager.Instance.Report(LogSeverity.Warn, "In Finally. Ex:" + finallyEx.Message);
                     }
                 }
                 else
@@ -1505,10 +1505,10 @@ namespace dotDCMServiceCore
 
             XmlDocument responseXML = new XmlDocument();
 
-            DotDcmComm.Transport.TransportProtocol protocol = DotDcmComm.Transport.TransportProtocol.TCP;
+            DotDcmComm.Transport.TransportProtocol protocol = DotDcmComm.Transport.TransportProtocol.Http;
             if (server.UseSSL)
             {
-                protocol = DotDcmComm.Transport.TransportProtocol.SSL;
+                protocol = DotDcmComm.Transport.TransportProtocol.Https;
             }
 
             Communicator communicator = new Communicator(server.HostName, server.Port, protocol);
@@ -1534,7 +1534,7 @@ namespace dotDCMServiceCore
             }
             if (responseXML == null)
             {
-                LogManager.Instance.Report(LogSeverity.Warning, string.Format("Failed to get status from server: {0}.", server.Name));
+                LogManager.Instance.Report(LogSeverity.Warn, string.Format("Failed to get status from server: {0}.", server.Name));
             }
             else
             {
@@ -1552,10 +1552,10 @@ namespace dotDCMServiceCore
         {
             XmlDocument responseXML = null;
 
-            DotDcmComm.Transport.TransportProtocol protocol = DotDcmComm.Transport.TransportProtocol.TCP;
+            DotDcmComm.Transport.TransportProtocol protocol = DotDcmComm.Transport.TransportProtocol.Http;
             if (server.UseSSL)
             {
-                protocol = DotDcmComm.Transport.TransportProtocol.SSL;
+                protocol = DotDcmComm.Transport.TransportProtocol.Https;
             }
 
             Communicator communicator = new Communicator(server.HostName, server.Port, protocol);
@@ -1584,7 +1584,7 @@ namespace dotDCMServiceCore
             if (responseXML == null)
             {
                 DotDcmBusinessObjects.Utility.Trace(string.Format(Constants.MsgFailedToRetriveConfiguration, string.Empty), server);
-                LogManager.Instance.Report(LogSeverity.Warning, "Failed to get auditHistories from server: " + server.Name);
+                LogManager.Instance.Report(LogSeverity.Warn, "Failed to get auditHistories from server: " + server.Name);
 
                 end = start;
             }
@@ -1648,10 +1648,10 @@ namespace dotDCMServiceCore
 
             XmlDocument responseXML = new XmlDocument();
 
-            DotDcmComm.Transport.TransportProtocol protocol = DotDcmComm.Transport.TransportProtocol.TCP;
+            DotDcmComm.Transport.TransportProtocol protocol = DotDcmComm.Transport.TransportProtocol.Http;
             if (server.UseSSL)
             {
-                protocol = DotDcmComm.Transport.TransportProtocol.SSL;
+                protocol = DotDcmComm.Transport.TransportProtocol.Https;
             }
 
             Communicator communicator = new Communicator(server.HostName, server.Port, protocol);
@@ -1666,7 +1666,7 @@ namespace dotDCMServiceCore
             if (responseXML == null)
             {
                 DotDcmBusinessObjects.Utility.Trace(string.Format(Constants.MsgFailedToRetriveEvents, string.Empty), server);
-                LogManager.Instance.Report(LogSeverity.Warning, "Failed to get attack eventNodes from server: " + server.Name);
+                LogManager.Instance.Report(LogSeverity.Warn, "Failed to get attack eventNodes from server: " + server.Name);
             }
             else
             {
@@ -1702,9 +1702,9 @@ namespace dotDCMServiceCore
                     }
                     catch (Exception e)
                     {
-                        LogManager.Instance.Report(LogSeverity.Warning, "Invalid Attacks Event XML: " + attackEventsXml.InnerText);
-                        LogManager.Instance.Report(LogSeverity.Warning, "Invalid Attacks Event Exception: ", e);
-                        LogManager.Instance.Report(LogSeverity.Warning, "serverId=" + serverId.ToString());
+                        LogManager.Instance.Report(LogSeverity.Warn, "Invalid Attacks Event XML: " + attackEventsXml.InnerText);
+                        LogManager.Instance.Report(LogSeverity.Warn, "Invalid Attacks Event Exception: ", e);
+                        LogManager.Instance.Report(LogSeverity.Warn, "serverId=" + serverId.ToString());
                     }
                 }
             }
@@ -1737,12 +1737,12 @@ namespace dotDCMServiceCore
                 bool bReportUsage;
                 switch (task.Type)
                 {
-                    case TaskType.Audit:
+                    case TaskType.ConfigurationChanges:
                         // The server's usage flags decide whether the registry-level application
                         // addresses replace the task's own From/To/Subject/Priority.
                         bReportUsage = (server.DefaultNotificationUsages & ReportUsages.MostAttacked) == ReportUsages.MostAttacked;
                         break;
-                    case TaskType.ServerStatus:
+                    case TaskType.Status:
                         bReportUsage = (server.DefaultNotificationUsages & ReportUsages.Executive) == ReportUsages.Executive;
                         break;
                     default:
@@ -1804,7 +1804,7 @@ namespace dotDCMServiceCore
             {
                 DotDcmBusinessObjects.Utility.Trace(string.Format(Constants.MsgFailedToSendEmail, ex.Message));
                 string taskName = "NA";
-                TaskType taskType = TaskType.UnKnown;
+                TaskType taskType = TaskType.NA;
 
                 if (server != null)
                 {
@@ -1819,7 +1819,7 @@ namespace dotDCMServiceCore
                     taskType = task.Type;
                 }
 
-                LogManager.Instance.Report(LogSeverity.Warning, "Failed to send notification for server: " + taskName + ". Type: " + taskType.ToString(), ex);
+                LogManager.Instance.Report(LogSeverity.Warn, "Failed to send notification for server: " + taskName + ". Type: " + taskType.ToString(), ex);
                 task.NotificationStatus = DotDcmBusinessObjects.Enums.NotificationStatusType.Failed;
                 bReturn = false;
             }
@@ -1867,7 +1867,7 @@ namespace dotDCMServiceCore
             catch (Exception ex)
             {
                 DotDcmBusinessObjects.Utility.Trace(string.Format(Constants.MsgFailedToSendEmail, ex.Message));
-                LogManager.Instance.Report(LogSeverity.Warning, "Failed to send system notification. Body: " + body, ex);
+                LogManager.Instance.Report(LogSeverity.Warn, "Failed to send system notification. Body: " + body, ex);
             }
 
             return bReturn;
@@ -1930,7 +1930,7 @@ namespace dotDCMServiceCore
             }
             catch (Exception ex)
             {
-                LogManager.Instance.Report(LogSeverity.Warning, ex.Message, ex);
+                LogManager.Instance.Report(LogSeverity.Warn, ex.Message, ex);
                 totalAttackEventsCount_ = 0;
             }
 
@@ -1949,7 +1949,7 @@ namespace dotDCMServiceCore
             }
             catch (Exception ex)
             {
-                LogManager.Instance.Report(LogSeverity.Warning, ex.Message, ex);
+                LogManager.Instance.Report(LogSeverity.Warn, ex.Message, ex);
                 totalAuditHistoryCount_ = 0;
             }
 

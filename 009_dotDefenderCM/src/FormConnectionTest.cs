@@ -108,7 +108,7 @@ namespace dotDefenderCM
 		{
 			// Notify start
 			Communicator communicator = new Communicator(server_.HostName, server_.Port,
-                server_.UseSSL ? Transport.TransportProtocol.HTTPS : Transport.TransportProtocol.HTTP);
+                server_.UseSSL ? Transport.TransportProtocol.Https : Transport.TransportProtocol.Http);
 			communicator.SetCredentional(server_.DotDefenderUserName, server_.DotDefenderPassword, server_.DotDefenderDomain);
             Transport.ConnectionResult connectionResult = communicator.TestConnection();
 			Helper.Instance.Log.Debug3(string.Format("Connection result: {0}", connectionResult));

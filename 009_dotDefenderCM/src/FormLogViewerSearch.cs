@@ -206,7 +206,7 @@ namespace dotDefenderCM
 			InitializeComponent();
 
 			// This matches the first option, "date", which FormLogViewerSearch_Load selects.
-			this.mSearchType = SearchType.Date;	//Default
+			this.mSearchType = SearchType.Normal;	//Default
 			if (Helper.Instance.Dal.Initialized)
 				{
 					/*Init attack types*/
@@ -263,7 +263,7 @@ namespace dotDefenderCM
 			// Any value other than "refid", including no value, selects the date search.
 			if (optSearchType.Value as string != "refid")
 			{
-				this.mSearchType = SearchType.Date;
+				this.mSearchType = SearchType.Normal;
 				comboAttackType.Enabled = true;
 				dateStartTime.Enabled = true;
                 checkSeverity.Enabled = true;

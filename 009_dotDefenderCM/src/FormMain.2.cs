@@ -37,7 +37,7 @@ namespace dotDefenderCM {
                 // With no servers, both the chart and the recent list are reset, and a one-slice
                 // placeholder is drawn so the chart is never left empty.
                 if (0 == Helper.Instance.Dal.GetServers().Count) {
-                    Helper.Instance.Log.Report(LogSeverity.Alert, "Helper.Instance.Dal.GetServers - returned zero servers");
+                    Helper.Instance.Log.Report(LogSeverity.Warn, "Helper.Instance.Dal.GetServers - returned zero servers");
 
                     listRecentAttacks.Items.Clear();
                     ultraChartStats.SuspendLayout();
@@ -168,7 +168,7 @@ namespace dotDefenderCM {
                     _servers = Helper.Instance.Dal.GetServers();
                     if (0 == _servers.Count) {
                         (gridServers.DataSource as DataTable).Rows.Clear();
-                        Helper.Instance.Log.Report(LogSeverity.Alert, "Helper.Instance.Dal.GetServers - returned zero servers");
+                        Helper.Instance.Log.Report(LogSeverity.Warn, "Helper.Instance.Dal.GetServers - returned zero servers");
                     }
                     else {
                         // Selection is recorded by server id, not by row, because rows can be
@@ -218,7 +218,7 @@ namespace dotDefenderCM {
                             // 4 / 5".
                             if (s.DotDefenderLicense == "Licensed") {
                                 ++totalLicensedServers_;
-                                if (s.DspID == DspIDType.Monitor || s.DspID == DspIDType.Protection) {
+                                if (s.DspID == DspIDType.Monitoring || s.DspID == DspIDType.Protection) {
                                     ++availableLicensedServers_;
                                 }
                             }
@@ -264,17 +264,17 @@ namespace dotDefenderCM {
             ret.Add(Server.GetServerTypeName(server.ServerType));
             // A LastRun of 0 means the status check has never run, so "NA" is shown instead of a
             // date.
-            if (0 != server.Tasks[TaskType.Check_Server_Status].LastRun) {
-                ret.Add(Utility.DateTimeLocalFromLongTimeT_Long(server.Tasks[TaskType.Check_Server_Status].LastRun).ToString("dd/MM/yyyy"));
+            if (0 != server.Tasks[TaskType.Status].LastRun) {
+                ret.Add(Utility.DateTimeLocalFromLongTimeT_Long(server.Tasks[TaskType.Status].LastRun).ToString("dd/MM/yyyy"));
             }
             else {
                 ret.Add("NA");
             }
             // A server that is Alive now but was not before is shown as, for example,
             // "Alive(Down)", keeping its previous status visible.
-            if (ServerStatus.Alive == server.Status) {
+            if (ServerStatus.running == server.Status) {
                 // cache last status 
-                ret.Add(ServerStatus.Alive == server.LastStatus ? server.Status.ToString() : String.Format("{0}({1})", server.Status.ToString(), server.LastStatus.ToString()));
+                ret.Add(ServerStatus.running == server.LastStatus ? server.Status.ToString() : String.Format("{0}({1})", server.Status.ToString(), server.LastStatus.ToString()));
             }
             else {
                 ret.Add(server.Status.ToString());
@@ -367,7 +367,7 @@ namespace dotDefenderCM {
                             lsummary.IncreaseProtection();
                             break;
                         }
-                    case DspIDType.Monitor: {
+                    case DspIDType.Monitoring: {
                             lsummary.IncreaseMonitoring();
                             break;
                         }
@@ -588,7 +588,7 @@ namespace dotDefenderCM {
                 foreach (UltraGridRow r in gridServers.Selected.Rows) {
                     Server s = Helper.Instance.Dal.GetServer((int)r.Cells["Server ID"].Value);
                     //trigger server check
-                    s.Tasks[TaskType.Check_Server_Status].Enabled = true;
+                    s.Tasks[TaskType.Status].Enabled = true;
                     Helper.Instance.Dal.UpdateServerData(s);
                 }
             }
@@ -619,7 +619,7 @@ namespace dotDefenderCM {
             foreach (int ss in changedServersIdentifiers) {
                 server = Helper.Instance.Dal.GetServer(ss);
                 //trigger server check
-                server.Tasks[TaskType.Check_Server_Status].Enabled = true;
+                server.Tasks[TaskType.Status].Enabled = true;
                 Helper.Instance.Dal.UpdateServerData(server);
             }
             // The wait gives the triggered status checks about 3 seconds to run before the rows

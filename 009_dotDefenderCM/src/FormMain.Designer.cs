@@ -98,7 +98,7 @@ namespace dotDefenderCM
                                 }
                                 catch (Exception ex)
                                 {
-                                    Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.ERROR, "Unable to create all sites page", ex);
+                                    Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Error, "Unable to create all sites page", ex);
                                 }
                                 string all = "";
 
@@ -365,7 +365,7 @@ namespace dotDefenderCM
             }
             catch (Exception ex)
             {
-                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.ERROR, "failed to navigate", ex);
+                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Error, "failed to navigate", ex);
             }
 
             SetLogVwrNavEnables();
@@ -389,7 +389,7 @@ namespace dotDefenderCM
                 }
                 catch (Exception ex)
                 {
-                    Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.ERROR, "Can't display reports tab", ex);
+                    Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Error, "Can't display reports tab", ex);
                 }                
             }
         }
@@ -507,7 +507,7 @@ namespace dotDefenderCM
             }
             catch (Exception ex)
             {
-                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.ERROR, ex.Message);
+                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Error, ex.Message);
             }
         }
 
@@ -614,7 +614,7 @@ namespace dotDefenderCM
             }
             catch (Exception ex)
             {
-                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.ERROR, ex.Message);
+                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Error, ex.Message);
             }
         }
 
@@ -644,7 +644,7 @@ namespace dotDefenderCM
             }
             catch (Exception ex)
             {
-                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.ERROR, ex.Message);
+                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Error, ex.Message);
             }
         }
 
@@ -803,7 +803,7 @@ namespace dotDefenderCM
                         }
                         catch (Exception ex)
                         {
-                            Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.ERROR, "Delete Account failed", ex);
+                            Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Error, "Delete Account failed", ex);
                         }
                     }
                 }

@@ -55,7 +55,7 @@ namespace dotDefenderCM
             }
             catch (Exception ex)
             {
-                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Critical, "Edit button raise an exception", ex);
+                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Fatal, "Edit button raise an exception", ex);
             }
         }
 
@@ -338,7 +338,7 @@ namespace dotDefenderCM
             catch (Exception ex)
             {
                 Helper.Instance.Log.Report(
-                    Bravinia.Logger.LogSeverity.Critical, "Unable to remove recipient from grid.", ex);
+                    Bravinia.Logger.LogSeverity.Fatal, "Unable to remove recipient from grid.", ex);
             }
 
         }
@@ -474,7 +474,7 @@ namespace dotDefenderCM
             }
             catch (Exception ex)
             {
-                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Critical, "Edit button raise an exception", ex);
+                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Fatal, "Edit button raise an exception", ex);
             }
         }
 

@@ -458,7 +458,7 @@ namespace dotDefenderCM
             {
                 // Application.Exit only asks the message loops to close and returns, so execution
                 // continues and this method still returns false.
-                Helper.Instance.Log.Report(LogSeverity.Critical, "Failed to check license", c);
+                Helper.Instance.Log.Report(LogSeverity.Fatal, "Failed to check license", c);
                 System.Windows.Forms.Application.Exit();
             }
             return licenseExists;
@@ -487,7 +487,7 @@ namespace dotDefenderCM
             }
             catch (Exception f)
             {
-                Helper.Instance.Log.Report(LogSeverity.Critical, "Unable to get AppRoot value from registry", f);
+                Helper.Instance.Log.Report(LogSeverity.Fatal, "Unable to get AppRoot value from registry", f);
                 // The process is only asked to exit. The caller still receives the empty path and
                 // carries on with it.
                 System.Windows.Forms.Application.Exit();

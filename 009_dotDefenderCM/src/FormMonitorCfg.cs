@@ -104,7 +104,7 @@ namespace dotDefenderCM
                 to_[t].Text = task.Notification.To;
                 from_[t].Text = task.Notification.From;
             }
-            enabled_[TaskType.SensUp].Enabled = ServerType.DotDefender == server_.ServerType;
+            enabled_[TaskType.AttackEvent].Enabled = ServerType.DotDefender == server_.ServerType;
         }
 
         public void PutMonitoringData()

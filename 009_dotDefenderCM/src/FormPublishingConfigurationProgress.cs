@@ -251,7 +251,7 @@ namespace dotDefenderCM
  
                     default:
                         var str = string.Format("NA button state: {0}", buttonState_);
-                        Helper.Instance.Log.Report(LogSeverity.General, str);
+                        Helper.Instance.Log.Report(LogSeverity.Info, str);
                         break;
                 }
             }

@@ -90,6 +90,7 @@ namespace dotDefenderCM
             this.serverTypeComboBox.Name = "serverTypeComboBox";
             this.serverTypeComboBox.Size = new System.Drawing.Size(353, 21);
             this.serverTypeComboBox.TabIndex = 21;
+            this.serverTypeComboBox.SelectedIndexChanged += new System.EventHandler(this.serverTypeComboBox_SelectedIndexChanged);
             // 
             // testConnectionButton
             // 

@@ -145,12 +145,12 @@ namespace dotDefenderCM
             {
                 this.UseSsl = false;
                 this.chkboxUseSsl.Enabled = false;
-                server_.Tasks[TaskType.SensUp].Enabled = false;
+                server_.Tasks[TaskType.AttackEvent].Enabled = false;
             }
             else 
             {
                 this.chkboxUseSsl.Enabled = true;
-                server_.Tasks[TaskType.SensUp].Enabled = true;
+                server_.Tasks[TaskType.AttackEvent].Enabled = true;
             }
 
             this.testConnectionButton.Enabled = 0 < this.serverHostnameTextBox.Text.Length;
@@ -277,7 +277,7 @@ namespace dotDefenderCM
 
             // Check notification settings
             if (valid && 
-                server_.Tasks[TaskType.SensUp].Enabled == true &&
+                server_.Tasks[TaskType.AttackEvent].Enabled == true &&
                 (server_.DefaultNotificationUsages & (NotificationUsageKind.IdsImage)) == NotificationUsageKind.IdsImage)
             {
                 // This runs only when SensUp is enabled and IdsImage is among the default
@@ -328,7 +328,7 @@ namespace dotDefenderCM
 
             //--- Check notification settings
             if (valid &&  
-                server_.Tasks[TaskType.WebStatistics].Enabled == true &&
+                server_.Tasks[TaskType.Status].Enabled == true &&
                 (server_.DefaultNotificationUsages & (NotificationUsageKind.TextMessage)) == NotificationUsageKind.TextMessage)
             {
                 valid = Helper.CheckDefualtAppNotificationSettings();

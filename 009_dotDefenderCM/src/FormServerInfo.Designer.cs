@@ -113,7 +113,7 @@ namespace dotDefenderCM
             }
             catch (System.Exception ex)
             {
-                Helper.Instance.Log.Report(LogSeverity.Critical, ex.Message);
+                Helper.Instance.Log.Report(LogSeverity.Fatal, ex.Message);
                 server = null;
             }
 
@@ -122,9 +122,9 @@ namespace dotDefenderCM
             if (server != null)
             {
                 textBoxdotDefenderLicense.Text = server.DotDefenderLicense;
-                if (server.Status == DotDcmBusinessObjects.Enums.ServerStatus.Unknown)
+                if (server.Status == DotDcmBusinessObjects.Enums.ServerStatus.NA)
                 {
-                    textBoxdotDefenderStatus.Text = server.LastStatus == DotDcmBusinessObjects.Enums.ServerStatus.Unknown ? server.Status.ToString() : string.Format("{0}({1})", server.Status.ToString(), server.LastStatus.ToString());
+                    textBoxdotDefenderStatus.Text = server.LastStatus == DotDcmBusinessObjects.Enums.ServerStatus.NA ? server.Status.ToString() : string.Format("{0}({1})", server.Status.ToString(), server.LastStatus.ToString());
                 }
                 else
                 {
@@ -139,7 +139,7 @@ namespace dotDefenderCM
                 else
                     textBoxOS.Text = "NA";
 
-                var configurationCheck = server.Tasks[DotDcmBusinessObjects.Enums.TaskType.Configuration];
+                var configurationCheck = server.Tasks[DotDcmBusinessObjects.Enums.TaskType.ConfigurationChanges];
                 if (configurationCheck != null)
                 {
                     if (configurationCheck.Enabled)

@@ -29,9 +29,9 @@ namespace dotDefenderCM
         {
             dtOperationModes = new DataTable();
             dtOperationModes.Columns.Add("Mode");
-            dtOperationModes.Rows.Add(DotDcmBusinessObjects.Enums.OperationMode.Off);
+            dtOperationModes.Rows.Add(DotDcmBusinessObjects.Enums.OperationMode.Disabled);
             dtOperationModes.Rows.Add(DotDcmBusinessObjects.Enums.OperationMode.Monitoring);
-            dtOperationModes.Rows.Add(DotDcmBusinessObjects.Enums.OperationMode.Prevent);
+            dtOperationModes.Rows.Add(DotDcmBusinessObjects.Enums.OperationMode.Protection);
             this.comboBoxOperationMode.DataSource = dtOperationModes;
             this.comboBoxOperationMode.DataBind();
 
@@ -117,7 +117,7 @@ namespace dotDefenderCM
                 // With no servers the list stays empty, so OK can only fail validation.
                 if (sourceServers_.Count == 0)
                 {
-                    Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Warning, "Helper.Instance.Dal.GetServers - returned zero servers");
+                    Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Warn, "Helper.Instance.Dal.GetServers - returned zero servers");
                     return;
                 }
                 else

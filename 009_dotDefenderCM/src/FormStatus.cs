@@ -52,17 +52,17 @@ namespace dotDefenderCM
                 MessageBox.Show(Strings.ServiceIsNotInstalled, Strings.Title, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 // The not-installed case gets its own message; every other failure shows the
                 // generic start-failure message.
-                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Err, Strings.ServiceIsNotInstalled, ex);
+                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Error, Strings.ServiceIsNotInstalled, ex);
             }
             catch (System.ComponentModel.Win32Exception ex)
             {
                 MessageBox.Show(Strings.FailedStartService, Strings.Title, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Err, Strings.FailedStartService, ex);
+                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Error, Strings.FailedStartService, ex);
             }
             catch (Exception ex)
             {
                 MessageBox.Show(Strings.FailedStartService, Strings.Title, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Err, Strings.FailedStartService, ex);
+                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Error, Strings.FailedStartService, ex);
             }
             // Refresh after every attempt, failed or not, so the buttons and status text match the
             // service's actual state.
@@ -89,17 +89,17 @@ namespace dotDefenderCM
             catch (ServiceManager.ServiceNotFoundException ex)
             {
                 MessageBox.Show(Strings.ServiceIsNotInstalled, Strings.Title, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Err, Strings.ServiceIsNotInstalled, ex);
+                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Error, Strings.ServiceIsNotInstalled, ex);
             }
             catch (System.ComponentModel.Win32Exception ex)
             {
                 MessageBox.Show(Strings.FailedStopService, Strings.Title, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Err, Strings.FailedStopService, ex);
+                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Error, Strings.FailedStopService, ex);
             }
             catch (Exception ex)
             {
                 MessageBox.Show(Strings.FailedStopService, Strings.Title, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Err, Strings.FailedStopService, ex);
+                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Error, Strings.FailedStopService, ex);
             }
             SetEnables();
 
@@ -142,7 +142,7 @@ namespace dotDefenderCM
             }
             catch (Exception ex)
             {
-                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Err, "Getting Dcm Service", ex);
+                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Error, "Getting Dcm Service", ex);
                 isServiceInstalled = false;
                 stopChecking = true;
             }

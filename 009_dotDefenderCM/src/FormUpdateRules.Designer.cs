@@ -43,7 +43,7 @@ namespace dotDefenderCM
 
                 if (serverList.Count == 0)
                 {
-                    Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Warning, "Helper.Instance.Dal.GetServers - returned zero servers");
+                    Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Warn, "Helper.Instance.Dal.GetServers - returned zero servers");
                     return;
                 }
 

@@ -262,7 +262,7 @@ namespace dotDefenderCM
 
                 default:
                  string errorMsg = String.Format("NA button state: {0}", buttonState_);
-                    Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Critical, errorMsg);
+                    Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Fatal, errorMsg);
                     break;
             }
         }

@@ -117,12 +117,12 @@ namespace dotDefenderCM
                 WindowsPrincipal principal = (WindowsPrincipal)Thread.CurrentPrincipal;
                 WindowsIdentity identity = (WindowsIdentity)principal.Identity;
 
-                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Report, "identity.Name:" + identity.Name);
-                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Report, "Users?" + principal.IsInRole(WindowsBuiltInRole.User));
-                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Report, "Administrators?" + principal.IsInRole(WindowsBuiltInRole.Administrator));
-                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Report, "identity.IsAuthenticated?" + identity.IsAuthenticated);
-                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Report, "identity.IsAnonymous?" + identity.IsAnonymous);
-                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Report, "identity.AuthenticationType?" + identity.AuthenticationType);
+                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Info, "identity.Name:" + identity.Name);
+                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Info, "Users?" + principal.IsInRole(WindowsBuiltInRole.User));
+                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Info, "Administrators?" + principal.IsInRole(WindowsBuiltInRole.Administrator));
+                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Info, "identity.IsAuthenticated?" + identity.IsAuthenticated);
+                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Info, "identity.IsAnonymous?" + identity.IsAnonymous);
+                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Info, "identity.AuthenticationType?" + identity.AuthenticationType);
 
                 if (principal.IsInRole(WindowsBuiltInRole.Administrator))
                 {

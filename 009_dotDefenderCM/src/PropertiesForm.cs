@@ -252,7 +252,7 @@ namespace dotDefenderCM
                     }
                     catch (Exception ex)
                     {
-                        Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Critical, "Delete template failed", ex);
+                        Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Fatal, "Delete template failed", ex);
                     }
                 }
                 else

@@ -70,7 +70,7 @@ namespace dotDefenderCM
         private void SetOperationMode()
         {
             Helper.Instance.Log.MethodEntrance();
-            var transportProtocol = serverDestination_.Server.UseSSL? DotDcmComm.Transport.TransportProtocol.TLS : DotDcmComm.Transport.TransportProtocol.TCP;
+            var transportProtocol = serverDestination_.Server.UseSSL? DotDcmComm.Transport.TransportProtocol.Https : DotDcmComm.Transport.TransportProtocol.Http;
             Helper.Instance.Log.Debug3(string.Format("transportProtocol: {0}", transportProtocol));
             var communicator = new DotDcmComm.Communicator(
                 serverDestination_.Server.HostName,
@@ -123,10 +123,10 @@ namespace dotDefenderCM
                 //
                 // Cause seperate task to request for InternalConfig Operation Mode
                 //
-                serverDestination_.Server.Tasks[TaskType.DspInternalConfig].Force = true;
+                serverDestination_.Server.Tasks[TaskType.ConfigurationChanges].Force = true;
                 // On success the DspInternalConfig task is forced and saved, so the new mode is
                 // read back by that task.
-                DotDcmDal.CMDal.Instance.UpdateTaskForce(serverDestination_.Server.Tasks[TaskType.DspInternalConfig]);
+                DotDcmDal.CMDal.Instance.UpdateTaskForce(serverDestination_.Server.Tasks[TaskType.ConfigurationChanges]);
             }
             Helper.Instance.Log.Debug3(string.Format("serverDestination_.State={0}", serverDestination_.State.ToString()));
             Helper.Instance.Log.MethodExit();

@@ -140,7 +140,7 @@ namespace dotDefenderCM
                         }
                         catch (Exception ex)
                         {
-                            Bravinia.Logger.LogManager.Instance.Report(Bravinia.Logger.LogSeverity.Critical, string.Format("Release task semaphore failed: {0}", ex.Message), ex);
+                            Bravinia.Logger.LogManager.Instance.Report(Bravinia.Logger.LogSeverity.Fatal, string.Format("Release task semaphore failed: {0}", ex.Message), ex);
                             continue;
                         }
                     }
@@ -180,7 +180,7 @@ namespace dotDefenderCM
             }
             catch (Exception ex)
             {
-                Bravinia.Logger.LogManager.Instance.Report(Bravinia.Logger.LogSeverity.Critical, string.Format("Release task semaphore failed: {0}", ex.Message), ex);
+                Bravinia.Logger.LogManager.Instance.Report(Bravinia.Logger.LogSeverity.Fatal, string.Format("Release task semaphore failed: {0}", ex.Message), ex);
             }
             Helper.Instance.Log.MethodExit();
 
@@ -228,7 +228,7 @@ namespace dotDefenderCM
                 }
                 catch (Exception ex)
                 {
-                    Bravinia.Logger.LogManager.Instance.Report(Bravinia.Logger.LogSeverity.Critical, string.Format("Release task semaphore failed: {0}", ex.Message), ex);
+                    Bravinia.Logger.LogManager.Instance.Report(Bravinia.Logger.LogSeverity.Fatal, string.Format("Release task semaphore failed: {0}", ex.Message), ex);
                 }
             }
             Helper.Instance.Log.MethodExit();

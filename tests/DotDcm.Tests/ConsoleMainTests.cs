@@ -127,5 +127,50 @@ namespace DotDcm.Tests
                 form.Close();
             }
         }
+
+        [Fact]
+        public void ServersGridShowsAMonitoringServersModeByItsName()
+        {
+            Server web = StoreServer();
+            web.Status = ServerStatus.running; // as the service's status check stores it
+            web.DspID = DspIDType.Monitoring;
+            CMDal.Instance.UpdateServerStatuses(web);
+
+            using (FormMainBehindChecks form = new FormMainBehindChecks())
+            {
+                form.Show();
+                Application.DoEvents();
+                DataGridViewRow row = form.Field<DataGridView>("gridServers").Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["Server Name"].Value == web.Name);
+                Assert.Equal("Monitoring", row.Cells["Security Profile Mode"].Value);
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void LicencesTabListsEveryServerUntilALicenceTypeIsChosen()
+        {
+            string chosen = "Type " + Guid.NewGuid().ToString("N");
+            Server first = StoreServer();
+            first.DotDefenderLicenseType = chosen;
+            CMDal.Instance.UpdateServerStatuses(first);
+            StoreServer();
+
+            using (FormMainBehindChecks form = new FormMainBehindChecks())
+            {
+                form.Show();
+                Application.DoEvents();
+                DataGridView types = form.Field<DataGridView>("gridLicensesTypes");
+                DataGridView servers = form.Field<DataGridView>("gridLicensesServers");
+                Func<List<string>> shown = () => servers.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["Server Name"].Value).ToList();
+                Assert.Empty(types.SelectedRows.Cast<DataGridViewRow>());
+                Assert.Equal(CMDal.Instance.GetServers().Count, shown().Count);
+
+                types.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["License Type"].Value == chosen).Selected = true;
+                Assert.Equal(new[] { first.Name }, shown());
+                form.Call("RenderLicenses");
+                Assert.Equal(CMDal.Instance.GetServers().Count, shown().Count);
+                form.Close();
+            }
+        }
     }
 }

@@ -98,6 +98,13 @@ namespace DotDcm.Tests
                 Assert.Equal(LogSeverity.Error, entries[0].Severity);
                 Assert.Equal(message, entries[0].Message);
 
+                // the severity getLogEntriesasXML writes is a name LogCriteria reads back
+                XmlDocument logged = new XmlDocument();
+                logged.LoadXml("<Logs>" + LogManager.Instance.getLogEntriesasXML(criteria) + "</Logs>");
+                string severity = logged.SelectSingleNode("Logs/Log/Sevirity").InnerText;
+                Assert.Single(LogManager.Instance.getLogEntries(new LogCriteria("<Criteria><FromDateTime /><ToDateTime /><Message>" + message +
+                    "</Message><MethodName /><FileName /><Severities>" + severity + "</Severities></Criteria>")));
+
                 // the severity filter leaves it out
                 criteria.Severities = new LogSeverity[] { LogSeverity.Fatal };
                 Assert.Empty(LogManager.Instance.getLogEntries(criteria));

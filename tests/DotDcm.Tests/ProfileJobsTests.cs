@@ -272,7 +272,7 @@ namespace DotDcm.Tests
                     }),
                     // Closed once done and each server's configuration task is forced (read back by the service).
                     When<dotDefenderCM.FormSettingOperationModeProgress>(f => Field<Button>(f, "buttonCloseCancel").Text == "Close"
-                        && servers.All(s => CMDal.Instance.GetServer(s.Id).Tasks[TaskType.DspInternalConfig].Force), f =>
+                        && servers.All(s => CMDal.Instance.GetServer(s.Id).Tasks[TaskType.ConfigurationChanges].Force), f =>
                     {
                         Field<Button>(f, "buttonCloseCancel").PerformClick();
                     }));

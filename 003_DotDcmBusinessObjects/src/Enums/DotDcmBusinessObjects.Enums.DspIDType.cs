@@ -9,6 +9,5 @@ namespace DotDcmBusinessObjects.Enums
         Monitoring = 1,
         Protection = 2,
         Disabled = 3,
-        Monitor = Monitoring,
     }
 }

@@ -9,9 +9,5 @@ namespace DotDcmBusinessObjects.Enums
         Protection = 0,
         Monitoring = 1,
         Disabled = 2,
-
-        // Other names the callers use for the modes above.
-        Prevent = Protection,
-        Off = Disabled,
     }
 }

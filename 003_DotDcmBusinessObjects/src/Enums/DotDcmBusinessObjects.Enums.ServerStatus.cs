@@ -8,9 +8,5 @@ namespace DotDcmBusinessObjects.Enums
         NA = 0,
         stopped = 1,
         running = 2,
-
-        // Other names the callers use for the states above.
-        Unknown = NA,
-        Alive = running,
     }
 }

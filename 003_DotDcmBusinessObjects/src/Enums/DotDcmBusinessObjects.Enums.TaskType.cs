@@ -9,16 +9,5 @@ namespace DotDcmBusinessObjects.Enums
         ConfigurationChanges,
         Status,
         AttackEvent,
-
-        // Other names the callers use for the task types above.
-        UnKnown = NA,
-        Audit = ConfigurationChanges,
-        Configuration = ConfigurationChanges,
-        DspInternalConfig = ConfigurationChanges,
-        ServerStatus = Status,
-        Check_Server_Status = Status,
-        WebStatistics = Status,
-        AttackEvents = AttackEvent,
-        SensUp = AttackEvent,
     }
 }
