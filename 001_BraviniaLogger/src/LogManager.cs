@@ -782,8 +782,9 @@ namespace Bravinia.Logger
                         }
                         break;
                     case "DatabasePluginMaintenanceKeepMB":
-                        int dp_maintenance_keep_mb = 0;
-                        if (!int.TryParse(ThisNode.InnerText, out dp_maintenance_keep_mb)) return false;
+                        byte dp_maintenance_keep_mb = 0;
+                        // Parsed as a byte, so values outside 0 to 255 fail validation.
+                        if (!byte.TryParse(ThisNode.InnerText, out dp_maintenance_keep_mb)) return false;
                         if (!OnlyValidate)
                         {
                             m_Con.DatabasePluginMaintenanceKeepMB = dp_maintenance_keep_mb;

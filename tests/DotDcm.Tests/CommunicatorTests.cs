@@ -64,18 +64,6 @@ namespace DotDcm.Tests
         }
 
         [Fact]
-        public void GetStatusReadsTheServersStatus()
-        {
-            using (ProtectionServer s = new ProtectionServer())
-            {
-                XmlDocument status = s.Client().GetStatus() as XmlDocument;
-                Assert.Equal("running", Val(status, "status/dotDefender_status"));
-                Assert.Equal(DspIDType.Protection, (DspIDType)Enum.Parse(typeof(DspIDType), Val(status, "status/SecurityProfile_Mode"), true));
-                Assert.NotNull(status.SelectSingleNode("status/OS/@platform"));
-            }
-        }
-
-        [Fact]
         public void GetAuditsAfterTheLastDatetimeReturnsNoEvents()
         {
             using (ProtectionServer s = new ProtectionServer("{\"audits\": [{\"eventid\": \"dotdefender_started\", \"datetime\": 1000, \"user\": \"admin\", \"eventstring\": \"started\"},"

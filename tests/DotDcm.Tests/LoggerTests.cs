@@ -51,8 +51,8 @@ namespace DotDcm.Tests
         public void SetConfigurationXmlIsWhatGetConfigurationReturns()
         {
             XmlDocument before = Configuration();
-            // KeepMB above 255 and the settings of plugins that are off by default.
-            XmlDocument doc = Configuration("DatabasePluginMaintenanceKeepMB", "1000", "MailPluginRecipients", "ops@example.test", "DatabasePluginQueueSize", "400");
+            // The settings of plugins that are off by default.
+            XmlDocument doc = Configuration("MailPluginRecipients", "ops@example.test", "DatabasePluginQueueSize", "400");
             try
             {
                 SetConfiguration(doc);
@@ -68,7 +68,7 @@ namespace DotDcm.Tests
         public void SetConfigurationXmlRefusesBadValuesAndOnlyValidateChangesNothing()
         {
             string current = LogManager.Instance.GetConfiguration();
-            Assert.False(LogManager.Instance.SetConfigurationXML(Configuration("DatabasePluginMaintenanceKeepMB", "many").DocumentElement));
+            Assert.False(LogManager.Instance.SetConfigurationXML(Configuration("DatabasePluginMaintenanceKeepMB", "256").DocumentElement));
             Assert.True(LogManager.Instance.SetConfigurationXML(Configuration("MailPluginRecipients", "other@example.test").DocumentElement, true));
             Assert.Equal(current, LogManager.Instance.GetConfiguration());
         }
