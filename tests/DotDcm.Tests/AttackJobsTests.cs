@@ -249,7 +249,7 @@ namespace DotDcm.Tests
                 Field<Infragistics.Win.UltraWinEditors.UltraTextEditor>(form, "reportsAccountNameText").Text = name;
                 Field<Infragistics.Win.UltraWinEditors.UltraNumericEditor>(form, "reportsSchedulingText").Value = 12;
                 Field<Infragistics.Win.UltraWinTree.UltraTree>(form, "reportsSitesTree").Nodes.Cast<Infragistics.Win.UltraWinTree.UltraTreeNode>()
-                    .Single(n => n.Key == server_.Id.ToString()).Nodes[0].CheckedState = CheckState.Checked;
+                    .Single(n => n.Key == server_.Id.ToString()).Nodes.First().CheckedState = CheckState.Checked;
                 DataGridView recipients = Field<DataGridView>(form, "recipientsGrid");
                 string[][] rows = { new[] { "boss@example.test", "Executive" }, new[] { "gone@example.test", "Full" }, new[] { "ops@example.test", "Technical" } };
                 foreach (string[] row in rows)

@@ -29,7 +29,6 @@ namespace Infragistics.UltraChart.Shared.Styles
 
     public enum AxisLabelLayoutBehaviors
     {
-        None,
         Auto
     }
 
@@ -49,8 +48,6 @@ namespace Infragistics.UltraChart.Shared.Styles
 
     public enum AxisTickStyle
     {
-        Percentage,
-        DataInterval,
         Smart
     }
 }

@@ -151,7 +151,6 @@ namespace Infragistics.Documents.Report
 
         public static TextAlignment Left { get { return new TextAlignment(Alignment.Left, Alignment.Top); } }
         public static TextAlignment Center { get { return new TextAlignment(Alignment.Center, Alignment.Top); } }
-        public static TextAlignment Right { get { return new TextAlignment(Alignment.Right, Alignment.Top); } }
 
         public Alignment Horizontal { get; set; }
         public Alignment Vertical { get; set; }
@@ -440,8 +439,6 @@ namespace Infragistics.Documents.Report.Grid
         Paddings Paddings { get; }
         TextAlignment Alignment { get; }
         IText AddText();
-        IGrid AddGrid();
-        ITable AddTable();
         Graphics.IImage AddImage(Image image);
     }
 }
@@ -461,13 +458,7 @@ namespace Infragistics.Documents.Report.Table
 
     public interface ITableCell
     {
-        Background Background { get; set; }
-        Borders Borders { get; }
-        Width Width { get; set; }
-        IText AddText();
         IGrid AddGrid();
-        ITable AddTable();
-        Graphics.IImage AddImage(Image image);
     }
 }
 

@@ -4,21 +4,21 @@ using System.Drawing;
 namespace Infragistics.Win
 {
     public enum DefaultableBoolean { Default, True, False }
-    public enum UIElementBorderStyle { Default, None, Solid, Dotted, Rounded4, Inset, Raised }
-    public enum UIElementButtonStyle { Default, WindowsVista, FlatBorderless, Flat, Office2007ScrollbarButton }
+    public enum UIElementBorderStyle { Default, None, Solid, Dotted, Rounded4 }
+    public enum UIElementButtonStyle { WindowsVista, FlatBorderless }
     public enum HAlign { Default, Left, Center, Right }
-    public enum VAlign { Default, Top, Middle, Bottom }
-    public enum GradientStyle { Default, None, Vertical, Horizontal }
-    public enum GradientAlignment { Default, Element, Client, Form }
-    public enum EmbeddableElementDisplayStyle { Default, Standard, Office2007 }
-    public enum ToolTipImage { Default, None, Info, Warning, Error }
-    public enum ImageBackgroundStyle { Default, Centered, Stretched, Tiled }
-    public enum TextTrimming { Default, None, EllipsisCharacter, EllipsisWord }
-    public enum HeaderStyle { Default, Standard, WindowsXPCommand }
-    public enum ButtonDisplayStyle { Always, OnMouseEnter, OnMouseHover, Never }
-    public enum AlphaBlendMode { Default, Disabled, Optimized, Standard }
-    public enum Alpha { Default, Opaque, Transparent, UseAlphaLevel }
-    public enum DropDownStyle { Default, DropDown, DropDownList }
+    public enum VAlign { Default, Middle, Bottom }
+    public enum GradientStyle { Vertical, Horizontal }
+    public enum GradientAlignment { Element }
+    public enum EmbeddableElementDisplayStyle { Default }
+    public enum ToolTipImage { Default, Info }
+    public enum ImageBackgroundStyle { Stretched }
+    public enum TextTrimming { Default, EllipsisCharacter }
+    public enum HeaderStyle { WindowsXPCommand }
+    public enum ButtonDisplayStyle { Always, OnMouseEnter }
+    public enum AlphaBlendMode { Disabled }
+    public enum Alpha { Opaque }
+    public enum DropDownStyle { DropDown, DropDownList }
 
     /// <summary>
     /// Look of an element. The controls of this stand-in read colours, alignment and image from
@@ -46,15 +46,9 @@ namespace Infragistics.Win
         HAlign imageHAlign_;
         VAlign imageVAlign_;
         Alpha borderAlpha_;
-        Alpha backColorAlpha_;
-        int alphaLevel_;
         TextTrimming textTrimming_;
         ImageBackgroundStyle imageBackgroundStyle_;
-        Image imageBackground_;
         object image_;
-        FontData fontData_ = new FontData();
-
-        public FontData FontData { get { return fontData_; } }
 
         public Color BackColor { get { return backColor_; } set { backColor_ = value; OnChanged(); } }
         public Color BackColor2 { get { return backColor2_; } set { backColor2_ = value; OnChanged(); } }
@@ -71,11 +65,8 @@ namespace Infragistics.Win
         public HAlign ImageHAlign { get { return imageHAlign_; } set { imageHAlign_ = value; OnChanged(); } }
         public VAlign ImageVAlign { get { return imageVAlign_; } set { imageVAlign_ = value; OnChanged(); } }
         public Alpha BorderAlpha { get { return borderAlpha_; } set { borderAlpha_ = value; OnChanged(); } }
-        public Alpha BackColorAlpha { get { return backColorAlpha_; } set { backColorAlpha_ = value; OnChanged(); } }
-        public int AlphaLevel { get { return alphaLevel_; } set { alphaLevel_ = value; OnChanged(); } }
         public TextTrimming TextTrimming { get { return textTrimming_; } set { textTrimming_ = value; OnChanged(); } }
         public ImageBackgroundStyle ImageBackgroundStyle { get { return imageBackgroundStyle_; } set { imageBackgroundStyle_ = value; OnChanged(); } }
-        public Image ImageBackground { get { return imageBackground_; } set { imageBackground_ = value; OnChanged(); } }
         public object Image { get { return image_; } set { image_ = value; OnChanged(); } }
 
         /// <summary>The horizontal text alignment by name ("Left", "Center", "Right").</summary>
@@ -85,7 +76,7 @@ namespace Infragistics.Win
             set { TextHAlign = (HAlign)System.Enum.Parse(typeof(HAlign), value, true); }
         }
 
-        /// <summary>The vertical text alignment by name ("Top", "Middle", "Bottom").</summary>
+        /// <summary>The vertical text alignment by name ("Middle", "Bottom").</summary>
         public string TextVAlignAsString
         {
             get { return TextVAlign.ToString(); }
@@ -93,7 +84,6 @@ namespace Infragistics.Win
         }
 
         public Appearance() { }
-        public Appearance(string key) { }
 
         void OnChanged()
         {
@@ -107,23 +97,12 @@ namespace Infragistics.Win
         }
     }
 
-    public class FontData
-    {
-        public DefaultableBoolean Bold;
-        public DefaultableBoolean Italic;
-        public DefaultableBoolean Underline;
-        public string Name;
-        public float SizeInPoints;
-    }
-
     public class ValueListItem
     {
         public object DataValue;
         public string DisplayText;
 
         public ValueListItem() { }
-        public ValueListItem(object dataValue) { DataValue = dataValue; DisplayText = dataValue == null ? "" : dataValue.ToString(); }
-        public ValueListItem(object dataValue, string displayText) { DataValue = dataValue; DisplayText = displayText; }
 
         public override string ToString() { return DisplayText; }
     }

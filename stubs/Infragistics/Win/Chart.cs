@@ -10,25 +10,21 @@ using ZedGraph;
 
 namespace Infragistics.UltraChart.Shared.Styles
 {
-    public enum ColorScaling { None, Increasing, Decreasing, Oscillating, Random }
-    public enum AxisIntervalType { Automatic, Days, Hours, Minutes, Months, Seconds, Weeks, Years }
-    public enum PaintElementType { None, SolidFill, Gradient, Hatch, Image, Texture, CustomBrush }
+    public enum ColorScaling { None }
+    public enum AxisIntervalType { Automatic }
+    public enum PaintElementType { None }
 }
 
 namespace Infragistics.UltraChart.Shared.Events
 {
     public class ChartDataEventArgs : EventArgs
     {
-        public ChartDataEventArgs(string columnLabel, string rowLabel, double dataValue)
+        public ChartDataEventArgs(string columnLabel)
         {
             ColumnLabel = columnLabel;
-            RowLabel = rowLabel;
-            DataValue = dataValue;
         }
 
         public string ColumnLabel { get; private set; }
-        public string RowLabel { get; private set; }
-        public double DataValue { get; private set; }
     }
 
     public delegate void ChartDataClickedEventHandler(object sender, ChartDataEventArgs e);
@@ -106,7 +102,7 @@ namespace Infragistics.Win.UltraWinChart
             int index;
             if (ChartDataClicked != null && lastPane_ != null && lastPane_.FindNearestPoint(e.Location, out curve, out index) && index >= 0 && index < labels_.Count)
             {
-                ChartDataClicked(this, new ChartDataEventArgs(labels_[index], "", values_[index]));
+                ChartDataClicked(this, new ChartDataEventArgs(labels_[index]));
             }
         }
     }

@@ -1,4 +1,4 @@
-// Stand-in for Infragistics Win data source: a component holding a band of named columns.
+// Stand-in for Infragistics Win data source: a component holding a band of columns.
 using System.Collections.Generic;
 using System.ComponentModel;
 
@@ -6,8 +6,7 @@ namespace Infragistics.Win.UltraWinDataSource
 {
     public class UltraDataColumn
     {
-        public UltraDataColumn(string key) { Key = key; }
-        public string Key { get; private set; }
+        public UltraDataColumn(string key) { }
     }
 
     public class UltraDataColumnsCollection

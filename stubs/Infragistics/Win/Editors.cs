@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinMaskedEdit
 {
-    public enum MaskMode { Raw, IncludeLiterals, IncludePromptChars, IncludeBoth }
+    public enum MaskMode { Raw }
 }
 
 namespace Infragistics.Win.UltraWinEditors
@@ -78,7 +78,7 @@ namespace Infragistics.Win.UltraWinEditors
         public void EndInit() { }
     }
 
-    public class UltraCheckEditor : CheckBox, ISupportInitialize
+    public class UltraCheckEditor : CheckBox
     {
         readonly AppearanceHolder appearance_;
 
@@ -89,9 +89,6 @@ namespace Infragistics.Win.UltraWinEditors
 
         public Appearance Appearance { get { return appearance_.Value; } set { appearance_.Value = value; } }
         public Color BackColorInternal { get { return BackColor; } set { BackColor = value; } }
-
-        public void BeginInit() { }
-        public void EndInit() { }
     }
 
     public class UltraDateTimeEditor : DateTimePicker, ISupportInitialize
@@ -178,7 +175,6 @@ namespace Infragistics.Win.UltraWinEditors
         internal ValueListItemsCollection(UltraOptionSet owner) { owner_ = owner; }
 
         public ValueListItem this[int index] { get { return items_[index]; } }
-        public int Count { get { return items_.Count; } }
 
         public void AddRange(ValueListItem[] items)
         {
@@ -190,7 +186,7 @@ namespace Infragistics.Win.UltraWinEditors
         }
     }
 
-    public class UltraPictureBox : PictureBox, ISupportInitialize
+    public class UltraPictureBox : PictureBox
     {
         readonly AppearanceHolder appearance_;
 
@@ -205,8 +201,5 @@ namespace Infragistics.Win.UltraWinEditors
         public Color BorderShadowColor { get; set; }
         public Color ImageTransparentColor { get; set; }
         public bool UseAppStyling { get; set; }
-
-        public void BeginInit() { }
-        public void EndInit() { }
     }
 }

@@ -7,10 +7,10 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinListView
 {
-    public enum UltraListViewStyle { Details, List, Icons, Tiles, Thumbnails }
-    public enum AutoFitColumns { None, ResizeAllColumns, HeaderSize, ClearItemCacheAndResizeToFitData }
-    public enum CheckBoxStyle { None, CheckBox, TriStateCheckBox, RadioButton }
-    public enum SelectionType { Default, None, Single, Extended }
+    public enum UltraListViewStyle { Details, List, Icons, Tiles }
+    public enum AutoFitColumns { ResizeAllColumns, HeaderSize, ClearItemCacheAndResizeToFitData }
+    public enum CheckBoxStyle { None, CheckBox }
+    public enum SelectionType { Single }
 
     public class UltraListViewItem : ListViewItem
     {
@@ -67,7 +67,6 @@ namespace Infragistics.Win.UltraWinListView
         internal UltraListViewSubItem(ListViewItem.ListViewSubItem subItem) { subItem_ = subItem; }
 
         public string Text { get { return subItem_.Text; } set { subItem_.Text = value; } }
-        public object Value { get { return subItem_.Text; } set { subItem_.Text = value == null ? "" : value.ToString(); } }
     }
 
     /// <summary>The sub-items of an item (the main column not counted).</summary>

@@ -5,9 +5,9 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.Misc
 {
-    public enum GroupBoxBorderStyle { Default, None, Rectangular, RectangularSolid, Rounded, Rounded2, HeaderSolid }
+    public enum GroupBoxBorderStyle { Rounded2 }
 
-    public class UltraLabel : Label, ISupportInitialize
+    public class UltraLabel : Label
     {
         readonly AppearanceHolder appearance_;
 
@@ -25,12 +25,9 @@ namespace Infragistics.Win.Misc
         public UIElementBorderStyle BorderStyleInner { get; set; }
         public UIElementBorderStyle BorderStyleOuter { get; set; }
         public bool UseAppStyling { get; set; }
-
-        public void BeginInit() { }
-        public void EndInit() { }
     }
 
-    public class UltraButton : Button, ISupportInitialize
+    public class UltraButton : Button
     {
         readonly AppearanceHolder appearance_;
 
@@ -53,9 +50,6 @@ namespace Infragistics.Win.Misc
             get { return FlatStyle == FlatStyle.Flat ? DefaultableBoolean.True : DefaultableBoolean.Default; }
             set { FlatStyle = value == DefaultableBoolean.True ? FlatStyle.Flat : FlatStyle.Standard; }
         }
-
-        public void BeginInit() { }
-        public void EndInit() { }
     }
 
     public class UltraGroupBox : GroupBox, ISupportInitialize

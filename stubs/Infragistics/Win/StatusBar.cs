@@ -1,16 +1,15 @@
 // Stand-in for Infragistics Win status bar and progress bar: panels on a StatusStrip, the progress bar on ProgressBar.
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinStatusBar
 {
-    public enum PanelSizingMode { Default, Fixed, Automatic, Adjustable, Spring }
-    public enum PanelStyle { Text, Progress, Button, Date, Time }
+    public enum PanelSizingMode { Automatic, Spring }
+    public enum PanelStyle { Text, Progress }
 
     /// <summary>A status strip whose panels are labels, or progress bars for PanelStyle.Progress.</summary>
-    public class UltraStatusBar : StatusStrip, ISupportInitialize
+    public class UltraStatusBar : StatusStrip
     {
         readonly StatusPanelsCollection panels_;
 
@@ -39,9 +38,6 @@ namespace Infragistics.Win.UltraWinStatusBar
                 }
             }
         }
-
-        public void BeginInit() { }
-        public void EndInit() { }
     }
 
     public class StatusPanelsCollection : IEnumerable<UltraStatusPanel>
@@ -64,8 +60,6 @@ namespace Infragistics.Win.UltraWinStatusBar
                 throw new ArgumentException("No panel with key " + key);
             }
         }
-
-        public int Count { get { return panels_.Count; } }
 
         public void AddRange(UltraStatusPanel[] panels)
         {

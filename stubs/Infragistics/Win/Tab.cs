@@ -96,13 +96,6 @@ namespace Infragistics.Win.UltraWinTabControl
 
         public UltraTab this[int index] { get { return tabs_[index]; } }
 
-        public UltraTab this[string key]
-        {
-            get { return tabs_.Find(delegate(UltraTab t) { return t.Key == key; }); }
-        }
-
-        public int Count { get { return tabs_.Count; } }
-
         public void AddRange(UltraTab[] tabs)
         {
             tabs_.AddRange(tabs);

@@ -4,21 +4,17 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinToolTip
 {
-    public enum ToolTipDisplayStyle { Default, Standard, BalloonTip, Office2007, UltraTip }
+    public enum ToolTipDisplayStyle { UltraTip }
 
     public class UltraToolTipInfo
     {
         public UltraToolTipInfo(string toolTipText, ToolTipImage toolTipImage, string toolTipTitle, DefaultableBoolean enabled)
         {
             ToolTipText = toolTipText;
-            ToolTipImage = toolTipImage;
-            ToolTipTitle = toolTipTitle;
             Enabled = enabled;
         }
 
         public string ToolTipText { get; set; }
-        public ToolTipImage ToolTipImage { get; set; }
-        public string ToolTipTitle { get; set; }
         public DefaultableBoolean Enabled { get; set; }
     }
 

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinTree
 {
-    public enum NodeStyle { Default, Standard, CheckBox, CheckBoxTriState, OptionButton }
+    public enum NodeStyle { Default, CheckBox, CheckBoxTriState }
 
     public class Override
     {
@@ -66,7 +66,6 @@ namespace Infragistics.Win.UltraWinTree
         internal NodesCollection(TreeNodeCollection nodes) { nodes_ = nodes; }
 
         public int Count { get { return nodes_.Count; } }
-        public UltraTreeNode this[int index] { get { return (UltraTreeNode)nodes_[index]; } }
 
         public UltraTreeNode Add(string key)
         {
