@@ -183,10 +183,6 @@ namespace Infragistics.Documents.Report
             float[] widths = new float[columns];
             for (int i = 0; i < columns; i++)
                 widths[i] = 100f / columns;
-            if (source.Rows.Count > 0)
-                for (int i = 0; i < source.Rows[0].Cells.Count; i++)
-                    if (source.Rows[0].Cells[i].Width != null)
-                        widths[i] = source.Rows[0].Cells[i].Width.Value;
             PdfPTable table = new PdfPTable(widths);
             SetWidth(table, source.Width);
             foreach (ReportTableRow row in source.Rows)

@@ -310,7 +310,6 @@ namespace Infragistics.Documents.Report
         public Borders Borders { get { return borders_; } }
         public Paddings Paddings { get { return paddings_; } }
         public TextAlignment Alignment { get { return alignment_; } }
-        public Width Width { get; set; }
     }
 
     internal class ReportTable : ITable
