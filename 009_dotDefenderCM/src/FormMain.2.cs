@@ -270,8 +270,8 @@ namespace dotDefenderCM {
             else {
                 ret.Add("NA");
             }
-            // A server that is Alive now but was not before is shown as, for example,
-            // "Alive(Down)", keeping its previous status visible.
+            // A server that is running now but was not before is shown as, for example,
+            // "running(stopped)", keeping its previous status visible.
             if (ServerStatus.running == server.Status) {
                 // cache last status 
                 ret.Add(ServerStatus.running == server.LastStatus ? server.Status.ToString() : String.Format("{0}({1})", server.Status.ToString(), server.LastStatus.ToString()));

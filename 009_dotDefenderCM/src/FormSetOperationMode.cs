@@ -37,7 +37,7 @@ namespace dotDefenderCM
 
             //Load Source Server List
             LoadSrcSercerList();
-            // Row 0 is Off, so the dialog opens in Off mode; this must come after DataBind.
+            // Row 0 is Disabled, so the dialog opens in Disabled mode; this must come after DataBind.
             this.comboBoxOperationMode.SelectedRow = this.comboBoxOperationMode.Rows[0];
         }
         private bool ValidateData()

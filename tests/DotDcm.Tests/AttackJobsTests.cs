@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DotDcmBusinessObjects;
 using DotDcmDal;
 using Xunit;
+using static DotDcm.Tests.Dialogs;
 
 namespace DotDcm.Tests
 {
@@ -50,102 +50,34 @@ namespace DotDcm.Tests
             dal.AddAttackEvents(server_, new List<AttackEvent> { attack });
         }
 
-        private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
-
-        // the form's own class: FormMain for the console behind the checks
-        private static Type Own(object form)
-        {
-            return form is dotDefenderCM.FormMain ? typeof(dotDefenderCM.FormMain) : form.GetType();
-        }
-
-        private static T Field<T>(object form, string name)
-        {
-            return (T)Own(form).GetField(name, Private).GetValue(form);
-        }
-
-        private static void SetField(object form, string name, object value)
-        {
-            Own(form).GetField(name, Private).SetValue(form, value);
-        }
-
-        private static object Call(object form, string method, params object[] args)
-        {
-            return Own(form).GetMethod(method, Private).Invoke(form, args);
-        }
-
         private static string Temp(string file)
         {
             return Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "temp", file));
         }
 
-        /// <summary>
-        /// Runs a step that opens a modal dialog of type TDialog and answers it as a user would;
-        /// any other dialog (a message box) is closed and its text returned.
-        /// </summary>
-        private static List<string> Answer<TDialog>(Action<TDialog> answer, Action step) where TDialog : Form
+        /// <summary>Follows a link of a log viewer page as the browser hands it over.</summary>
+        private static string Follow(ConsoleBehindChecks form, string link, string page)
         {
-            List<string> others = new List<string>();
-            using (Timer timer = new Timer())
-            {
-                timer.Interval = 100;
-                timer.Tick += delegate
-                {
-                    foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !f.IsDisposed && f.Visible).ToList())
-                    {
-                        timer.Stop();
-                        if (open is TDialog)
-                        {
-                            answer((TDialog)open);
-                        }
-                        else
-                        {
-                            others.Add(open.Text + ": " + string.Join(" ", open.Controls.Cast<Control>().Select(c => c.Text)));
-                            open.Close();
-                        }
-                        timer.Start();
-                    }
-                };
-                timer.Start();
-                step();
-            }
-            return others;
-        }
-
-        /// <summary>FormMain whose OnLoad skips the licence check and runs what follows it.</summary>
-        private sealed class Console : dotDefenderCM.FormMain
-        {
-            protected override void OnLoad(EventArgs e)
-            {
-                dotDefenderCM.Helper.Instance.InitDB();
-                Call(this, "RenderServers");
-            }
-
-            /// <summary>Follows a link of a log viewer page as the browser hands it over.</summary>
-            public string Follow(string link, string page)
-            {
-                File.Delete(Temp(page));
-                Call(this, "webBrowserLog_Navigating", Field<WebBrowser>(this, "webBrowserLog"), new WebBrowserNavigatingEventArgs(new Uri(link), ""));
-                return File.ReadAllText(Temp(page));
-            }
+            File.Delete(Temp(page));
+            form.Call("webBrowserLog_Navigating", form.Field<WebBrowser>("webBrowserLog"), new WebBrowserNavigatingEventArgs(new Uri(link), ""));
+            return File.ReadAllText(Temp(page));
         }
 
         [Fact]
         public void LogViewerLinksWritePagesOfTheStoredEvents()
         {
-            using (Console form = new Console())
+            using (ConsoleBehindChecks form = ConsoleBehindChecks.Open())
             {
-                form.Show();
-                Application.DoEvents();
                 File.Delete(Temp("SearchResults.html"));
                 Call(form, "ProduceLogViewerSummaryReport", true);
                 Assert.Contains(site_, File.ReadAllText(Temp("SearchResults.html")));
 
-                Assert.Contains(site_, form.Follow("http://ServerSummary/Server=" + server_.Id, "serversummary.html"));
-                Assert.Contains(reference_, form.Follow("http://AllSitesSummary/Server=" + server_.Id, "allsitessummary.html"));
-                Assert.Contains("Path Traversal", form.Follow("http://SiteSummary/Server=" + server_.Id + "&Site=" + site_, "sitesummary.html"));
-                Assert.Contains(reference_, form.Follow("http://AttacksCategorizedSummary/Category=Path%20Traversal", "attackscategorizedsummary.html"));
-                Assert.Contains(reference_, form.Follow("http://AttacksIPCategorizedSummary/Server=" + server_.Id + "&Site=" + site_ + "&Client=10.7.7.7", "attackscategorizedsummary.html"));
-                string attack = form.Follow("http://AttackEvent/ref=" + reference_, "attackevent.html");
+                Assert.Contains(site_, Follow(form, "http://ServerSummary/Server=" + server_.Id, "serversummary.html"));
+                Assert.Contains(reference_, Follow(form, "http://AllSitesSummary/Server=" + server_.Id, "allsitessummary.html"));
+                Assert.Contains("Path Traversal", Follow(form, "http://SiteSummary/Server=" + server_.Id + "&Site=" + site_, "sitesummary.html"));
+                Assert.Contains(reference_, Follow(form, "http://AttacksCategorizedSummary/Category=Path%20Traversal", "attackscategorizedsummary.html"));
+                Assert.Contains(reference_, Follow(form, "http://AttacksIPCategorizedSummary/Server=" + server_.Id + "&Site=" + site_ + "&Client=10.7.7.7", "attackscategorizedsummary.html"));
+                string attack = Follow(form, "http://AttackEvent/ref=" + reference_, "attackevent.html");
                 Assert.Contains("10.7.7.7", attack);
                 Assert.Contains("/files/", attack);
                 form.Close();
@@ -155,20 +87,17 @@ namespace DotDcm.Tests
         [Fact]
         public void SearchByReferenceIdFindsTheEvent()
         {
-            using (Console form = new Console())
+            using (ConsoleBehindChecks form = ConsoleBehindChecks.Open())
             {
-                form.Show();
-                Application.DoEvents();
                 File.Delete(Temp("attackevent.html"));
 
-                List<string> messages = Answer<dotDefenderCM.FormLogViewerSearch>(search =>
+                Run(() => Call(form, "btnLogVwrSearch_Click", form, EventArgs.Empty), On<dotDefenderCM.FormLogViewerSearch>(search =>
                 {
                     Field<Infragistics.Win.UltraWinEditors.UltraOptionSet>(search, "optSearchType").Value = "refid";
                     Field<Infragistics.Win.UltraWinEditors.UltraTextEditor>(search, "txtRefId").Text = reference_;
                     Call(search, "btnSearch_Click", search, EventArgs.Empty);
-                }, () => Call(form, "btnLogVwrSearch_Click", form, EventArgs.Empty));
+                }));
 
-                Assert.Empty(messages);
                 string page = File.ReadAllText(Temp("attackevent.html"));
                 Assert.Contains("10.7.7.7", page);
                 Assert.Contains("Path Traversal", page);
@@ -179,13 +108,11 @@ namespace DotDcm.Tests
         [Fact]
         public void SearchByDatesWithSitesClientIpsAndSeverityWritesTheSearchPage()
         {
-            using (Console form = new Console())
+            using (ConsoleBehindChecks form = ConsoleBehindChecks.Open())
             {
-                form.Show();
-                Application.DoEvents();
                 File.Delete(Temp("SearchResults.html"));
 
-                List<string> messages = Answer<dotDefenderCM.FormLogViewerSearch>(search =>
+                Run(() => Call(form, "btnLogVwrSearch_Click", form, EventArgs.Empty), On<dotDefenderCM.FormLogViewerSearch>(search =>
                 {
                     Field<Infragistics.Win.UltraWinTree.UltraTree>(search, "treeSites").Nodes.Cast<Infragistics.Win.UltraWinTree.UltraTreeNode>()
                         .Single(n => n.Key == server_.Id.ToString()).CheckedState = CheckState.Checked;
@@ -194,9 +121,8 @@ namespace DotDcm.Tests
                     Field<Infragistics.Win.UltraWinEditors.UltraCheckEditor>(search, "checkSeverity").Checked = true;
                     Field<Infragistics.Win.UltraWinEditors.UltraNumericEditor>(search, "numSeverity").Value = 4;
                     Call(search, "btnSearch_Click", search, EventArgs.Empty);
-                }, () => Call(form, "btnLogVwrSearch_Click", form, EventArgs.Empty));
+                }));
 
-                Assert.Empty(messages);
                 string page = File.ReadAllText(Temp("SearchResults.html"));
                 Assert.Contains(site_, page);
                 Assert.Contains(server_.Name, page);
@@ -236,10 +162,8 @@ namespace DotDcm.Tests
         [Fact]
         public void AccountSavedFromTheReportsTabReadsBackWithItsSitesAndRecipientTypes()
         {
-            using (Console form = new Console())
+            using (ConsoleBehindChecks form = ConsoleBehindChecks.Open())
             {
-                form.Show();
-                Application.DoEvents();
                 Infragistics.Win.UltraWinTabControl.UltraTabControl tabs = Field<Infragistics.Win.UltraWinTabControl.UltraTabControl>(form, "ultraTabControl1");
                 tabs.SelectedTab = tabs.Tabs[3];
                 Application.DoEvents();

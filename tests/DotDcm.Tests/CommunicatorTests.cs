@@ -11,53 +11,10 @@ using Xunit;
 namespace DotDcm.Tests
 {
     /// <summary>
-    /// The 004 client commands against stubs/ProtectionServer, one python3 instance per server on a
-    /// free loopback port, with Basic credentials admin/secret and a temporary state folder.
+    /// The 004 client commands against stubs/ProtectionServer, one instance per server.
     /// </summary>
     public class CommunicatorTests
     {
-        internal sealed class ProtectionServer : IDisposable
-        {
-            private readonly Process process_;
-            private readonly string dir_;
-            public readonly int Port;
-
-            public ProtectionServer(string eventsJson = null)
-            {
-                dir_ = Path.Combine(Path.GetTempPath(), "ps-" + Guid.NewGuid().ToString("N"));
-                Directory.CreateDirectory(dir_);
-                string script = AppDomain.CurrentDomain.BaseDirectory;
-                while (!File.Exists(Path.Combine(script, "stubs/ProtectionServer/protection_server.py")))
-                    script = Path.GetDirectoryName(script.TrimEnd('/'));
-                string args = string.Format("\"{0}/stubs/ProtectionServer/protection_server.py\" --port 0 --user admin --password secret --state-dir \"{1}\"", script, dir_);
-                if (null != eventsJson)
-                {
-                    File.WriteAllText(Path.Combine(dir_, "events.json"), eventsJson);
-                    args += string.Format(" --events \"{0}/events.json\"", dir_);
-                }
-                ProcessStartInfo psi = new ProcessStartInfo("python3", args);
-                psi.UseShellExecute = false;
-                psi.RedirectStandardOutput = true;
-                process_ = Process.Start(psi);
-                string line = process_.StandardOutput.ReadLine(); // "listening on 127.0.0.1:PORT"
-                Port = int.Parse(line.Substring(line.LastIndexOf(':') + 1));
-            }
-
-            public Communicator Client(string password = "secret")
-            {
-                Communicator c = new Communicator("127.0.0.1", Port, Transport.TransportProtocol.Http, 10000, 10000);
-                c.SetCredentional("admin", password, null);
-                return c;
-            }
-
-            public void Dispose()
-            {
-                process_.Kill();
-                process_.WaitForExit();
-                Directory.Delete(dir_, true);
-            }
-        }
-
         private static string Val(XmlDocument doc, string path)
         {
             return doc.SelectSingleNode(path).Attributes["val"].Value;

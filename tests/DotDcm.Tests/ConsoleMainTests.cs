@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DotDcmBusinessObjects;
 using DotDcmBusinessObjects.Enums;
@@ -25,33 +24,9 @@ namespace DotDcm.Tests
             sql_ = sql;
         }
 
-        /// <summary>FormMain whose OnLoad skips the licence check and runs what follows it.</summary>
-        private sealed class FormMainBehindChecks : dotDefenderCM.FormMain
+        private static List<string> LatestAttacks(ConsoleBehindChecks form)
         {
-            protected override void OnLoad(EventArgs e)
-            {
-                Call("SetStatusBar");
-                dotDefenderCM.Helper.Instance.InitDB();
-                Call("SetStatusBar");
-                Call("RenderServers");
-                Call("RenderLastAttacks");
-                Call("RenderLicenses");
-            }
-
-            public void Call(string method)
-            {
-                typeof(dotDefenderCM.FormMain).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this, null);
-            }
-
-            public T Field<T>(string name)
-            {
-                return (T)typeof(dotDefenderCM.FormMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this);
-            }
-
-            public List<string> LatestAttacks()
-            {
-                return Field<ListView>("listRecentAttacks").Items.Cast<ListViewItem>().Select(i => (string)i.Tag).ToList();
-            }
+            return form.Field<ListView>("listRecentAttacks").Items.Cast<ListViewItem>().Select(i => (string)i.Tag).ToList();
         }
 
         /// <summary>
@@ -90,10 +65,8 @@ namespace DotDcm.Tests
             Server web = StoreServer();
             string reference = StoreAttack(web, -60, "SQL Injection");
 
-            using (FormMainBehindChecks form = new FormMainBehindChecks())
+            using (ConsoleBehindChecks form = ConsoleBehindChecks.Open())
             {
-                form.Show();
-                Application.DoEvents();
 
                 DataGridView grid = form.Field<DataGridView>("gridServers");
                 List<string> names = grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Server Name"].Value as string).ToList();
@@ -113,14 +86,12 @@ namespace DotDcm.Tests
             string older = StoreAttack(web, -20, "Probing");
             string newer = StoreAttack(web, -10, "Probing");
 
-            using (FormMainBehindChecks form = new FormMainBehindChecks())
+            using (ConsoleBehindChecks form = ConsoleBehindChecks.Open())
             {
-                form.Show();
-                Application.DoEvents();
                 string newest = StoreAttack(web, 5, "Paranoid");
                 form.Call("RenderLastAttacks");
 
-                List<string> shown = form.LatestAttacks();
+                List<string> shown = LatestAttacks(form);
                 Assert.Equal(shown.Count, shown.Distinct().Count());
                 Assert.Equal(newest, shown[0]);
                 Assert.True(shown.IndexOf(newer) < shown.IndexOf(older));
@@ -136,10 +107,8 @@ namespace DotDcm.Tests
             web.DspID = DspIDType.Monitoring;
             CMDal.Instance.UpdateServerStatuses(web);
 
-            using (FormMainBehindChecks form = new FormMainBehindChecks())
+            using (ConsoleBehindChecks form = ConsoleBehindChecks.Open())
             {
-                form.Show();
-                Application.DoEvents();
                 DataGridViewRow row = form.Field<DataGridView>("gridServers").Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["Server Name"].Value == web.Name);
                 Assert.Equal("Monitoring", row.Cells["Security Profile Mode"].Value);
                 form.Close();
@@ -155,10 +124,8 @@ namespace DotDcm.Tests
             CMDal.Instance.UpdateServerStatuses(first);
             StoreServer();
 
-            using (FormMainBehindChecks form = new FormMainBehindChecks())
+            using (ConsoleBehindChecks form = ConsoleBehindChecks.Open())
             {
-                form.Show();
-                Application.DoEvents();
                 DataGridView types = form.Field<DataGridView>("gridLicensesTypes");
                 DataGridView servers = form.Field<DataGridView>("gridLicensesServers");
                 Func<List<string>> shown = () => servers.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["Server Name"].Value).ToList();

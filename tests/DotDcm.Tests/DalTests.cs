@@ -20,18 +20,6 @@ namespace DotDcm.Tests
             sql_ = sql;
         }
 
-        // as the service opens it (CMServiceCore): Init, create the database when absent, Init again
-        private CMDal Open()
-        {
-            CMDal.Instance.Init(sql_.ConnectionString());
-            if (!CMDal.Instance.Initialized)
-            {
-                CMDal.Instance.CreateDatabase();
-                CMDal.Instance.Init(sql_.ConnectionString());
-            }
-            return CMDal.Instance;
-        }
-
         [Fact]
         public void InitOnAbsentDatabaseThenCreateDatabaseThenInit()
         {
@@ -55,7 +43,7 @@ namespace DotDcm.Tests
         [Fact]
         public void ServerIsAddedUpdatedReadRemovedAndRestored()
         {
-            CMDal dal = Open();
+            CMDal dal = sql_.OpenDal();
             Server server = new Server();
             server.Name = "Web 1";
             server.HostName = "web1.test";
@@ -95,25 +83,10 @@ namespace DotDcm.Tests
             Assert.Equal("web1.test", dal.GetServers().Single(s => s.Id == server.Id).HostName);
         }
 
-        private static AttackEvent Event(Server server, long date, string site, string category, string clientIp, string reference)
-        {
-            AttackEvent e = new AttackEvent();
-            e.ServerId = server.Id;
-            e.Date = date;
-            e.HostName = site;
-            e.Category = category;
-            e.ClientIPAddress = clientIp;
-            e.ReferenceId = reference;
-            e.Policy = PolicyType.Deny;
-            e.DestUrl = "/login.aspx";
-            e.Severity = 3;
-            return e;
-        }
-
         [Fact]
         public void AttackEventsAreSummarisedBySiteCategoryAndClientIp()
         {
-            CMDal dal = Open();
+            CMDal dal = sql_.OpenDal();
             Server server = new Server();
             server.Name = "Attacked";
             server.HostName = "attacked.test";
@@ -121,11 +94,11 @@ namespace DotDcm.Tests
             long t = 1600000000;
             dal.AddAttackEvents(server, new List<AttackEvent>
             {
-                Event(server, t + 1, "www.site.test", "SQL Injection", "10.0.0.1", "ref-1"),
+                TestData.Event(server, t + 1, "www.site.test", "SQL Injection", "10.0.0.1", "ref-1"),
                 // SQL Server compares and groups text without regard to case
-                Event(server, t + 2, "WWW.Site.Test", "sql injection", "10.0.0.1", "ref-2"),
-                Event(server, t + 3, "www.site.test", "Cross Site Scripting", "10.0.0.2", "ref-3"),
-                Event(server, t + 4, "www.site.test", "License Check", "10.0.0.3", "ref-4"),
+                TestData.Event(server, t + 2, "WWW.Site.Test", "sql injection", "10.0.0.1", "ref-2"),
+                TestData.Event(server, t + 3, "www.site.test", "Cross Site Scripting", "10.0.0.2", "ref-3"),
+                TestData.Event(server, t + 4, "www.site.test", "License Check", "10.0.0.3", "ref-4"),
             });
             // the server's markers are committed on a second connection inside the first one's transaction
             Assert.Equal("ref-4", dal.GetServer(server.Id).LastAttackEventsReferenceID);
@@ -154,12 +127,12 @@ namespace DotDcm.Tests
         [Fact]
         public void CountOfAttackEventsAsDataTable()
         {
-            CMDal dal = Open();
+            CMDal dal = sql_.OpenDal();
             Server server = new Server();
             server.HostName = "counted.test";
             dal.AddServer(server);
             int before = (int)dal.ExecuteSqlDataTable("select count(*) from AttackEvents").Rows[0][0];
-            dal.AddAttackEvents(server, new List<AttackEvent> { Event(server, 1, "a.test", "Paths", "10.0.0.9", "ref-c1"), Event(server, 2, "a.test", "Paths", "10.0.0.9", "ref-c2") });
+            dal.AddAttackEvents(server, new List<AttackEvent> { TestData.Event(server, 1, "a.test", "Paths", "10.0.0.9", "ref-c1"), TestData.Event(server, 2, "a.test", "Paths", "10.0.0.9", "ref-c2") });
             DataTable table = dal.ExecuteSqlDataTable("select count(*) from AttackEvents");
             Assert.Equal(before + 2, table.Rows[0][0]);
         }
@@ -167,7 +140,7 @@ namespace DotDcm.Tests
         [Fact]
         public void AccountsAndTemplatesAreAddedUpdatedReadAndDeleted()
         {
-            CMDal dal = Open();
+            CMDal dal = sql_.OpenDal();
             Template template = new Template();
             template.Name = "Blue";
             template.Header1 = Color.FromArgb(10, 20, 30);

@@ -22,14 +22,6 @@ namespace DotDcm.Tests
             sql_ = sql;
         }
 
-        private static string StubPath(string relative)
-        {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, relative)))
-                dir = Path.GetDirectoryName(dir.TrimEnd('/'));
-            return Path.Combine(dir, relative);
-        }
-
         private static void SetConfiguration(XmlDocument doc)
         {
             Assert.True(LogManager.Instance.SetConfigurationXML(doc.DocumentElement));
@@ -120,7 +112,7 @@ namespace DotDcm.Tests
         {
             // The mail plugin sends to port 25 of its SMTP server; Debian's python3 has aiosmtpd.
             string folder = Path.Combine(Path.GetTempPath(), "smtp-" + Guid.NewGuid().ToString("N"));
-            ProcessStartInfo psi = new ProcessStartInfo("/usr/bin/python3", "\"" + StubPath("stubs/Smtp/smtp_server.py") + "\" 25 \"" + folder + "\"");
+            ProcessStartInfo psi = new ProcessStartInfo("/usr/bin/python3", "\"" + Path.Combine(Repository.Root, "stubs/Smtp/smtp_server.py") + "\" 25 \"" + folder + "\"");
             psi.UseShellExecute = false;
             psi.RedirectStandardOutput = true;
             Process smtp = Process.Start(psi);

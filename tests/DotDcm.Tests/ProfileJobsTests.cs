@@ -10,7 +10,6 @@ using DotDcmBusinessObjects.Enums;
 using DotDcmDal;
 using Infragistics.Win.UltraWinListView;
 using Xunit;
-using ProtectionServer = DotDcm.Tests.CommunicatorTests.ProtectionServer;
 
 namespace DotDcm.Tests
 {

@@ -26,12 +26,7 @@ namespace DotDcm.Tests
         public ReporterTests(SqlStandIn sql)
         {
             sql_ = sql;
-            CMDal.Instance.Init(sql.ConnectionString());
-            if (!CMDal.Instance.Initialized)
-            {
-                CMDal.Instance.CreateDatabase();
-                CMDal.Instance.Init(sql.ConnectionString());
-            }
+            sql.OpenDal();
             if (stored_ == sql)
                 return;
             // One server with two sites: shop has 2 SQL Injection from 10.1.1.1 and 1 Cross Site
@@ -50,28 +45,12 @@ namespace DotDcm.Tests
             long t = DotDcmLib.Utility.DateTime2LongTimeUtc_Long(DateTime.UtcNow.AddMinutes(-30));
             CMDal.Instance.AddAttackEvents(server_, new List<AttackEvent>
             {
-                Event(t, "shop.report.test", "SQL Injection", "10.1.1.1", "rep-1"),
-                Event(t + 1, "shop.report.test", "SQL Injection", "10.1.1.1", "rep-2"),
-                Event(t + 2, "shop.report.test", "Cross Site Scripting", "10.1.1.2", "rep-3"),
-                Event(t + 3, "blog.report.test", "Path Traversal", "10.1.1.1", "rep-4"),
+                TestData.Event(server_, t, "shop.report.test", "SQL Injection", "10.1.1.1", "rep-1"),
+                TestData.Event(server_, t + 1, "shop.report.test", "SQL Injection", "10.1.1.1", "rep-2"),
+                TestData.Event(server_, t + 2, "shop.report.test", "Cross Site Scripting", "10.1.1.2", "rep-3"),
+                TestData.Event(server_, t + 3, "blog.report.test", "Path Traversal", "10.1.1.1", "rep-4"),
             });
             stored_ = sql;
-        }
-
-        private static AttackEvent Event(long date, string site, string category, string clientIp, string reference)
-        {
-            AttackEvent e = new AttackEvent();
-            e.ServerId = server_.Id;
-            e.Date = date;
-            e.HostName = site;
-            e.Category = category;
-            e.ClientIPAddress = clientIp;
-            e.ReferenceId = reference;
-            e.Policy = PolicyType.Deny;
-            e.DestUrl = "/cart.aspx?id=1";
-            e.HttpHeaders = "Host: " + site + "\r\nUser-Agent: probe";
-            e.Severity = 3;
-            return e;
         }
 
         // the report parameters as the service builds them for an account's recipient

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using DotDcmBusinessObjects;
@@ -14,6 +12,7 @@ using DotDcmDal;
 using DotDcmLib;
 using Infragistics.Win.UltraWinGrid;
 using Xunit;
+using static DotDcm.Tests.Dialogs;
 
 namespace DotDcm.Tests
 {
@@ -41,140 +40,6 @@ namespace DotDcm.Tests
             RegUtil.SetStringValue(Constants.APPLICATION_EMAIL_NOTIFICATION_REG_PATH, Constants.APPLICATION_EMAIL_NOTIFICATION_REG_KEY_SUBJECT, "dotDefender CM");
         }
 
-        /// <summary>FormMain whose OnLoad skips the licence check and runs what follows it.</summary>
-        private sealed class Console : dotDefenderCM.FormMain
-        {
-            protected override void OnLoad(EventArgs e)
-            {
-                Call("SetStatusBar");
-                dotDefenderCM.Helper.Instance.InitDB();
-                Call("SetStatusBar");
-                Call("RenderServers");
-                Call("RenderLastAttacks");
-                Call("RenderLicenses");
-            }
-
-            private void Call(string method)
-            {
-                typeof(dotDefenderCM.FormMain).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this, null);
-            }
-
-            public T Field<T>(string name)
-            {
-                return (T)typeof(dotDefenderCM.FormMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this);
-            }
-
-            public UltraGrid Grid { get { return Field<UltraGrid>("gridServers"); } }
-
-            /// <summary>Clicks an item of the explorer bar.</summary>
-            public void Item(string text)
-            {
-                Field<Control>("explorerMainNavigator").Controls.OfType<Button>().Single(c => c.Text == text).PerformClick();
-            }
-
-            public void Select(params Server[] servers)
-            {
-                foreach (UltraGridRow r in Grid.Rows)
-                    r.Selected = servers.Any(s => s.Id == (int)r.Cells["Server ID"].Value);
-            }
-
-            public List<string> Names()
-            {
-                return Grid.Rows.Select(r => (string)r.Cells["Server Name"].Value).ToList();
-            }
-        }
-
-        /// <summary>A protection-server stand-in with user admin, password secret.</summary>
-        private sealed class ProtectionServer : IDisposable
-        {
-            private readonly Process process_;
-            private readonly string dir_;
-            public readonly int Port;
-
-            public ProtectionServer()
-            {
-                dir_ = Path.Combine(Path.GetTempPath(), "ps-" + Guid.NewGuid().ToString("N"));
-                Directory.CreateDirectory(dir_);
-                string root = AppDomain.CurrentDomain.BaseDirectory;
-                while (!File.Exists(Path.Combine(root, "stubs/ProtectionServer/protection_server.py")))
-                    root = Path.GetDirectoryName(root.TrimEnd('/'));
-                ProcessStartInfo psi = new ProcessStartInfo("python3", string.Format("\"{0}/stubs/ProtectionServer/protection_server.py\" --port 0 --user admin --password secret --state-dir \"{1}\"", root, dir_));
-                psi.UseShellExecute = false;
-                psi.RedirectStandardOutput = true;
-                process_ = Process.Start(psi);
-                string line = process_.StandardOutput.ReadLine(); // "listening on 127.0.0.1:PORT"
-                Port = int.Parse(line.Substring(line.LastIndexOf(':') + 1));
-            }
-
-            public XmlDocument Status()
-            {
-                Communicator c = new Communicator("127.0.0.1", Port, Transport.TransportProtocol.Http);
-                c.SetCredentional("admin", "secret", null);
-                return (XmlDocument)c.GetStatus();
-            }
-
-            public void Dispose()
-            {
-                process_.Kill();
-                process_.WaitForExit();
-                Directory.Delete(dir_, true);
-            }
-        }
-
-        /// <summary>
-        /// Runs a handler that opens modal dialogs; a timer on the same thread hands the dialog on
-        /// top to the next answer until it returns true (an answer for another dialog, or one
-        /// still waiting, returns false). Each answer moves on to a dialog other than the one
-        /// answered before. After 30 seconds the dialogs left open are closed.
-        /// </summary>
-        private static void Answering(Action handler, params Func<Form, bool>[] answers)
-        {
-            int next = 0;
-            Form answered = null;
-            DateTime deadline = DateTime.UtcNow.AddSeconds(30);
-            Timer timer = new Timer();
-            timer.Interval = 100;
-            timer.Tick += delegate
-            {
-                Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-                if (null != top && DateTime.UtcNow > deadline)
-                    top.Close();
-                else if (null != top && top != answered && next < answers.Length && answers[next](top))
-                {
-                    answered = top;
-                    next++;
-                }
-            };
-            timer.Start();
-            try
-            {
-                handler();
-            }
-            finally
-            {
-                timer.Dispose();
-            }
-            Assert.Equal(answers.Length, next);
-        }
-
-        private static IEnumerable<Control> All(Control c)
-        {
-            foreach (Control k in c.Controls)
-            {
-                yield return k;
-                foreach (Control d in All(k))
-                    yield return d;
-            }
-        }
-
-        /// <summary>Presses a button of the dialog once the current message is handled.</summary>
-        private static bool Press(Form f, string text)
-        {
-            Button b = All(f).OfType<Button>().First(c => c.Text.Replace("&", "") == text);
-            f.BeginInvoke((MethodInvoker)b.PerformClick);
-            return true;
-        }
-
         private static string Text(Form f, string name)
         {
             return All(f).Single(c => c.Name == name).Text;
@@ -186,43 +51,16 @@ namespace DotDcm.Tests
         }
 
         /// <summary>Fills the server form (name, host, credentials) and presses a button.</summary>
-        private static Func<Form, bool> Fill(string name, string host, string password, string button)
+        private static Step Fill(string name, string host, string password, string button)
         {
-            return f =>
+            return On<dotDefenderCM.FormServer>(fs =>
             {
-                dotDefenderCM.FormServer fs = f as dotDefenderCM.FormServer;
-                if (null == fs)
-                    return false;
                 fs.ServerName = name;
                 fs.Hostname = host;
                 fs.UserName = "admin";
                 fs.Password = password;
-                return Press(f, button);
-            };
-        }
-
-        /// <summary>Answers a message box with a button, keeping its text.</summary>
-        private static Func<Form, bool> Message(List<string> texts, string button)
-        {
-            return f =>
-            {
-                if (!f.GetType().FullName.Contains("MessageBox"))
-                    return false;
-                texts.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f)); // Mono's message box
-                return Press(f, button);
-            };
-        }
-
-        /// <summary>Chooses a file in the licence file dialog (Mono's own open-file dialog).</summary>
-        private static Func<Form, bool> Choose(string path)
-        {
-            return f =>
-            {
-                if (f.Text != "Choose license file")
-                    return false;
-                All(f).OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = path;
-                return Press(f, "Open");
-            };
+                Press(fs, button);
+            });
         }
 
         private static string Unique(string prefix)
@@ -248,22 +86,14 @@ namespace DotDcm.Tests
             return Stored(s.Name);
         }
 
-        private static Console Open()
-        {
-            Console form = new Console();
-            form.Show();
-            Application.DoEvents();
-            return form;
-        }
-
         [Fact]
         public void AddStoresTheServerWithItsTasksAndHostName()
         {
             string name = Unique("add-");
             string host = Unique("web") + ".test";
-            using (Console form = Open())
+            using (ConsoleBehindChecks form = ConsoleBehindChecks.Open())
             {
-                Answering(() => form.Item("Add"), Fill(name, host, "secret", "OK"));
+                Run(() => form.Item("Add"), Fill(name, host, "secret", "OK"));
 
                 Server s = Stored(name);
                 Assert.Equal(host, s.HostName);
@@ -282,10 +112,10 @@ namespace DotDcm.Tests
         {
             string host = Unique("web") + ".test";
             List<string> messages = new List<string>();
-            using (Console form = Open())
+            using (ConsoleBehindChecks form = ConsoleBehindChecks.Open())
             {
                 int before = CMDal.Instance.GetServers().Count;
-                Answering(() => form.Item("Add"), Fill("", host, "secret", "OK"), Message(messages, "OK"), f => Press(f, "Cancel"));
+                Run(() => form.Item("Add"), Fill("", host, "secret", "OK"), Answer(messages, "OK"), On<Form>(f => Press(f, "Cancel")));
 
                 Assert.Contains("Server name is undefined", messages.Single());
                 Assert.Equal(before, CMDal.Instance.GetServers().Count);
@@ -298,17 +128,16 @@ namespace DotDcm.Tests
         {
             Server s = Store(Unique("web") + ".test");
             string host = Unique("moved") + ".test";
-            using (Console form = Open())
+            using (ConsoleBehindChecks form = ConsoleBehindChecks.Open())
             {
                 form.Select(s);
-                Answering(() => form.Item("Edit"), f =>
+                Run(() => form.Item("Edit"), On<dotDefenderCM.FormServer>(fs =>
                 {
-                    dotDefenderCM.FormServer fs = (dotDefenderCM.FormServer)f;
                     Assert.Equal(s.HostName, fs.Hostname);
                     fs.Hostname = host + ":8080";
                     fs.Description = "moved";
-                    return Press(f, "OK");
-                });
+                    Press(fs, "OK");
+                }));
 
                 Server e = CMDal.Instance.GetServer(s.Id);
                 Assert.Equal(host, e.HostName);
@@ -333,11 +162,11 @@ namespace DotDcm.Tests
             Server one = Store(Unique("web") + ".test");
             Server two = Store(Unique("web") + ".test");
             List<string> messages = new List<string>();
-            using (Console form = Open())
+            using (ConsoleBehindChecks form = ConsoleBehindChecks.Open())
             {
                 form.Select(one, two);
                 ToolStripItem delete = form.Field<ContextMenuStrip>("contextMenuStrip").Items.Cast<ToolStripItem>().Single(i => i.Text == "&Delete");
-                Answering(delete.PerformClick, Message(messages, "Yes"));
+                Run(delete.PerformClick, Answer(messages, "Yes"));
 
                 Assert.Equal(dotDefenderCM.Strings.AreYouSureYouWantRemoveTheServerFromTheList, messages.Single());
                 Assert.DoesNotContain(CMDal.Instance.GetServers(), s => s.Id == one.Id || s.Id == two.Id);
@@ -345,7 +174,7 @@ namespace DotDcm.Tests
                 Assert.DoesNotContain(two.Name, form.Names());
 
                 string name = Unique("again-");
-                Answering(() => form.Item("Add"), Fill(name, one.HostName, "secret", "OK"));
+                Run(() => form.Item("Add"), Fill(name, one.HostName, "secret", "OK"));
                 Server again = Stored(name);
                 Assert.Equal(one.Id, again.Id);
                 Assert.Equal(one.HostName, again.HostName);
@@ -360,12 +189,12 @@ namespace DotDcm.Tests
             Server one = Store(Unique("web") + ".test");
             Server two = Store(Unique("web") + ".test");
             List<string> shown = new List<string>();
-            using (Console form = Open())
+            using (ConsoleBehindChecks form = ConsoleBehindChecks.Open())
             {
                 form.Select(one, two);
                 string[] order = form.Grid.Selected.Rows.Select(r => (string)r.Cells["Server Name"].Value).ToArray();
                 Assert.Equal(new[] { one.Name, two.Name }.OrderBy(n => n), order.OrderBy(n => n));
-                Answering(() => form.Item("Details"), f =>
+                Run(() => form.Item("Details"), On<Form>(f =>
                 {
                     Func<string> shows = () => Text(f, "textBoxName") + (Enabled(f, "buttonPrevious") ? " <" : "") + (Enabled(f, "buttonNext") ? " >" : "");
                     shown.Add(shows());
@@ -373,8 +202,8 @@ namespace DotDcm.Tests
                     f.BeginInvoke((MethodInvoker)delegate { shown.Add(shows()); });
                     Press(f, "Previous");
                     f.BeginInvoke((MethodInvoker)delegate { shown.Add(shows()); });
-                    return Press(f, "OK");
-                });
+                    Press(f, "OK");
+                }));
                 form.Close();
                 Assert.Equal(new[] { order[0] + " >", order[1] + " <", order[0] + " >" }, shown);
             }
@@ -383,24 +212,21 @@ namespace DotDcm.Tests
         public void TestConnectionSucceedsAndTellsOfWrongCredentials()
         {
             List<string> results = new List<string>();
-            Func<Form, bool> result = f =>
+            // The test ends with an empty line after the success line or after the failure text,
+            // which ends with a line break of its own.
+            Step result = On<dotDefenderCM.FormConnectionTest>(f =>
             {
-                string text = f is dotDefenderCM.FormConnectionTest ? Text(f, "statusTextBox") : "";
-                // The test ends with an empty line after the success line or after the failure
-                // text, which ends with a line break of its own.
-                if (!text.EndsWith("suceeded" + Environment.NewLine) && !text.EndsWith(Environment.NewLine + Environment.NewLine))
-                    return false;
-                results.Add(text);
-                return Press(f, "Close");
-            };
+                results.Add(Text(f, "statusTextBox"));
+                Press(f, "Close");
+            }, f => Text(f, "statusTextBox").EndsWith("suceeded" + Environment.NewLine) || Text(f, "statusTextBox").EndsWith(Environment.NewLine + Environment.NewLine));
             using (ProtectionServer ps = new ProtectionServer())
-            using (Console form = Open())
+            using (ConsoleBehindChecks form = ConsoleBehindChecks.Open())
             {
                 string host = "127.0.0.1:" + ps.Port;
-                Answering(() => form.Item("Add"),
+                Run(() => form.Item("Add"),
                     Fill(Unique("test-"), host, "secret", "Test Connection"), result,
                     Fill(Unique("test-"), host, "wrong", "Test Connection"), result,
-                    f => Press(f, "Cancel"));
+                    On<Form>(f => Press(f, "Cancel")));
                 form.Close();
             }
             Assert.Contains("Connection to the remote server suceeded", results[0]);
@@ -419,10 +245,10 @@ namespace DotDcm.Tests
                 // The version as the service's status check stores it: Set License needs 3.84 or above.
                 s.DotDefenderVersion = ps.Status().SelectSingleNode("status/dotdefender_version/@val").Value;
                 CMDal.Instance.UpdateServerStatuses(s);
-                using (Console form = Open())
+                using (ConsoleBehindChecks form = ConsoleBehindChecks.Open())
                 {
                     form.Select(s);
-                    Answering(() => form.Item("Set License"), Choose(licence), Message(messages, "OK"));
+                    Run(() => form.Item("Set License"), Choose(licence, "Open"), Answer(messages, "OK"));
                     form.Close();
                 }
                 // The stand-in can't check a key and refuses every licence.
@@ -435,9 +261,9 @@ namespace DotDcm.Tests
         public void MonitoringTasksSetFromTheServerFormAreStored()
         {
             string name = Unique("monitor-");
-            using (Console form = Open())
+            using (ConsoleBehindChecks form = ConsoleBehindChecks.Open())
             {
-                Answering(() => form.Item("Add"), Fill(name, Unique("web") + ".test", "secret", "Monitoring Tasks"), f =>
+                Run(() => form.Item("Add"), Fill(name, Unique("web") + ".test", "secret", "Monitoring Tasks"), On<Form>(f =>
                 {
                     TableLayoutPanel table = All(f).OfType<TableLayoutPanel>().Single();
                     Func<int, int, Control> cell = (column, row) => table.Controls[row * table.ColumnCount + column]; // added row by row
@@ -449,8 +275,8 @@ namespace DotDcm.Tests
                     ((CheckBox)cell(4, 3)).Checked = false;
                     cell(5, 3).Text = "sec@web.test;ops@web.test";
                     cell(6, 3).Text = "cm@web.test";
-                    return Press(f, "OK");
-                }, f => Press(f, "OK"));
+                    Press(f, "OK");
+                }), On<Form>(f => Press(f, "OK")));
 
                 Server s = Stored(name);
                 Assert.False(s.Tasks[TaskType.ConfigurationChanges].Enabled);
@@ -478,14 +304,14 @@ namespace DotDcm.Tests
                 Server old = Store("127.0.0.1", ps.Port);
                 old.DotDefenderVersion = "3.83";
                 CMDal.Instance.UpdateServerStatuses(old);
-                using (Console form = Open())
+                using (ConsoleBehindChecks form = ConsoleBehindChecks.Open())
                 {
                     form.Select(current);
-                    Answering(() => form.Item("Set License"), Choose(licence), Message(messages, "OK"));
+                    Run(() => form.Item("Set License"), Choose(licence, "Open"), Answer(messages, "OK"));
                     form.Select(current, old);
-                    Answering(() => form.Item("Set License"), Message(messages, "OK"));
+                    Run(() => form.Item("Set License"), Answer(messages, "OK"));
                     form.Select(old);
-                    Answering(() => form.Item("Set License"), Message(messages, "OK"));
+                    Run(() => form.Item("Set License"), Answer(messages, "OK"));
                     form.Close();
                 }
                 Assert.Equal(new[] { "Set license failed, License has expired.", "Please select just one server for setting a license",
