@@ -84,6 +84,10 @@ namespace dotDefenderCM
                 // The combo text is parsed back into OperationMode, so every row must show an enum
                 // name; Enum.Parse throws on any other text.
                 FormSettingOperationModeProgress frmProgress_ = new FormSettingOperationModeProgress((OperationMode)Enum.Parse(typeof(OperationMode),comboBoxOperationMode.Text));
+                // Mono runs OnLoad, which starts the jobs, while it makes the handle of the shown dialog, before
+                // the dialog knows its UI thread, so the jobs' Invoke would run on their own threads: the
+                // handle is made first.
+                IntPtr handle = frmProgress_.Handle;
                 foreach (UltraListViewItem item in this.listViewDestination.CheckedItems)
                 {
                     frmProgress_.AddServer(item.Tag as Server);

@@ -135,6 +135,10 @@ namespace dotDefenderCM
                 }
 
                 FormUpdateRulesProgress configurationProgress = new FormUpdateRulesProgress(serverList);
+                // Mono runs OnLoad, which starts the jobs, while it makes the handle of the shown dialog, before
+                // the dialog knows its UI thread, so the jobs' Invoke would run on their own threads: the
+                // handle is made first.
+                IntPtr handle = configurationProgress.Handle;
 
                 DialogResult = configurationProgress.ShowDialog();
             }

@@ -347,7 +347,12 @@ namespace dotDefenderCM
             AddButton("Apply", OptionsWizard.PropertyResult.Apply);
             AddButton("Check Settings").Click += delegate(object sender, EventArgs e)
             {
-                new FormCheckSettings(pageSqlServer_, pageSmtp_, pageSystemEmail_).ShowDialog(this);
+                FormCheckSettings check = new FormCheckSettings(pageSqlServer_, pageSmtp_, pageSystemEmail_);
+                // Mono runs OnLoad, which starts the checks, while it makes the handle of the shown dialog,
+                // before the dialog knows its UI thread, so the checks' Invoke would run on their own
+                // thread: the handle is made first.
+                IntPtr handle = check.Handle;
+                check.ShowDialog(this);
             };
             AddButton("< Back", OptionsWizard.PropertyResult.Back);
         }

@@ -304,5 +304,50 @@ namespace DotDcm.Tests
                 }
             }
         }
+
+        [Fact]
+        public void ProgressDialogsRunTwiceEndWithEveryRowInItsFinalState()
+        {
+            using (ProtectionServer s1 = new ProtectionServer())
+            using (ProtectionServer s2 = new ProtectionServer())
+            {
+                List<Server> servers = StoreServers("Licensed", s1, s2);
+                List<string> states = new List<string>();
+                for (int run = 0; run < 2; run++)
+                {
+                    Form progress = null;
+                    RunItem("Update Rules",
+                        When<dotDefenderCM.FormUpdateRules>(f => true, f =>
+                        {
+                            Check(Field<UltraListView>(f, "listViewSource"), servers);
+                            // Taken in the progress dialog's own message loop, ahead of the jobs' updates.
+                            // Once done it closes itself, or under Mono may stay with its button reading
+                            // Close, which is then pressed as a user would.
+                            f.BeginInvoke((MethodInvoker)delegate
+                            {
+                                progress = Application.OpenForms.OfType<dotDefenderCM.FormUpdateRulesProgress>().Single();
+                                Button close = Field<Button>(progress, "buttonCloseCancel");
+                                close.TextChanged += delegate { if (close.Text == "Close") close.BeginInvoke((MethodInvoker)close.PerformClick); };
+                            });
+                            Field<Button>(f, "buttonOK").PerformClick();
+                        }));
+                    states.AddRange(Field<UltraListView>(progress, "listViewProgress").Items.Select(i => i.SubItems[2].Text));
+                    RunItem("Set Operation Mode",
+                        When<dotDefenderCM.FormSetOperationMode>(f => true, f =>
+                        {
+                            Check(Field<UltraListView>(f, "listViewDestination"), servers);
+                            Field<Button>(f, "buttonOK").PerformClick();
+                        }),
+                        When<dotDefenderCM.FormSettingOperationModeProgress>(f => Field<Button>(f, "buttonCloseCancel").Text == "Close"
+                            && servers.All(s => CMDal.Instance.GetServer(s.Id).Tasks[TaskType.DspInternalConfig].Force), f =>
+                        {
+                            states.AddRange(Field<UltraListView>(f, "listViewProgress").Items.Select(i => i.SubItems[2].Text));
+                            Field<Button>(f, "buttonCloseCancel").PerformClick();
+                        }));
+                }
+
+                Assert.Equal(Enumerable.Repeat("Succeeded", 8), states);
+            }
+        }
     }
 }
