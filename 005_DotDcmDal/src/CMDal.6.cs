@@ -730,9 +730,9 @@ namespace DotDcmDal
                     throw new DalLoginFailException("Failed to init Dal. Reason: Login failed.", sqlEx);
                 default:
                     // The server-not-found case is detected by the message prefix, which is
-                    // English text. A localized client message falls through to the generic
-                    // DalException.
-                    if (sqlEx.Message.StartsWith("An error has occurred while establishing a connection to the server"))
+                    // English text (Mono's client shows the name of that text, Snix_Connect). A
+                    // localized client message falls through to the generic DalException.
+                    if (sqlEx.Message.StartsWith("An error has occurred while establishing a connection to the server") || sqlEx.Message.StartsWith("Snix_Connect"))
                     {
                         throw new DalCannotFindServerException("Failed to init Dal. Reason: Error locating server.", sqlEx);
                     }
@@ -753,7 +753,7 @@ namespace DotDcmDal
                 case 18456:
                     throw new DalLoginFailException("Failed to init Dal. Reason: Login failed.", sqlEx);
                 default:
-                    if (sqlEx.Message.StartsWith("An error has occurred while establishing a connection to the server"))
+                    if (sqlEx.Message.StartsWith("An error has occurred while establishing a connection to the server") || sqlEx.Message.StartsWith("Snix_Connect"))
                     {
                         throw new DalCannotFindServerException("Failed to init Dal. Reason: Error locating server.", sqlEx);
                     }

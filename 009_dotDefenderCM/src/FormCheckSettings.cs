@@ -167,7 +167,7 @@ namespace dotDefenderCM
 			{
 				try
 				{
-					CMDal.GetDatabaseServerStatus(connString);
+					CMDal.TestConnection(connString.Replace(CMDal.DATABASE_NAME, "master"));
 					isOk = true;
 				}
 				catch (DalCannotFindServerException excep)

@@ -374,6 +374,39 @@ namespace DotDcm.Tests
         }
 
         [Fact]
+        public void CheckSettingsWithAWrongSqlPasswordSaysTheLoginFailed()
+        {
+            dotDefenderCM.FormOptionsWizardPageSystemEmail system = new dotDefenderCM.FormOptionsWizardPageSystemEmail();
+            system.To = "admin@wizard.test";
+            system.From = "cm@wizard.test";
+            dotDefenderCM.FormOptionsWizardPageSmtp smtpPage = new dotDefenderCM.FormOptionsWizardPageSmtp();
+            smtpPage.HostName = "127.0.0.1";
+            smtpPage.Port = 1; // no mail server: the mail check fails, the SQL Server check follows
+            dotDefenderCM.FormOptionsWizardPageSqlServer sqlPage = new dotDefenderCM.FormOptionsWizardPageSqlServer();
+            sqlPage.DatabaseServerName = new System.Data.SqlClient.SqlConnectionStringBuilder(sql_.ConnectionString()).DataSource;
+            sqlPage.DatabaseAuthentication = 1;
+            sqlPage.DatabaseLogin = SqlStandIn.Login;
+            sqlPage.DatabasePassword = "wrong";
+            string report = null;
+            List<string> messages = new List<string>();
+            using (dotDefenderCM.FormOptionsWizardPageFinish finish = new dotDefenderCM.FormOptionsWizardPageFinish(
+                new dotDefenderCM.FormOptionsWizardPageApplicationMail(), sqlPage, smtpPage, system))
+            {
+                Run(() => finish.ShowDialog(),
+                    On<dotDefenderCM.FormOptionsWizardPageFinish>(p => Press(p, "Check Settings")),
+                    On<dotDefenderCM.FormCheckSettings>(f =>
+                    {
+                        report = All(f).OfType<TextBox>().Single(t => t.Multiline).Text;
+                        Press(f, "Close");
+                    }, f => All(f).OfType<Button>().Single().Enabled),
+                    On<dotDefenderCM.FormOptionsWizardPageFinish>(p => Press(p, "Cancel")),
+                    Answer(messages, "Yes"));
+            }
+
+            Assert.Contains(dotDefenderCM.Strings.ConnectionFailed + " " + dotDefenderCM.Strings.SqlCredentialsInvalid, report);
+        }
+
+        [Fact]
         public void LicenceImportRefusesAFileWhoseKeyDoesNotMatchAndKeepsTheCurrentOne()
         {
             string dir = TempDir();
