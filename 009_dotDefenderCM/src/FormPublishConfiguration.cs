@@ -192,6 +192,9 @@ namespace dotDefenderCM
                 DotDcmBusinessObjects.Server curSrvrItem = tempSrcSrv.Tag as DotDcmBusinessObjects.Server;
                  
                 FormPublishingConfigurationProgress selSecurityProtoForm = new FormPublishingConfigurationProgress(curSrvrItem);
+                // Mono runs OnLoad, which starts the work, while it makes the handle of the shown dialog,
+                // before the dialog knows its UI thread: the handle is made first.
+                IntPtr handle = selSecurityProtoForm.Handle;
                 foreach (Infragistics.Win.UltraWinListView.UltraListViewItem uli in listViewDestination.CheckedItems)
                 {
                     selSecurityProtoForm.AddServer(uli.Tag as DotDcmBusinessObjects.Server);

@@ -403,6 +403,9 @@ namespace dotDefenderCM
 
                 
             FormConnectionTest ctest = new FormConnectionTest(server_);
+            // Mono runs OnLoad, which starts the test, while it makes the handle of the shown dialog,
+            // before the dialog knows its UI thread: the handle is made first.
+            IntPtr handle = ctest.Handle;
 
            
             ctest.ShowDialog();

@@ -360,7 +360,10 @@ namespace dotDefenderCM
         /// <summary>Apply saves the settings through the wait dialog before the wizard ends.</summary>
         protected override bool ValidatePage()
         {
-            new FormWait(pageApplicationMail_, pageSqlServer_, pageSmtp_, pageSystemEmail_).ShowDialog(this);
+            FormWait wait = new FormWait(pageApplicationMail_, pageSqlServer_, pageSmtp_, pageSystemEmail_);
+            // As for Check Settings: the handle is made before OnLoad starts the saving.
+            IntPtr handle = wait.Handle;
+            wait.ShowDialog(this);
             return true;
         }
     }

@@ -11,6 +11,7 @@ using DotDcmLib;
 using Microsoft.Win32;
 using NPOI.HSSF.UserModel;
 using Xunit;
+using static DotDcm.Tests.Dialogs;
 
 namespace DotDcm.Tests
 {
@@ -31,15 +32,6 @@ namespace DotDcm.Tests
             // Mono's file dialogs start on the desktop folder and complain when it is absent.
             Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
             CMDal dal = sql_.OpenDal();
-        }
-
-        /// <summary>FormMain whose OnLoad skips the licence check and only opens the database.</summary>
-        private sealed class FormMainBehindChecks : dotDefenderCM.FormMain
-        {
-            protected override void OnLoad(EventArgs e)
-            {
-                dotDefenderCM.Helper.Instance.InitDB();
-            }
         }
 
         /// <summary>Registry values a test changes, put back when it ends.</summary>
@@ -82,138 +74,6 @@ namespace DotDcm.Tests
             }
         }
 
-        /// <summary>A dialog step: when the dialog on top matches, the action is run on it once.</summary>
-        private sealed class Step
-        {
-            public Func<Form, bool> Match;
-            public Action<Form> Act;
-        }
-
-        private static Step On<T>(Action<T> act, Func<T, bool> when = null) where T : Form
-        {
-            return new Step { Match = f => f is T && (when == null || when((T)f)), Act = f => act((T)f) };
-        }
-
-        /// <summary>Answers Mono's message box with a button, keeping its text.</summary>
-        private static Step Answer(List<string> messages, string button)
-        {
-            return new Step
-            {
-                Match = f => f.GetType().FullName == "System.Windows.Forms.MessageBox+MessageBoxForm",
-                Act = f =>
-                {
-                    messages.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
-                    Press(f, button);
-                }
-            };
-        }
-
-        /// <summary>Types a file name into Mono's open or save dialog and presses its button.</summary>
-        private static Step Choose(string path, string button)
-        {
-            return new Step
-            {
-                Match = f => f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm",
-                Act = f =>
-                {
-                    All(f).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-                    Press(f, button);
-                }
-            };
-        }
-
-        /// <summary>
-        /// Runs what opens the dialogs; a timer on the UI thread hands the modal dialog on top to the
-        /// next step once it matches, the step running from the dialog's own message queue (a message
-        /// box of a worker thread included). Fails when a step throws or the steps are not done within
-        /// a minute (the dialogs left are then cancelled).
-        /// </summary>
-        private static void Run(Action open, params Step[] steps)
-        {
-            Queue<Step> queue = new Queue<Step>(steps);
-            Exception failure = null;
-            DateTime deadline = DateTime.Now.AddMinutes(1);
-            using (Timer timer = new Timer())
-            {
-                timer.Interval = 100;
-                timer.Tick += delegate
-                {
-                    Form top;
-                    try
-                    {
-                        top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-                    }
-                    catch (InvalidOperationException)
-                    {
-                        return; // a worker thread's message box came or went meanwhile
-                    }
-                    if (top == null)
-                        return;
-                    if (failure != null || DateTime.Now > deadline)
-                    {
-                        failure = failure ?? new TimeoutException("steps left: " + queue.Count + ", on top: " + top.Text);
-                        top.BeginInvoke((MethodInvoker)delegate { top.DialogResult = DialogResult.Cancel; });
-                    }
-                    else if (queue.Count > 0 && queue.Peek().Match(top))
-                    {
-                        Step step = queue.Dequeue();
-                        top.BeginInvoke((MethodInvoker)delegate
-                        {
-                            try
-                            {
-                                step.Act(top);
-                            }
-                            catch (Exception ex)
-                            {
-                                failure = ex;
-                            }
-                        });
-                    }
-                };
-                timer.Start();
-                open();
-            }
-            if (failure != null)
-                throw new Exception("dialog step failed", failure);
-            Assert.Empty(queue);
-        }
-
-        /// <summary>Opens the main window behind the checks and clicks an item of a group of its explorer bar.</summary>
-        private static void RunItem(string group, string item, params Step[] steps)
-        {
-            using (FormMainBehindChecks main = new FormMainBehindChecks())
-            {
-                main.Show();
-                List<Button> bar = Field<Control>(main, "explorerMainNavigator").Controls.OfType<Button>().ToList();
-                bar.Single(b => b.Text == group).PerformClick();
-                Run(bar.Single(b => b.Text == item).PerformClick, steps);
-                main.Close();
-            }
-        }
-
-        private static T Field<T>(object o, string name)
-        {
-            Type type = o.GetType();
-            while (type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance) == null)
-                type = type.BaseType;
-            return (T)type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
-        private static IEnumerable<Control> All(Control c)
-        {
-            foreach (Control k in c.Controls)
-            {
-                yield return k;
-                foreach (Control d in All(k))
-                    yield return d;
-            }
-        }
-
-        private static void Press(Form f, string text)
-        {
-            All(f).OfType<Button>().First(b => b.Text.Replace("&", "") == text).PerformClick();
-        }
-
         private static string TempDir()
         {
             string dir = Path.Combine(Path.GetTempPath(), "setup-" + Guid.NewGuid().ToString("N"));
@@ -237,7 +97,7 @@ namespace DotDcm.Tests
                 // the console starts with a password the SQL Server refuses
                 dotDefenderCM.Helper.Instance.SetConenctionString(host, SqlStandIn.Login, "wrong", dotDefenderCM.DatabaseAuthenticationType.SqlServer);
 
-                RunItem("Tools", "Settings Wizard",
+                ConsoleBehindChecks.RunItem("Tools", "Settings Wizard",
                     On<dotDefenderCM.FormOptionsWizardPageWelcome>(p => Press(p, "Next >")),
                     On<dotDefenderCM.FormOptionsWizardPageSystemEmail>(p =>
                     {
@@ -316,15 +176,12 @@ namespace DotDcm.Tests
         [Fact]
         public void CheckSettingsSendsATestMailTheSmtpServerReceives()
         {
-            string root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "stubs/Smtp/smtp_server.py")))
-                root = Path.GetDirectoryName(root.TrimEnd('/'));
             string mails = TempDir();
             System.Net.Sockets.TcpListener free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
             free.Start();
             int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
             free.Stop();
-            ProcessStartInfo start = new ProcessStartInfo("/usr/bin/python3", string.Format("\"{0}/stubs/Smtp/smtp_server.py\" {1} \"{2}\"", root, port, mails));
+            ProcessStartInfo start = new ProcessStartInfo("/usr/bin/python3", string.Format("\"{0}/stubs/Smtp/smtp_server.py\" {1} \"{2}\"", Repository.Root, port, mails));
             start.UseShellExecute = false;
             start.RedirectStandardOutput = true;
             Process smtp = Process.Start(start);
@@ -424,7 +281,7 @@ namespace DotDcm.Tests
                 using (new SavedSettings().Plain(log, "AppRoot"))
                 {
                     Registry.SetValue(@"HKEY_LOCAL_MACHINE\" + log, "AppRoot", dir + "/");
-                    RunItem("Tools", "Configure License",
+                    ConsoleBehindChecks.RunItem("Tools", "Configure License",
                         On<dotDefenderCM.FormLicense>(f => Press(f, "Import License")),
                         Choose(offered, "Open"),
                         On<dotDefenderCM.FormLicense>(f =>
@@ -460,7 +317,7 @@ namespace DotDcm.Tests
                 {
                     System.Data.SqlClient.SqlConnectionStringBuilder b = new System.Data.SqlClient.SqlConnectionStringBuilder(sql_.ConnectionString());
                     dotDefenderCM.Helper.Instance.SetConenctionString(b.DataSource, b.UserID, b.Password, dotDefenderCM.DatabaseAuthenticationType.SqlServer);
-                    RunItem("Export License Reports", "Detailed Report", Choose(xls, "Save"));
+                    ConsoleBehindChecks.RunItem("Export License Reports", "Detailed Report", Choose(xls, "Save"));
                 }
 
                 using (FileStream stream = File.OpenRead(xls))
