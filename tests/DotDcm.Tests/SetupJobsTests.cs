@@ -74,6 +74,40 @@ namespace DotDcm.Tests
             }
         }
 
+        /// <summary>
+        /// Check Settings from the wizard's last page, with the SMTP server on a local port and the
+        /// SQL Server stand-in with a password; returns the report the check shows.
+        /// </summary>
+        private string CheckSettings(int smtpPort, string sqlPassword)
+        {
+            dotDefenderCM.FormOptionsWizardPageSystemEmail system = new dotDefenderCM.FormOptionsWizardPageSystemEmail();
+            system.To = "admin@wizard.test";
+            system.From = "cm@wizard.test";
+            dotDefenderCM.FormOptionsWizardPageSmtp smtpPage = new dotDefenderCM.FormOptionsWizardPageSmtp();
+            smtpPage.HostName = "127.0.0.1";
+            smtpPage.Port = smtpPort;
+            dotDefenderCM.FormOptionsWizardPageSqlServer sqlPage = new dotDefenderCM.FormOptionsWizardPageSqlServer();
+            sqlPage.DatabaseServerName = new System.Data.SqlClient.SqlConnectionStringBuilder(sql_.ConnectionString()).DataSource;
+            sqlPage.DatabaseAuthentication = 1;
+            sqlPage.DatabaseLogin = SqlStandIn.Login;
+            sqlPage.DatabasePassword = sqlPassword;
+            string report = null;
+            using (dotDefenderCM.FormOptionsWizardPageFinish finish = new dotDefenderCM.FormOptionsWizardPageFinish(
+                new dotDefenderCM.FormOptionsWizardPageApplicationMail(), sqlPage, smtpPage, system))
+            {
+                Run(() => finish.ShowDialog(),
+                    On<dotDefenderCM.FormOptionsWizardPageFinish>(p => Press(p, "Check Settings")),
+                    On<dotDefenderCM.FormCheckSettings>(f =>
+                    {
+                        report = All(f).OfType<TextBox>().Single(t => t.Multiline).Text;
+                        Press(f, "Close");
+                    }, f => All(f).OfType<Button>().Single().Enabled),
+                    On<dotDefenderCM.FormOptionsWizardPageFinish>(p => Press(p, "Cancel")),
+                    Answer(new List<string>(), "Yes"));
+            }
+            return report;
+        }
+
         private static string TempDir()
         {
             string dir = Path.Combine(Path.GetTempPath(), "setup-" + Guid.NewGuid().ToString("N"));
@@ -188,32 +222,7 @@ namespace DotDcm.Tests
             try
             {
                 smtp.StandardOutput.ReadLine(); // "listening"
-                dotDefenderCM.FormOptionsWizardPageSystemEmail system = new dotDefenderCM.FormOptionsWizardPageSystemEmail();
-                system.To = "admin@wizard.test";
-                system.From = "cm@wizard.test";
-                dotDefenderCM.FormOptionsWizardPageSmtp smtpPage = new dotDefenderCM.FormOptionsWizardPageSmtp();
-                smtpPage.HostName = "127.0.0.1";
-                smtpPage.Port = port;
-                dotDefenderCM.FormOptionsWizardPageSqlServer sqlPage = new dotDefenderCM.FormOptionsWizardPageSqlServer();
-                sqlPage.DatabaseServerName = new System.Data.SqlClient.SqlConnectionStringBuilder(sql_.ConnectionString()).DataSource;
-                sqlPage.DatabaseAuthentication = 1;
-                sqlPage.DatabaseLogin = SqlStandIn.Login;
-                sqlPage.DatabasePassword = SqlStandIn.Password;
-                string report = null;
-                List<string> messages = new List<string>();
-                using (dotDefenderCM.FormOptionsWizardPageFinish finish = new dotDefenderCM.FormOptionsWizardPageFinish(
-                    new dotDefenderCM.FormOptionsWizardPageApplicationMail(), sqlPage, smtpPage, system))
-                {
-                    Run(() => finish.ShowDialog(),
-                        On<dotDefenderCM.FormOptionsWizardPageFinish>(p => Press(p, "Check Settings")),
-                        On<dotDefenderCM.FormCheckSettings>(f =>
-                        {
-                            report = All(f).OfType<TextBox>().Single(t => t.Multiline).Text;
-                            Press(f, "Close");
-                        }, f => All(f).OfType<Button>().Single().Enabled),
-                        On<dotDefenderCM.FormOptionsWizardPageFinish>(p => Press(p, "Cancel")),
-                        Answer(messages, "Yes"));
-                }
+                string report = CheckSettings(port, SqlStandIn.Password);
 
                 Assert.Contains(dotDefenderCM.Strings.MessageWasSentSuccessfully, report);
                 Assert.Contains(dotDefenderCM.Strings.ConnectionSucceeded, report);
@@ -233,34 +242,8 @@ namespace DotDcm.Tests
         [Fact]
         public void CheckSettingsWithAWrongSqlPasswordSaysTheLoginFailed()
         {
-            dotDefenderCM.FormOptionsWizardPageSystemEmail system = new dotDefenderCM.FormOptionsWizardPageSystemEmail();
-            system.To = "admin@wizard.test";
-            system.From = "cm@wizard.test";
-            dotDefenderCM.FormOptionsWizardPageSmtp smtpPage = new dotDefenderCM.FormOptionsWizardPageSmtp();
-            smtpPage.HostName = "127.0.0.1";
-            smtpPage.Port = 1; // no mail server: the mail check fails, the SQL Server check follows
-            dotDefenderCM.FormOptionsWizardPageSqlServer sqlPage = new dotDefenderCM.FormOptionsWizardPageSqlServer();
-            sqlPage.DatabaseServerName = new System.Data.SqlClient.SqlConnectionStringBuilder(sql_.ConnectionString()).DataSource;
-            sqlPage.DatabaseAuthentication = 1;
-            sqlPage.DatabaseLogin = SqlStandIn.Login;
-            sqlPage.DatabasePassword = "wrong";
-            string report = null;
-            List<string> messages = new List<string>();
-            using (dotDefenderCM.FormOptionsWizardPageFinish finish = new dotDefenderCM.FormOptionsWizardPageFinish(
-                new dotDefenderCM.FormOptionsWizardPageApplicationMail(), sqlPage, smtpPage, system))
-            {
-                Run(() => finish.ShowDialog(),
-                    On<dotDefenderCM.FormOptionsWizardPageFinish>(p => Press(p, "Check Settings")),
-                    On<dotDefenderCM.FormCheckSettings>(f =>
-                    {
-                        report = All(f).OfType<TextBox>().Single(t => t.Multiline).Text;
-                        Press(f, "Close");
-                    }, f => All(f).OfType<Button>().Single().Enabled),
-                    On<dotDefenderCM.FormOptionsWizardPageFinish>(p => Press(p, "Cancel")),
-                    Answer(messages, "Yes"));
-            }
-
-            Assert.Contains(dotDefenderCM.Strings.ConnectionFailed + " " + dotDefenderCM.Strings.SqlCredentialsInvalid, report);
+            // no mail server on port 1: the mail check fails, the SQL Server check follows
+            Assert.Contains(dotDefenderCM.Strings.ConnectionFailed + " " + dotDefenderCM.Strings.SqlCredentialsInvalid, CheckSettings(1, "wrong"));
         }
 
         [Fact]
