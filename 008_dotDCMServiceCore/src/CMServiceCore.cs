@@ -72,6 +72,11 @@ namespace dotDCMServiceCore
         private long totalAuditHistoryCount_;
         private long attackEventsCount = 0;
         private long auditHistoryCount = 0;
+        /// <summary>
+        /// Held by a task thread while it stores its rows and counts and trims them, so two
+        /// servers of one tick never trim from a stale total.
+        /// </summary>
+        private readonly object m_RowsLock = new object();
         #endregion AttackEvent Members
 
         #region Static Members
@@ -93,6 +98,7 @@ namespace dotDCMServiceCore
 
         private ServiceCoreStatus m_Status;
         private bool m_InsideIteration;
+        private volatile bool m_Paused;
         private CMDal.Status m_LastDalStatus;
 
         private System.Threading.ManualResetEvent m_StopEvent = new System.Threading.ManualResetEvent(false);
@@ -190,10 +196,26 @@ namespace dotDCMServiceCore
 
         public void Pause()
         {
+            LogManager.Instance.Report(LogSeverity.Debug5, "Pausing CMServiceCore");
+            lock (m_Timer)
+            {
+                m_Paused = true;
+                m_Timer.Enabled = false;
+            }
         }
 
         public void Resume()
         {
+            LogManager.Instance.Report(LogSeverity.Debug5, "Resuming CMServiceCore");
+            lock (m_Timer)
+            {
+                m_Paused = false;
+                // An iteration in progress re-enables the timer in its finally.
+                if (!m_InsideIteration)
+                {
+                    m_Timer.Enabled = true;
+                }
+            }
         }
 
         #endregion Public Methods
@@ -300,8 +322,8 @@ namespace dotDCMServiceCore
 
                 StartDAL();
 
-                // Row counts are loaded, and over-limit tables trimmed, before the first tick so
-                // the cleanup math starts from real totals.
+                // Row counts are loaded, and over-limit tables trimmed (when their switch is on),
+                // before the first tick so the cleanup math starts from real totals.
                 DefineAttackEventsStatus();
                 CleanAttackEvents();
 
@@ -704,6 +726,11 @@ namespace dotDCMServiceCore
 
         private void m_Timer_Elapsed(object sender, ElapsedEventArgs e)
         {
+            // A tick already queued when the service was paused does nothing.
+            if (m_Paused)
+            {
+                return;
+            }
             LogManager.Instance.Report(LogSeverity.Temp, "Timer elapsed.");
 
             // StopCore reads this flag. While it is true, StopCore leaves the final shutdown
@@ -712,8 +739,8 @@ namespace dotDCMServiceCore
             CMDal.Status currentDalStatus = CMDal.Status.Unknown;
             Exception firstDalException = null;
             // The timer is disabled for the whole iteration, so a slow tick never overlaps the
-            // next one. It is re-enabled in the finally below, unless a stop was requested
-            // meanwhile.
+            // next one. It is re-enabled in the finally below, unless a stop or a pause was
+            // requested meanwhile.
             m_Timer.Enabled = false;
             List<Thread> taskThreads = new List<Thread>();
             try
@@ -766,7 +793,8 @@ namespace dotDCMServiceCore
                         foreach (KeyValuePair<TaskType, DotDcmBusinessObjects.Task> kvp in server.Tasks)
                         {
                             DotDcmBusinessObjects.Task task = kvp.Value;
-                            if (shouldRunTask(task))
+                            // No task starts once the service is paused, even within this tick.
+                            if (!m_Paused && shouldRunTask(task))
                             {
                                 LogManager.Instance.Report(LogSeverity.Debug, "Executing task for server: " + server.Name + ". Type: " + task.Type.ToString());
                                 tasksRan = true;
@@ -863,7 +891,14 @@ namespace dotDCMServiceCore
                 }
                 else
                 {
-                    m_Timer.Enabled = true;
+                    lock (m_Timer)
+                    {
+                        // A pause that arrived during this iteration keeps the timer off.
+                        if (!m_Paused)
+                        {
+                            m_Timer.Enabled = true;
+                        }
+                    }
                 }
             }
 
@@ -1004,12 +1039,17 @@ namespace dotDCMServiceCore
                 {
                     string pingUrl = RegUtil.GetStringValue(Constants.DOTDEFENDER_SERVICE_REG_PATH, Constants.DOTDEFENDER_SERVICE_REG_KEY_PINGURL);
                     WebRequest Page = WebRequest.Create(string.IsNullOrEmpty(pingUrl) ? Constants.PingUrl : pingUrl);
-                    Page.GetResponse();
+                    Page.GetResponse().Close();
                     RegUtil.SetLongValue(Constants.DOTDEFENDER_SERVICE_REG_PATH, Constants.DOTDEFENDER_SERVICE_REG_KEY_LASTPING, now);
                 }
                 catch (Exception ex)
                 {
                     LogManager.Instance.Report(LogSeverity.Warning, "Ping failed!", ex);
+                    // An error reply holds its connection until it is closed.
+                    if (ex is WebException && null != ((WebException)ex).Response)
+                    {
+                        ((WebException)ex).Response.Close();
+                    }
                 }
             }
         }
@@ -1118,24 +1158,27 @@ namespace dotDCMServiceCore
                                 {
                                     LogManager.Instance.Report(LogSeverity.Debug, eventNodesNum.ToString() + " eventNodes were found in auditHistories response from server: " + server.Name);
                                     
-                                    try
+                                    lock (m_RowsLock)
                                     {
-                                        DalAudit.AddAuditHistories(GetAuditHistoryList(server, responseAudit));
-                                        totalAuditHistoryCount_ += eventNodesNum;
-                                    }
-                                    catch (Exception dalAuditEx)
-                                    {
-                                        LogManager.Instance.Report(LogSeverity.Warning, dalAuditEx.Message, dalAuditEx);
-                                    }
+                                        try
+                                        {
+                                            DalAudit.AddAuditHistories(GetAuditHistoryList(server, responseAudit));
+                                            totalAuditHistoryCount_ += eventNodesNum;
+                                        }
+                                        catch (Exception dalAuditEx)
+                                        {
+                                            LogManager.Instance.Report(LogSeverity.Warning, dalAuditEx.Message, dalAuditEx);
+                                        }
 
-                                    // Counts down the events added since the last cleanup. When it
-                                    // drops below zero, the audit table is trimmed and the counter
-                                    // is reloaded from CheckIntervalAudits.
-                                    auditHistoryCount -= eventNodesNum;
-                                    if (auditHistoryCount < 0)
-                                    { // count completed
-                                        CleanAuditHistory();
-                                        auditHistoryCount = ServiceConfig.Instance.CheckIntervalAudits;
+                                        // Counts down the events added since the last cleanup. When it
+                                        // drops below zero, the audit table is trimmed and the counter
+                                        // is reloaded from CheckIntervalAudits.
+                                        auditHistoryCount -= eventNodesNum;
+                                        if (auditHistoryCount < 0)
+                                        { // count completed
+                                            CleanAuditHistory();
+                                            auditHistoryCount = ServiceConfig.Instance.CheckIntervalAudits;
+                                        }
                                     }
 
                                     SendNotificationEmail(server, task, responseAudit, BuildAuditMailBody);
@@ -1406,16 +1449,19 @@ namespace dotDCMServiceCore
                                     if (0 < eventNodesNum)
                                     {
                                         LogManager.Instance.Report(LogSeverity.Debug, eventNodesNum.ToString() + " attack eventNodes were found in server response. Server: " + server.Name);
-                                        CMDal.Instance.AddAttackEvents(server, attackEventsList);
-                                        totalAttackEventsCount_ += eventNodesNum;
-                                        // Same countdown scheme as audits. When it drops below
-                                        // zero, the attack table is trimmed and the counter is
-                                        // reset from CheckInterval.
-                                        attackEventsCount -= eventNodesNum;
-                                        if (attackEventsCount < 0)
-                                        { // count completed
-                                            CleanAttackEvents();
-                                            attackEventsCount = ServiceConfig.Instance.CheckInterval;
+                                        lock (m_RowsLock)
+                                        {
+                                            CMDal.Instance.AddAttackEvents(server, attackEventsList);
+                                            totalAttackEventsCount_ += eventNodesNum;
+                                            // Same countdown scheme as audits. When it drops below
+                                            // zero, the attack table is trimmed and the counter is
+                                            // reset from CheckInterval.
+                                            attackEventsCount -= eventNodesNum;
+                                            if (attackEventsCount < 0)
+                                            { // count completed
+                                                CleanAttackEvents();
+                                                attackEventsCount = ServiceConfig.Instance.CheckInterval;
+                                            }
                                         }
                                     }
                                 }
@@ -1879,7 +1925,7 @@ namespace dotDCMServiceCore
 
         private void CleanAttackEvents()
         {
-            if (totalAttackEventsCount_ >= ServiceConfig.Instance.MaxRows)
+            if (ServiceConfig.Instance.LimitAttackEventsRows && totalAttackEventsCount_ >= ServiceConfig.Instance.MaxRows)
             {
                 // Deletes the overflow plus PercentToDelete of the cap. For example, with
                 // 1,050,000 rows, MaxRows 1,000,000 and 10 percent, this is 50,000 + 100,000 =
@@ -1897,7 +1943,7 @@ namespace dotDCMServiceCore
 
         private void CleanAuditHistory()
         {
-            if (totalAuditHistoryCount_ >= ServiceConfig.Instance.MaxRowsAudits)
+            if (ServiceConfig.Instance.LimitAuditsRows && totalAuditHistoryCount_ >= ServiceConfig.Instance.MaxRowsAudits)
             {
                 // Same formula as attack events, using the audit limits. For example, 520 rows,
                 // MaxRowsAudits 500 and 20 percent give 20 + 100 = 120 rows.
