@@ -21,18 +21,20 @@ namespace DotDcm.Tests
     /// fixture starts: a SQL Server stand-in with no database yet, a protection server holding 8
     /// attack events and 3 audits, the SMTP stand-in keeping mails in a folder and an HTTP server
     /// for the ping. Settings go to the registry first (tick 1 s, at most 5 attack-event rows with
-    /// 20% more trimmed, at most 2 audit rows).
+    /// 20% more trimmed, counted down from 8 between trims, at most 2 audit rows).
     /// </summary>
     [Collection("Database")]
     public class ServiceTests : IClassFixture<ServiceTests.Stand>
     {
-        private sealed class Host : CMService
+        internal sealed class Host : CMService
         {
             public void Begin() { OnStart(null); }
             public void End() { OnStop(); }
+            public void Pause() { OnPause(); }
+            public void Continue() { OnContinue(); }
         }
 
-        public sealed class Stand : IDisposable
+        public class Stand : IDisposable
         {
             public readonly SqlStandIn Sql = new SqlStandIn();
             public readonly string Dir = Path.Combine(Path.GetTempPath(), "svc-" + Guid.NewGuid().ToString("N"));
@@ -41,9 +43,14 @@ namespace DotDcm.Tests
             private readonly Process smtp_;
             private readonly Process protection_;
             private readonly Process web_;
-            private readonly Host host_ = new Host();
+            internal readonly Host host_ = new Host();
 
-            public Stand()
+            public Stand() : this(true)
+            {
+            }
+
+            /// <param name="reportDue">Whether the account's attack report is due at once.</param>
+            protected Stand(bool reportDue)
             {
                 try
                 {
@@ -73,6 +80,7 @@ namespace DotDcm.Tests
                     Registry.SetValue(hklm + Constants.DOTDEFENDER_SERVICE_REG_PATH, Constants.DOTDEFENDER_SERVICE_REG_KEY_TICKINTERVAL, 1);
                     Registry.SetValue(hklm + Constants.DOTDEFENDER_SERVICE_REG_PATH, "MaxRows", 5);
                     Registry.SetValue(hklm + Constants.DOTDEFENDER_SERVICE_REG_PATH, "PercentToDelete", 20);
+                    Registry.SetValue(hklm + Constants.DOTDEFENDER_SERVICE_REG_PATH, "CheckInterval", 8);
                     Registry.SetValue(hklm + Constants.DOTDEFENDER_SERVICE_REG_PATH, "MaxRowsAudits", 2);
                     Registry.SetValue(hklm + Constants.DOTDEFENDER_SERVICE_REG_PATH, Constants.DOTDEFENDER_SERVICE_REG_KEY_PINGURL, "http://127.0.0.1:" + webPort + "/");
                     Registry.SetValue(hklm + Constants.SMTPSERVER_REG_PATH, Constants.SMTPSERVER_REG_KEY_IP, "127.0.0.1");
@@ -100,7 +108,7 @@ namespace DotDcm.Tests
                     Account account = new Account();
                     account.Name = "Acme";
                     account.SchedulingTime = 1;
-                    account.LastTime = Utility.DateTime2LongTimeUtc_Long(DateTime.Now.AddHours(-2));
+                    account.LastTime = Utility.DateTime2LongTimeUtc_Long(DateTime.Now.AddHours(reportDue ? -2 : 2));
                     Recipient recipient = new Recipient();
                     recipient.Address = "acme@localhost";
                     account.Recipients.Add(recipient);
@@ -162,6 +170,14 @@ namespace DotDcm.Tests
             }
         }
 
+        /// <summary>The stand-ins with no account report due.</summary>
+        public sealed class QuietStand : Stand
+        {
+            public QuietStand() : base(false)
+            {
+            }
+        }
+
         private readonly Stand stand_;
 
         public ServiceTests(Stand stand)
@@ -170,14 +186,14 @@ namespace DotDcm.Tests
         }
 
         /// <summary>Waits up to a minute for the service's ticks to make the condition true.</summary>
-        private static void Until(Func<bool> condition)
+        internal static void Until(Func<bool> condition)
         {
             for (int i = 0; i < 600 && !condition(); i++)
                 Thread.Sleep(100);
             Assert.True(condition());
         }
 
-        private static long Count(string sql)
+        internal static long Count(string sql)
         {
             return Convert.ToInt64(CMDal.Instance.ExecuteSqlDataTable(sql).Rows[0][0]);
         }
@@ -242,6 +258,73 @@ namespace DotDcm.Tests
             Until(() => Count("select count(*) from AuditHistory") == 2);
             Assert.Equal(0, Count("select count(*) from AuditHistory where date = 1000"));
             Assert.Equal(4, Count("select count(*) from AuditParams"));
+        }
+    }
+
+    /// <summary>
+    /// Pause and resume and the attack-events row-limit switch, through CMService against the
+    /// stand-ins of ServiceTests with no account report due: under Mono the report's charts
+    /// (Windows Forms) at times leave a later request to a protection server waiting for its
+    /// 100 s timeout, and these tests fetch from servers added after the first tick. They add them
+    /// on the same protection stand-in once the first server's 8 events are stored and trimmed.
+    /// </summary>
+    [Collection("Database")]
+    public class ServiceControlTests : IClassFixture<ServiceTests.QuietStand>
+    {
+        private readonly ServiceTests.Stand stand_;
+
+        public ServiceControlTests(ServiceTests.QuietStand stand)
+        {
+            stand_ = stand;
+        }
+
+        /// <summary>The server's attack events stored.</summary>
+        private static long Rows(Server server)
+        {
+            return ServiceTests.Count("select count(*) from AttackEvents where server_id = " + server.Id);
+        }
+
+        /// <summary>Adds a server on the protection stand-in that only fetches its 8 attack events.</summary>
+        private Server AddAttacksServer(string name)
+        {
+            Server server = new Server();
+            server.Name = name;
+            server.HostName = "127.0.0.1";
+            server.Port = stand_.Server.Port;
+            server.AttackEventsMaxResponseSize = 100000;
+            server.Tasks[TaskType.ServerStatus].Enabled = false;
+            server.Tasks[TaskType.Audit].Enabled = false;
+            CMDal.Instance.AddServer(server);
+            return server;
+        }
+
+        [Fact]
+        public void PausedServiceStoresNoAttackEventsUntilResumed()
+        {
+            ServiceTests.Until(() => Rows(stand_.Server) == 4);
+            stand_.host_.Pause();
+            Server server = AddAttacksServer("web2");
+            Thread.Sleep(3000); // three ticks' time
+            long whilePaused = Rows(server);
+            stand_.host_.Continue();
+            Assert.Equal(0, whilePaused);
+            ServiceTests.Until(() => Rows(server) == 8);
+        }
+
+        [Fact]
+        public void AttackEventsSwitchOffTrimsNothing()
+        {
+            ServiceTests.Until(() => Rows(stand_.Server) == 4);
+            // Left off, so the other test's events start no trim of the first server's either.
+            ServiceConfig.Instance.LimitAttackEventsRows = false;
+            // Counting down from 8, the events of the first or second server added start a clean,
+            // done before the next server's events come in.
+            for (int i = 1; i <= 3; i++)
+            {
+                Server server = AddAttacksServer("web" + (i + 2));
+                ServiceTests.Until(() => Rows(server) == 8);
+            }
+            Assert.Equal(4, Rows(stand_.Server));
         }
     }
 }
