@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using System.Xml;
@@ -112,14 +111,10 @@ namespace DotDcm.Tests
         {
             // The mail plugin sends to port 25 of its SMTP server; Debian's python3 has aiosmtpd.
             string folder = Path.Combine(Path.GetTempPath(), "smtp-" + Guid.NewGuid().ToString("N"));
-            ProcessStartInfo psi = new ProcessStartInfo("/usr/bin/python3", "\"" + Path.Combine(Repository.Root, "stubs/Smtp/smtp_server.py") + "\" 25 \"" + folder + "\"");
-            psi.UseShellExecute = false;
-            psi.RedirectStandardOutput = true;
-            Process smtp = Process.Start(psi);
+            SmtpServer smtp = new SmtpServer(25, folder);
             XmlDocument before = Configuration();
             try
             {
-                Assert.Equal("listening", smtp.StandardOutput.ReadLine());
                 SetConfiguration(Configuration("MailPluginSMTPServerIP", "127.0.0.1", "MailPluginRecipients", "ops@example.test",
                     "MailPluginFromEmail", "logger@example.test", "MailPluginQueueSize", "1", "MailPluginMinimalSeverity", "70", "MailPluginEnable", "true"));
                 string message = "mail test " + Guid.NewGuid();
@@ -127,9 +122,8 @@ namespace DotDcm.Tests
 
                 for (int i = 0; i < 100; i++)
                 {
-                    foreach (string file in Directory.GetFiles(folder, "*.eml"))
+                    foreach (string mail in smtp.Mails())
                     {
-                        string mail = File.ReadAllText(file);
                         if (mail.Contains(message))
                         {
                             Assert.Contains("To: ops@example.test", mail);
@@ -142,8 +136,7 @@ namespace DotDcm.Tests
             }
             finally
             {
-                smtp.Kill();
-                smtp.WaitForExit();
+                smtp.Dispose();
                 if (Directory.Exists(folder)) Directory.Delete(folder, true);
                 SetConfiguration(before);
             }

@@ -2,8 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using DotDcmBusinessObjects;
 using DotDcmBusinessObjects.Enums;
@@ -40,10 +38,10 @@ namespace DotDcm.Tests
             public readonly string Dir = Path.Combine(Path.GetTempPath(), "svc-" + Guid.NewGuid().ToString("N"));
             public readonly bool DatabaseWasAbsent;
             public readonly Server Server = new Server();
-            private readonly Process smtp_;
-            private readonly Process protection_;
+            private readonly SmtpServer smtp_;
+            private readonly ProtectionServer protection_;
             private readonly Process web_;
-            internal readonly Host host_ = new Host();
+            internal readonly Host Service = new Host();
 
             public Stand() : this(true)
             {
@@ -55,24 +53,19 @@ namespace DotDcm.Tests
                 try
                 {
                     new XDisplay(); // the PDF report's charts are Windows Forms controls
-                    string root = Repository.Root;
                     Directory.CreateDirectory(Dir);
                     StringWriter events = new StringWriter();
                     for (int i = 1; i <= 8; i++)
                         events.Write("{0}{{\"date\": {1}, \"reference_id\": \"ref-{2}\", \"host_name\": \"site1\", \"site_profile\": \"site1\", \"category\": \"SQL Injection\", \"client_ip\": \"10.0.0.{2}\", \"policy\": \"Deny\", \"request_method\": \"GET\", \"severity\": 3, \"dest_url\": \"/a?id={2}\", \"http_headers\": \"Host: site1\", \"text\": \"x\"}}",
                             i == 1 ? "" : ",", Utility.DateTime2LongTimeUtc_Long(DateTime.UtcNow.AddMinutes(i - 30)), i);
-                    File.WriteAllText(Path.Combine(Dir, "events.json"), "{\"attackEvents\": [" + events + "], \"audits\": ["
+                    protection_ = new ProtectionServer("{\"attackEvents\": [" + events + "], \"audits\": ["
                         + "{\"eventid\": \"dotdefender_started\", \"datetime\": 1000, \"user\": \"admin\", \"eventstring\": \"dotDefender started\"},"
                         + " {\"eventid\": \"rules_viewed\", \"datetime\": 2000, \"user\": \"admin\", \"eventstring\": \"rules viewed\"},"
                         + " {\"eventid\": \"configuration_changed\", \"datetime\": 3000, \"user\": \"admin\", \"eventstring\": \"profile changed\"}],"
                         + " \"dsp\": \"<dsp name=\\\"Shop profile\\\" mode=\\\"Monitoring\\\" />\"}");
-                    protection_ = Run("python3", string.Format("\"{0}/stubs/ProtectionServer/protection_server.py\" --port 0 --events \"{1}/events.json\"", root, Dir));
-                    string line = protection_.StandardOutput.ReadLine(); // "listening on 127.0.0.1:PORT"
-                    int protectionPort = int.Parse(line.Substring(line.LastIndexOf(':') + 1));
-                    int smtpPort = FreePort();
-                    smtp_ = Run("/usr/bin/python3", string.Format("\"{0}/stubs/Smtp/smtp_server.py\" {1} \"{2}/mails\"", root, smtpPort, Dir));
-                    smtp_.StandardOutput.ReadLine(); // "listening"
-                    int webPort = FreePort();
+                    int smtpPort = Repository.FreePort();
+                    smtp_ = new SmtpServer(smtpPort, Path.Combine(Dir, "mails"));
+                    int webPort = Repository.FreePort();
                     web_ = Run("python3", string.Format("-m http.server --bind 127.0.0.1 --directory \"{0}\" {1}", Dir, webPort));
 
                     string hklm = @"HKEY_LOCAL_MACHINE\";
@@ -95,12 +88,14 @@ namespace DotDcm.Tests
                     EncryptionUtil.SetStringValueEncrypted(Constants.DATABASE_REG_PATH, Constants.DATABASE_REG_KEY_CONNECTIONSTRING, Sql.ConnectionString());
 
                     DatabaseWasAbsent = 0 == Scalar("SELECT count(*) FROM sysdatabases WHERE name = 'dotDefenderCM'");
-                    host_.Begin();
+                    Service.Begin();
                     Until(() => CMServiceCore.Instance.Status == ServiceCoreStatus.Running);
 
                     Server.Name = "web1";
                     Server.HostName = "127.0.0.1";
-                    Server.Port = protectionPort;
+                    Server.Port = protection_.Port;
+                    Server.DotDefenderUserName = "admin";
+                    Server.DotDefenderPassword = "secret";
                     Server.AttackEventsMaxResponseSize = 100000;
                     CMDal.Instance.AddServer(Server);
 
@@ -133,15 +128,6 @@ namespace DotDcm.Tests
                 return Process.Start(start);
             }
 
-            private static int FreePort()
-            {
-                TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-                free.Start();
-                int port = ((IPEndPoint)free.LocalEndpoint).Port;
-                free.Stop();
-                return port;
-            }
-
             private int Scalar(string sql)
             {
                 using (System.Data.SqlClient.SqlConnection c = new System.Data.SqlClient.SqlConnection(Sql.ConnectionString().Replace("dotDefenderCM", "master")))
@@ -154,18 +140,17 @@ namespace DotDcm.Tests
             /// <summary>Mails the SMTP stand-in kept, as text.</summary>
             public string[] Mails()
             {
-                string dir = Path.Combine(Dir, "mails");
-                return Directory.Exists(dir) ? Directory.GetFiles(dir, "*.eml").Select(File.ReadAllText).ToArray() : new string[0];
+                return smtp_.Mails();
             }
 
             public void Dispose()
             {
-                smtp_?.Kill();
+                smtp_?.Dispose();
                 web_?.Kill();
-                protection_?.Kill();
+                protection_?.Dispose();
                 Sql.Dispose();
                 Directory.Delete(Dir, true);
-                host_.End();
+                Service.End();
             }
         }
 
@@ -291,6 +276,8 @@ namespace DotDcm.Tests
             server.Name = name;
             server.HostName = "127.0.0.1";
             server.Port = stand_.Server.Port;
+            server.DotDefenderUserName = "admin";
+            server.DotDefenderPassword = "secret";
             server.AttackEventsMaxResponseSize = 100000;
             server.Tasks[TaskType.Status].Enabled = false;
             server.Tasks[TaskType.ConfigurationChanges].Enabled = false;
@@ -302,11 +289,11 @@ namespace DotDcm.Tests
         public void PausedServiceStoresNoAttackEventsUntilResumed()
         {
             ServiceTests.Until(() => Rows(stand_.Server) == 4);
-            stand_.host_.Pause();
+            stand_.Service.Pause();
             Server server = AddAttacksServer("web2");
             Thread.Sleep(3000); // three ticks' time
             long whilePaused = Rows(server);
-            stand_.host_.Continue();
+            stand_.Service.Continue();
             Assert.Equal(0, whilePaused);
             ServiceTests.Until(() => Rows(server) == 8);
         }

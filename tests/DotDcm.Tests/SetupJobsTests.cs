@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -211,30 +210,22 @@ namespace DotDcm.Tests
         public void CheckSettingsSendsATestMailTheSmtpServerReceives()
         {
             string mails = TempDir();
-            System.Net.Sockets.TcpListener free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            ProcessStartInfo start = new ProcessStartInfo("/usr/bin/python3", string.Format("\"{0}/stubs/Smtp/smtp_server.py\" {1} \"{2}\"", Repository.Root, port, mails));
-            start.UseShellExecute = false;
-            start.RedirectStandardOutput = true;
-            Process smtp = Process.Start(start);
+            int port = Repository.FreePort();
+            SmtpServer smtp = new SmtpServer(port, mails);
             try
             {
-                smtp.StandardOutput.ReadLine(); // "listening"
                 string report = CheckSettings(port, SqlStandIn.Password);
 
                 Assert.Contains(dotDefenderCM.Strings.MessageWasSentSuccessfully, report);
                 Assert.Contains(dotDefenderCM.Strings.ConnectionSucceeded, report);
-                string mail = File.ReadAllText(Directory.GetFiles(mails, "*.eml").Single());
+                string mail = smtp.Mails().Single();
                 Assert.Contains("To: admin@wizard.test", mail);
                 Assert.Contains("From: cm@wizard.test", mail);
                 Assert.Contains("Subject: dotDefender CM test e-mail", mail);
             }
             finally
             {
-                smtp.Kill();
-                smtp.WaitForExit();
+                smtp.Dispose();
                 Directory.Delete(mails, true);
             }
         }

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using Xunit;
@@ -26,10 +25,7 @@ namespace DotDcm.Tests
             string root = Repository.Root;
             string dll = Directory.GetFiles(Path.Combine(root, "stubs", "SqlServer", "bin"), "SqlServer.dll", SearchOption.AllDirectories)
                 .OrderByDescending(File.GetLastWriteTimeUtc).First();
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            port_ = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
+            port_ = Repository.FreePort();
             data_ = Path.Combine(Path.GetTempPath(), "sqlstandin-" + Guid.NewGuid().ToString("N"));
             // with the logger's log database (001_BraviniaLogger/sql/LogManager.sql)
             ProcessStartInfo start = new ProcessStartInfo("dotnet", string.Format("\"{0}\" {1} \"{2}\" {3} {4} \"{5}\"", dll, port_, data_, Login, Password,
