@@ -179,15 +179,20 @@ namespace dotDefenderCM
 
 			// Updates from the update manager may arrive off the UI thread. In that case each UI
 			// step is marshalled with a blocking Invoke, in the order progress bar, then status
-			// text, then list.
+			// text, then list; exceptions here are swallowed so a job reporting after the dialog
+			// has closed never ends the console.
 			if (listViewProgress.InvokeRequired)
 			{
-				SetProgressBarDelegate d = new SetProgressBarDelegate(SetProgressBar);
-				Invoke(d, new object[] { e });
-				SetStatusTextDelegate t = new SetStatusTextDelegate(SetStatusText);
-				Invoke(t, new object[] { text });
-				RenderServersDelegate r = new RenderServersDelegate(RenderServers);
-				Invoke(r);
+				try
+				{
+					SetProgressBarDelegate d = new SetProgressBarDelegate(SetProgressBar);
+					Invoke(d, new object[] { e });
+					SetStatusTextDelegate t = new SetStatusTextDelegate(SetStatusText);
+					Invoke(t, new object[] { text });
+					RenderServersDelegate r = new RenderServersDelegate(RenderServers);
+					Invoke(r);
+				}
+				catch { }
 			} else
 			{
 				SetProgressBar(e);

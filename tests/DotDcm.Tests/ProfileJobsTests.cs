@@ -202,10 +202,10 @@ namespace DotDcm.Tests
             {
                 List<Server> servers = StoreServers("Licensed", s1, s2);
                 List<string> states = new List<string>();
+                Form progress = null;
                 // Twice in one console: the progress dialog marshals each update to its own thread.
                 for (int run = 0; run < 2; run++)
                 {
-                    Form progress = null;
                     ConsoleBehindChecks.RunItem("Tools", "Update Rules",
                         On<dotDefenderCM.FormUpdateRules>(f =>
                         {
@@ -225,6 +225,10 @@ namespace DotDcm.Tests
                 }
 
                 Assert.Equal(Enumerable.Repeat("Succeeded", 4), states);
+                // A job's state change reported from its thread after the dialog has closed ends nothing.
+                object manager = Field<object>(progress, "updateManager_");
+                Assert.Null(Record.Exception(() => System.Threading.Tasks.Task.Run(() => Call(manager, "OnUpdateStateChanged", manager, new dotDefenderCM.ServerUpdateArgs(
+                    dotDefenderCM.ServerUpdate.UpdateState.Updating, dotDefenderCM.ServerUpdateArgs.ActionType.UpdateRules, ""))).Wait()));
                 foreach (ProtectionServer s in new[] { s1, s2 })
                 {
                     XmlDocument status = s.Client().GetStatus() as XmlDocument;
