@@ -17,6 +17,8 @@ namespace dotDCMServiceCore
 
         protected override void OnStart(string[] args)
         {
+            // The report's charts, made on the ticks' pool threads, must leave no unpumped context there for Mono's HTTP requests to wait on.
+            System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
             CMServiceCore.Instance.Start();
         }
 

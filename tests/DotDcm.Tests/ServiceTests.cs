@@ -43,12 +43,7 @@ namespace DotDcm.Tests
             private readonly Process web_;
             internal readonly Host Service = new Host();
 
-            public Stand() : this(true)
-            {
-            }
-
-            /// <param name="reportDue">Whether the account's attack report is due at once.</param>
-            protected Stand(bool reportDue)
+            public Stand()
             {
                 try
                 {
@@ -102,7 +97,7 @@ namespace DotDcm.Tests
                     Account account = new Account();
                     account.Name = "Acme";
                     account.SchedulingTime = 1;
-                    account.LastTime = Utility.DateTime2LongTimeUtc_Long(DateTime.Now.AddHours(reportDue ? -2 : 2));
+                    account.LastTime = Utility.DateTime2LongTimeUtc_Long(DateTime.Now.AddHours(-2));
                     Recipient recipient = new Recipient();
                     recipient.Address = "acme@localhost";
                     account.Recipients.Add(recipient);
@@ -151,14 +146,6 @@ namespace DotDcm.Tests
                 Sql.Dispose();
                 Directory.Delete(Dir, true);
                 Service.End();
-            }
-        }
-
-        /// <summary>The stand-ins with no account report due.</summary>
-        public sealed class QuietStand : Stand
-        {
-            public QuietStand() : base(false)
-            {
             }
         }
 
@@ -248,17 +235,15 @@ namespace DotDcm.Tests
 
     /// <summary>
     /// Pause and resume and the attack-events row-limit switch, through CMService against the
-    /// stand-ins of ServiceTests with no account report due: under Mono the report's charts
-    /// (Windows Forms) at times leave a later request to a protection server waiting for its
-    /// 100 s timeout, and these tests fetch from servers added after the first tick. They add them
-    /// on the same protection stand-in once the first server's 8 events are stored and trimmed.
+    /// stand-ins of ServiceTests. They add servers on the same protection stand-in once the
+    /// account's PDF report is mailed and the first server's 8 events are stored and trimmed.
     /// </summary>
     [Collection("Database")]
-    public class ServiceControlTests : IClassFixture<ServiceTests.QuietStand>
+    public class ServiceControlTests : IClassFixture<ServiceTests.Stand>
     {
         private readonly ServiceTests.Stand stand_;
 
-        public ServiceControlTests(ServiceTests.QuietStand stand)
+        public ServiceControlTests(ServiceTests.Stand stand)
         {
             stand_ = stand;
         }
@@ -267,6 +252,12 @@ namespace DotDcm.Tests
         private static long Rows(Server server)
         {
             return ServiceTests.Count("select count(*) from AttackEvents where server_id = " + server.Id);
+        }
+
+        /// <summary>Waits for the account's report mail and the first server's trimmed events.</summary>
+        private void ReportedAndTrimmed()
+        {
+            ServiceTests.Until(() => stand_.Mails().Any(m => m.Contains("AttackReport.pdf")) && Rows(stand_.Server) == 4);
         }
 
         /// <summary>Adds a server on the protection stand-in that only fetches its 8 attack events.</summary>
@@ -288,7 +279,7 @@ namespace DotDcm.Tests
         [Fact]
         public void PausedServiceStoresNoAttackEventsUntilResumed()
         {
-            ServiceTests.Until(() => Rows(stand_.Server) == 4);
+            ReportedAndTrimmed();
             stand_.Service.Pause();
             Server server = AddAttacksServer("web2");
             Thread.Sleep(3000); // three ticks' time
@@ -301,7 +292,7 @@ namespace DotDcm.Tests
         [Fact]
         public void AttackEventsSwitchOffTrimsNothing()
         {
-            ServiceTests.Until(() => Rows(stand_.Server) == 4);
+            ReportedAndTrimmed();
             // Left off, so the other test's events start no trim of the first server's either.
             ServiceConfig.Instance.LimitAttackEventsRows = false;
             // Counting down from 8, the events of the first or second server added start a clean,
