@@ -122,7 +122,7 @@ namespace dotDcmReporter
                         chronologicalView_HTML.AppendLine("</tr>");
                         chronologicalView_HTML.AppendLine("<tr>");
                         chronologicalView_HTML.AppendLine("<td style=\"background-color: #eff6fe; padding: 5px; border-bottom: solid 5px #FFFFFF; width: 50%;\">Destination URL</td>");
-                        String destURL = HtmlEncode(eve.DestUrl);
+                        String destURL = eve.DestUrl;
                         chronologicalView_HTML.AppendLine(String.Format("<td style=\"background-color: #eff6fe; padding: 5px; border-bottom: solid 5px #FFFFFF; width: 50%;\">{0}&nbsp;</td>", FixUrlDest(destURL)));
                         chronologicalView_HTML.AppendLine("</tr>");
                         chronologicalView_HTML.AppendLine("<tr>");

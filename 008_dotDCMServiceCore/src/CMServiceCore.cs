@@ -903,7 +903,7 @@ namespace dotDCMServiceCore
             }
 
             // These run outside the try/finally. An exception here escapes the timer handler, but
-            // the timer has already been re-enabled above.
+            // the timer has already been re-enabled above, unless the service is paused or stopped.
             HandleCustomersReporting();
 
 

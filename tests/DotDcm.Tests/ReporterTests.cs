@@ -43,9 +43,11 @@ namespace DotDcm.Tests
             server_.DspID = DspIDType.Protection;
             CMDal.Instance.UpdateServerStatuses(server_);
             long t = DotDcmLib.Utility.DateTime2LongTimeUtc_Long(DateTime.UtcNow.AddMinutes(-30));
+            AttackEvent injection = TestData.Event(server_, t, "shop.report.test", "SQL Injection", "10.1.1.1", "rep-1");
+            injection.DestUrl = "/cart?id=1' OR '1'='1";
             CMDal.Instance.AddAttackEvents(server_, new List<AttackEvent>
             {
-                TestData.Event(server_, t, "shop.report.test", "SQL Injection", "10.1.1.1", "rep-1"),
+                injection,
                 TestData.Event(server_, t + 1, "shop.report.test", "SQL Injection", "10.1.1.1", "rep-2"),
                 TestData.Event(server_, t + 2, "shop.report.test", "Cross Site Scripting", "10.1.1.2", "rep-3"),
                 TestData.Event(server_, t + 3, "blog.report.test", "Path Traversal", "10.1.1.1", "rep-4"),
@@ -93,6 +95,8 @@ namespace DotDcm.Tests
             Assert.Contains(">Glossary<", html);
             Assert.Equal(kind != ReportTemplate.Executive, html.Contains(">Events Listing<"));
             Assert.Equal(kind == ReportTemplate.Full, html.Contains(">Detailed View<"));
+            // the detailed view's destination URL, encoded once
+            Assert.Equal(kind == ReportTemplate.Full, html.Contains("/cart?id=1&#39; OR &#39;1&#39;=&#39;1&nbsp;"));
             Assert.Contains("Report Web", html);
             Assert.Contains("shop.report.test", html);
             Assert.Contains("10.1.1.1", html);
