@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -27,8 +26,7 @@ namespace DotDcm.Tests
             // the program's folder as Program finds it when the console runs (not the test host's)
             dotDefenderCM.Program.CurrentDirectoryPath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
             CMDal dal = sql.OpenDal();
-            SqlConnectionStringBuilder b = new SqlConnectionStringBuilder(sql.ConnectionString());
-            dotDefenderCM.Helper.Instance.SetConenctionString(b.DataSource, b.UserID, b.Password, dotDefenderCM.DatabaseAuthenticationType.SqlServer);
+            ConsoleBehindChecks.UseDatabase(sql);
             // the console's database, opened as its main window does before any dialog
             dotDefenderCM.Helper.Instance.InitDB();
             string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -50,17 +48,12 @@ namespace DotDcm.Tests
             dal.AddAttackEvents(server_, new List<AttackEvent> { attack });
         }
 
-        private static string Temp(string file)
-        {
-            return Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "temp", file));
-        }
-
         /// <summary>Follows a link of a log viewer page as the browser hands it over.</summary>
         private static string Follow(ConsoleBehindChecks form, string link, string page)
         {
-            File.Delete(Temp(page));
+            File.Delete(TestData.ProgramTemp(page));
             form.Call("webBrowserLog_Navigating", form.Field<WebBrowser>("webBrowserLog"), new WebBrowserNavigatingEventArgs(new Uri(link), ""));
-            return File.ReadAllText(Temp(page));
+            return File.ReadAllText(TestData.ProgramTemp(page));
         }
 
         [Fact]
@@ -68,9 +61,9 @@ namespace DotDcm.Tests
         {
             using (ConsoleBehindChecks form = ConsoleBehindChecks.Open())
             {
-                File.Delete(Temp("SearchResults.html"));
+                File.Delete(TestData.ProgramTemp("SearchResults.html"));
                 Call(form, "ProduceLogViewerSummaryReport", true);
-                Assert.Contains(site_, File.ReadAllText(Temp("SearchResults.html")));
+                Assert.Contains(site_, File.ReadAllText(TestData.ProgramTemp("SearchResults.html")));
 
                 Assert.Contains(site_, Follow(form, "http://ServerSummary/Server=" + server_.Id, "serversummary.html"));
                 Assert.Contains(reference_, Follow(form, "http://AllSitesSummary/Server=" + server_.Id, "allsitessummary.html"));
@@ -89,7 +82,7 @@ namespace DotDcm.Tests
         {
             using (ConsoleBehindChecks form = ConsoleBehindChecks.Open())
             {
-                File.Delete(Temp("attackevent.html"));
+                File.Delete(TestData.ProgramTemp("attackevent.html"));
 
                 Run(() => Call(form, "btnLogVwrSearch_Click", form, EventArgs.Empty), On<dotDefenderCM.FormLogViewerSearch>(search =>
                 {
@@ -98,7 +91,7 @@ namespace DotDcm.Tests
                     Call(search, "btnSearch_Click", search, EventArgs.Empty);
                 }));
 
-                string page = File.ReadAllText(Temp("attackevent.html"));
+                string page = File.ReadAllText(TestData.ProgramTemp("attackevent.html"));
                 Assert.Contains("10.7.7.7", page);
                 Assert.Contains("Path Traversal", page);
                 form.Close();
@@ -110,7 +103,7 @@ namespace DotDcm.Tests
         {
             using (ConsoleBehindChecks form = ConsoleBehindChecks.Open())
             {
-                File.Delete(Temp("SearchResults.html"));
+                File.Delete(TestData.ProgramTemp("SearchResults.html"));
 
                 Run(() => Call(form, "btnLogVwrSearch_Click", form, EventArgs.Empty), On<dotDefenderCM.FormLogViewerSearch>(search =>
                 {
@@ -123,7 +116,7 @@ namespace DotDcm.Tests
                     Call(search, "btnSearch_Click", search, EventArgs.Empty);
                 }));
 
-                string page = File.ReadAllText(Temp("SearchResults.html"));
+                string page = File.ReadAllText(TestData.ProgramTemp("SearchResults.html"));
                 Assert.Contains(site_, page);
                 Assert.Contains(server_.Name, page);
                 form.Close();
@@ -141,19 +134,19 @@ namespace DotDcm.Tests
                     .Single(n => n.Key == server_.Id.ToString()).CheckedState = CheckState.Checked;
                 Field<Infragistics.Win.UltraWinGrid.UltraCombo>(dialog, "comboReportType").Value = "Technical";
                 Infragistics.Win.UltraWinGrid.UltraCombo display = Field<Infragistics.Win.UltraWinGrid.UltraCombo>(dialog, "ComboDisplayT");
-                File.Delete(Temp("HtmlReport.html"));
-                File.Delete(Temp("PDFReport.pdf"));
+                File.Delete(TestData.ProgramTemp("HtmlReport.html"));
+                File.Delete(TestData.ProgramTemp("PDFReport.pdf"));
 
                 display.Value = "HTML Report";
                 Call(dialog, "btnSearch_Click", dialog, EventArgs.Empty);
                 display.Value = "PDF Report";
                 Call(dialog, "btnSearch_Click", dialog, EventArgs.Empty);
 
-                string html = File.ReadAllText(Temp("HtmlReport.html"));
+                string html = File.ReadAllText(TestData.ProgramTemp("HtmlReport.html"));
                 Assert.Contains(site_, html);
                 Assert.Contains(">Events Listing<", html);
                 Assert.DoesNotContain(">Detailed View<", html);
-                iTextSharp.text.pdf.PdfReader pdf = new iTextSharp.text.pdf.PdfReader(Temp("PDFReport.pdf"));
+                iTextSharp.text.pdf.PdfReader pdf = new iTextSharp.text.pdf.PdfReader(TestData.ProgramTemp("PDFReport.pdf"));
                 Assert.Contains(Enumerable.Range(1, pdf.NumberOfPages), page => System.Text.Encoding.GetEncoding(1252).GetString(pdf.GetPageContent(page)).Contains("(" + site_ + ")"));
                 dialog.Close();
             }

@@ -1,5 +1,4 @@
 using System;
-using System.Data.SqlClient;
 using System.Runtime.InteropServices;
 using Bridge;
 using DotDcmBusinessObjects;
@@ -33,8 +32,7 @@ namespace DotDcm.Tests
             second.Name = prefix + " 2";
             second.HostName = "bridge-2.test";
             dal.AddServer(second);
-            SqlConnectionStringBuilder b = new SqlConnectionStringBuilder(sql_.ConnectionString());
-            dotDefenderCM.Helper.Instance.SetConenctionString(b.DataSource, b.UserID, b.Password, dotDefenderCM.DatabaseAuthenticationType.SqlServer);
+            ConsoleBehindChecks.UseDatabase(sql_);
 
             IDataBase db = new DataBase();
             db.open("");

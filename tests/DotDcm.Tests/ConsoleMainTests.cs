@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.Linq;
 using System.Windows.Forms;
 using DotDcmBusinessObjects;
@@ -17,32 +16,16 @@ namespace DotDcm.Tests
     [Collection("Database")]
     public class ConsoleMainTests : IClassFixture<XDisplay>
     {
-        private readonly SqlStandIn sql_;
-
         public ConsoleMainTests(SqlStandIn sql)
         {
-            sql_ = sql;
+            // the database as the service opens it, and the console's connection string pointing at it
+            sql.OpenDal();
+            ConsoleBehindChecks.UseDatabase(sql);
         }
 
         private static List<string> LatestAttacks(ConsoleBehindChecks form)
         {
             return form.Field<ListView>("listRecentAttacks").Items.Cast<ListViewItem>().Select(i => (string)i.Tag).ToList();
-        }
-
-        /// <summary>
-        /// Opens the database as the service does, stores a server, and points the console's
-        /// registry connection string at the stand-in as the settings wizard does.
-        /// </summary>
-        private Server StoreServer()
-        {
-            CMDal dal = sql_.OpenDal();
-            Server web = new Server();
-            web.Name = "Console web " + Guid.NewGuid().ToString("N").Substring(0, 6);
-            web.HostName = "console-web.test";
-            dal.AddServer(web);
-            SqlConnectionStringBuilder b = new SqlConnectionStringBuilder(sql_.ConnectionString());
-            dotDefenderCM.Helper.Instance.SetConenctionString(b.DataSource, b.UserID, b.Password, dotDefenderCM.DatabaseAuthenticationType.SqlServer);
-            return web;
         }
 
         private static string StoreAttack(Server server, long secondsFromNow, string category)
@@ -62,7 +45,10 @@ namespace DotDcm.Tests
         [Fact]
         public void MainWindowShowsStoredServersAndLatestAttacks()
         {
-            Server web = StoreServer();
+            Server web = TestData.StoreServer("console-web.test");
+            web.Status = ServerStatus.running; // as the service's status check stores it
+            web.DspID = DspIDType.Monitoring;
+            CMDal.Instance.UpdateServerStatuses(web);
             string reference = StoreAttack(web, -60, "SQL Injection");
 
             using (ConsoleBehindChecks form = ConsoleBehindChecks.Open())
@@ -72,6 +58,9 @@ namespace DotDcm.Tests
                 List<string> names = grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Server Name"].Value as string).ToList();
                 Assert.Equal(CMDal.Instance.GetServers().Select(s => s.Name).OrderBy(n => n), names.OrderBy(n => n));
                 Assert.Contains(web.Name, names);
+                // a Monitoring server's mode shown by its name
+                DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["Server Name"].Value == web.Name);
+                Assert.Equal("Monitoring", row.Cells["Security Profile Mode"].Value);
 
                 ListViewItem item = form.Field<ListView>("listRecentAttacks").Items.Cast<ListViewItem>().Single(i => (string)i.Tag == reference);
                 Assert.EndsWith(" - SQL Injection", item.Text);
@@ -82,7 +71,7 @@ namespace DotDcm.Tests
         [Fact]
         public void LatestAttacksRefreshAddsOnlyNewerEventsNewestOnTop()
         {
-            Server web = StoreServer();
+            Server web = TestData.StoreServer("console-web.test");
             string older = StoreAttack(web, -20, "Probing");
             string newer = StoreAttack(web, -10, "Probing");
 
@@ -100,29 +89,13 @@ namespace DotDcm.Tests
         }
 
         [Fact]
-        public void ServersGridShowsAMonitoringServersModeByItsName()
-        {
-            Server web = StoreServer();
-            web.Status = ServerStatus.running; // as the service's status check stores it
-            web.DspID = DspIDType.Monitoring;
-            CMDal.Instance.UpdateServerStatuses(web);
-
-            using (ConsoleBehindChecks form = ConsoleBehindChecks.Open())
-            {
-                DataGridViewRow row = form.Field<DataGridView>("gridServers").Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["Server Name"].Value == web.Name);
-                Assert.Equal("Monitoring", row.Cells["Security Profile Mode"].Value);
-                form.Close();
-            }
-        }
-
-        [Fact]
         public void LicencesTabListsEveryServerUntilALicenceTypeIsChosen()
         {
             string chosen = "Type " + Guid.NewGuid().ToString("N");
-            Server first = StoreServer();
+            Server first = TestData.StoreServer("console-web.test");
             first.DotDefenderLicenseType = chosen;
             CMDal.Instance.UpdateServerStatuses(first);
-            StoreServer();
+            TestData.StoreServer("console-web.test");
 
             using (ConsoleBehindChecks form = ConsoleBehindChecks.Open())
             {

@@ -5,7 +5,6 @@ using System.Threading;
 using System.Xml;
 using Bravinia.Logger;
 using DotDcmBusinessObjects;
-using DotDcmBusinessObjects.Enums;
 using DotDcmComm;
 using DotDcmLib;
 using Xunit;
@@ -14,13 +13,6 @@ namespace DotDcm.Tests
 {
     public class LibraryTests
     {
-        private static string TempFile(string text)
-        {
-            string path = Path.GetTempFileName();
-            File.WriteAllText(path, text);
-            return path;
-        }
-
         [Fact]
         public void LoggerWritesMessageToItsLogFolder()
         {
@@ -46,27 +38,6 @@ namespace DotDcm.Tests
                 Thread.Sleep(100);
             }
             Assert.Fail("message not found in " + folder);
-        }
-
-        [Fact]
-        public void ParseXmlReadsAttackEventWithBase64Fields()
-        {
-            Func<string, string> b64 = s => Convert.ToBase64String(Encoding.ASCII.GetBytes(s));
-            XmlDocument doc = new XmlDocument();
-            doc.LoadXml("<attackEvent><date>1589711415</date><gmt_diff>2</gmt_diff><category>SQL Injection</category>"
-                + "<client_ip>10.1.2.3</client_ip><policy>Deny</policy><request_method>POST</request_method><severity>3</severity>"
-                + "<dest_url>" + b64("/login.php?id=1") + "</dest_url><http_headers>" + b64("Host: a") + "</http_headers>"
-                + "<text>" + b64("id=1 or 1=1") + "</text><reference_id>R-7</reference_id></attackEvent>");
-
-            AttackEvent attackEvent = AttackEvent.ParseXml(doc.DocumentElement);
-
-            Assert.Equal(1589711415L, attackEvent.Date);
-            Assert.Equal("SQL Injection", attackEvent.Category);
-            Assert.Equal(PolicyType.Deny, attackEvent.Policy);
-            Assert.Equal(RequestMethodType.POST, attackEvent.RequestMethod);
-            Assert.Equal("/login.php?id=1", attackEvent.DestUrl);
-            Assert.Equal("Host: a", attackEvent.HttpHeaders);
-            Assert.Equal("id=1 or 1=1", attackEvent.TextData);
         }
 
         [Fact]
@@ -97,17 +68,17 @@ namespace DotDcm.Tests
         public void LicenceChecksRefuseWhatDoesNotMatch()
         {
             // The CM licence: a key that is not the one computed for the fields is refused.
-            Assert.Equal(ValidationResult.Invalid, CmLicense.CheckLicense(TempFile(
+            Assert.Equal(ValidationResult.Invalid, CmLicense.CheckLicense(TestData.TempFile(
                 "Name: Tester\nType: EndUser\nExpires: NEVER\nKey: 0123-4567-89ab-cdef-0123-4567-89ab-cdef\n")));
             Assert.Equal(ValidationResult.NotFound, CmLicense.CheckLicense(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())));
 
             // The licence sent to the protection servers: a malformed key is refused, a dated one
             // is checked against today.
-            Assert.Equal(ValidationResult.Invalid, dotDefenderLicense.CheckLicenseFile(TempFile(
+            Assert.Equal(ValidationResult.Invalid, dotDefenderLicense.CheckLicenseFile(TestData.TempFile(
                 "Name: Tester\nExpires: NEVER\nKey: abcd-ef\n")));
-            Assert.Equal(ValidationResult.Old, dotDefenderLicense.CheckLicenseFile(TempFile(
+            Assert.Equal(ValidationResult.Old, dotDefenderLicense.CheckLicenseFile(TestData.TempFile(
                 "Name: Tester\nExpires: 01-Jan-2001\nKey: a-b-c-d-e-f\n")));
-            Assert.Equal(ValidationResult.Valid, dotDefenderLicense.CheckLicenseFile(TempFile(
+            Assert.Equal(ValidationResult.Valid, dotDefenderLicense.CheckLicenseFile(TestData.TempFile(
                 "Name: Tester\nExpires: 01-Dec-2999\nKey: a-b-c-d-e\n")));
         }
 

@@ -110,7 +110,7 @@ namespace DotDcm.Tests
         public void MailPluginMessageReachesTheSmtpServer()
         {
             // The mail plugin sends to port 25 of its SMTP server; Debian's python3 has aiosmtpd.
-            string folder = Path.Combine(Path.GetTempPath(), "smtp-" + Guid.NewGuid().ToString("N"));
+            string folder = TestData.TempDir("smtp-");
             SmtpServer smtp = new SmtpServer(25, folder);
             XmlDocument before = Configuration();
             try

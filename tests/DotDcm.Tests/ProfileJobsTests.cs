@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
@@ -21,43 +19,16 @@ namespace DotDcm.Tests
     [Collection("Database")]
     public class ProfileJobsTests : IClassFixture<XDisplay>
     {
-        private readonly SqlStandIn sql_;
-
         public ProfileJobsTests(SqlStandIn sql)
         {
-            sql_ = sql;
+            // the database as the service opens it, and the console's connection string pointing at it
+            sql.OpenDal();
+            ConsoleBehindChecks.UseDatabase(sql);
         }
 
         private static Server Of(UltraListViewItem item)
         {
             return (Server)item.Tag;
-        }
-
-        /// <summary>
-        /// Stores one server per stand-in (Basic credentials admin/secret) the way the service and
-        /// the console find them, and points the console's registry connection string at the SQL
-        /// stand-in.
-        /// </summary>
-        private List<Server> StoreServers(string license, params ProtectionServer[] standIns)
-        {
-            CMDal dal = sql_.OpenDal();
-            List<Server> servers = new List<Server>();
-            foreach (ProtectionServer standIn in standIns)
-            {
-                Server s = new Server();
-                s.Name = "Jobs " + Guid.NewGuid().ToString("N").Substring(0, 6);
-                s.HostName = "127.0.0.1";
-                s.Port = standIn.Port;
-                s.DotDefenderUserName = "admin";
-                s.DotDefenderPassword = "secret";
-                dal.AddServer(s);
-                s.DotDefenderLicense = license;
-                dal.UpdateServerStatuses(s);
-                servers.Add(dal.GetServer(s.Id));
-            }
-            SqlConnectionStringBuilder b = new SqlConnectionStringBuilder(sql_.ConnectionString());
-            dotDefenderCM.Helper.Instance.SetConenctionString(b.DataSource, b.UserID, b.Password, dotDefenderCM.DatabaseAuthenticationType.SqlServer);
-            return servers;
         }
 
         private static void Check(UltraListView list, IEnumerable<Server> servers)
@@ -81,7 +52,7 @@ namespace DotDcm.Tests
             using (ProtectionServer dst1 = new ProtectionServer())
             using (ProtectionServer dst2 = new ProtectionServer())
             {
-                List<Server> servers = StoreServers(null, src, dst1, dst2);
+                List<Server> servers = new[] { src, dst1, dst2 }.Select(p => TestData.StoreServer("127.0.0.1", p.Port)).ToList();
                 string summary = null;
                 ConsoleBehindChecks.RunItem("Tools", "Security Profile Publishing",
                     On<dotDefenderCM.FormPublishConfiguration>(f =>
@@ -109,7 +80,7 @@ namespace DotDcm.Tests
             using (ProtectionServer src = new ProtectionServer("{\"dsp\": \"<dsp name=\\\"Site A\\\" mode=\\\"Monitoring\\\" />\"}"))
             using (ProtectionServer dst = new ProtectionServer())
             {
-                List<Server> servers = StoreServers(null, src, dst);
+                List<Server> servers = new[] { src, dst }.Select(p => TestData.StoreServer("127.0.0.1", p.Port)).ToList();
                 string refusal = null;
                 ConsoleBehindChecks.RunItem("Tools", "Security Profile Publishing",
                     On<dotDefenderCM.FormPublishConfiguration>(f =>
@@ -136,7 +107,7 @@ namespace DotDcm.Tests
             using (ProtectionServer src = new ProtectionServer())
             using (ProtectionServer dst = new ProtectionServer())
             {
-                List<Server> servers = StoreServers(null, src, dst);
+                List<Server> servers = new[] { src, dst }.Select(p => TestData.StoreServer("127.0.0.1", p.Port)).ToList();
                 servers[0].DotDefenderPassword = "wrong";
                 CMDal.Instance.UpdateServerData(servers[0]);
                 List<string> states = null;
@@ -167,7 +138,7 @@ namespace DotDcm.Tests
             using (ProtectionServer s1 = new ProtectionServer())
             using (ProtectionServer s2 = new ProtectionServer())
             {
-                List<Server> servers = StoreServers(null, s1, s2);
+                List<Server> servers = new[] { s1, s2 }.Select(p => TestData.StoreServer("127.0.0.1", p.Port)).ToList();
                 List<string> states = new List<string>();
                 // Twice in one console: the progress dialog marshals each update to its own thread.
                 for (int run = 0; run < 2; run++)
@@ -200,7 +171,7 @@ namespace DotDcm.Tests
             using (ProtectionServer s1 = new ProtectionServer())
             using (ProtectionServer s2 = new ProtectionServer())
             {
-                List<Server> servers = StoreServers("Licensed", s1, s2);
+                List<Server> servers = new[] { s1, s2 }.Select(p => TestData.StoreServer("127.0.0.1", p.Port, "Licensed")).ToList();
                 List<string> states = new List<string>();
                 Form progress = null;
                 // Twice in one console: the progress dialog marshals each update to its own thread.

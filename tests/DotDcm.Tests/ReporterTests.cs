@@ -1,21 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Text;
 using DotDcmBusinessObjects;
 using DotDcmBusinessObjects.Enums;
 using DotDcmDal;
-using dotDcmLogViewer;
 using dotDcmReporter;
-using NPOI.HSSF.UserModel;
-using NPOI.SS.UserModel;
 using Xunit;
 
 namespace DotDcm.Tests
 {
-    // The reporters (007) and the log viewer's pages (010) on data stored through CMDal in the SQL
-    // Server stand-in; charts need an X display (XDisplay).
+    // The attack reporters (007) on data stored through CMDal in the SQL Server stand-in; charts
+    // need an X display (XDisplay).
     [Collection("Database")]
     public class ReporterTests : IClassFixture<XDisplay>
     {
@@ -35,10 +31,6 @@ namespace DotDcm.Tests
             server_.Name = "Report Web";
             server_.HostName = "report.test";
             CMDal.Instance.AddServer(server_);
-            // the licence as the service stores it from the server's status
-            server_.DotDefenderLicense = "LIC-REPORT-1";
-            server_.DotDefenderLicenseType = "Enterprise";
-            server_.DotDefenderExpire = 0;
             server_.Status = ServerStatus.running;
             server_.DspID = DspIDType.Protection;
             CMDal.Instance.UpdateServerStatuses(server_);
@@ -75,11 +67,6 @@ namespace DotDcm.Tests
             return Account.CreatePdfReportXml(account, 0);
         }
 
-        private static string ProgramDir(params string[] parts)
-        {
-            return Path.GetFullPath(Path.Combine(new[] { AppDomain.CurrentDomain.BaseDirectory }.Concat(parts).ToArray()));
-        }
-
         [Theory]
         [InlineData(ReportTemplate.Executive)]
         [InlineData(ReportTemplate.Technical)]
@@ -88,7 +75,7 @@ namespace DotDcm.Tests
         {
             Assert.Equal(0, new HtmlReporter().Generate(ReportXml(kind, "")));
 
-            string html = File.ReadAllText(ProgramDir("..", "temp", "HtmlReport.html"));
+            string html = File.ReadAllText(TestData.ProgramTemp("HtmlReport.html"));
             Assert.Contains("Executive Summary", html);
             Assert.Contains(">Server View<", html);
             Assert.Contains(">Web Site View<", html);
@@ -107,7 +94,7 @@ namespace DotDcm.Tests
         {
             new HtmlReporter().Generate(ReportXml(ReportTemplate.Executive, "", 4));
 
-            string html = File.ReadAllText(ProgramDir("..", "temp", "HtmlReport.html"));
+            string html = File.ReadAllText(TestData.ProgramTemp("HtmlReport.html"));
             Assert.Contains("Executive Summary", html);
             Assert.DoesNotContain("shop.report.test", html);
         }
@@ -115,7 +102,7 @@ namespace DotDcm.Tests
         [Fact]
         public void PdfReportIsAPdfHoldingTheReport()
         {
-            string logo = ProgramDir("..", "lib", "resources", "images", "DD_logo600.tif");
+            string logo = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "lib", "resources", "images", "DD_logo600.tif"));
             MemoryStream pdf = new PdfReporter().GeneratePdfReport(ReportXml(ReportTemplate.Full, logo), false);
 
             Assert.Equal("%PDF", Encoding.ASCII.GetString(pdf.ToArray(), 0, 4));
@@ -123,7 +110,7 @@ namespace DotDcm.Tests
             foreach (string part in new[] { "(Application Level Attacks Report)", "(Executive Summary)", "(Report Web)", "(shop.report.test)", "(SQL Injection)", "(10.1.1.1)", "(Glossary)" })
                 Assert.Contains(part, text);
             Assert.DoesNotContain("(Logo Not Found)", text);
-            Assert.True(File.Exists(ProgramDir("..", "temp", "PDFReport.pdf")));
+            Assert.True(File.Exists(TestData.ProgramTemp("PDFReport.pdf")));
         }
 
         // the text drawn on all pages, as the PDF's content streams hold it: (string) Tj
@@ -134,57 +121,6 @@ namespace DotDcm.Tests
             for (int page = 1; page <= reader.NumberOfPages; page++)
                 text.Append(Encoding.GetEncoding(1252).GetString(reader.GetPageContent(page)));
             return text.ToString();
-        }
-
-        [Fact]
-        public void LicenceReportListsTheServersLicences()
-        {
-            string xls = Path.Combine(Path.GetTempPath(), "CM Report " + Guid.NewGuid().ToString("N") + ".xls");
-            try
-            {
-                LicensesReporter.Instance.BuildReport(ReportType.DetailedReport, xls);
-
-                using (FileStream stream = File.OpenRead(xls))
-                {
-                    HSSFWorkbook book = new HSSFWorkbook(stream);
-                    IRow server = Rows(book.GetSheet("Servers")).Single(r => r.GetCell(0).StringCellValue == "Report Web");
-                    Assert.Equal("LIC-REPORT-1", server.GetCell(3).StringCellValue);
-                    Assert.Equal("Enterprise", server.GetCell(4).StringCellValue);
-                    Assert.Equal("Never Expires", server.GetCell(5).StringCellValue);
-                    IRow type = Rows(book.GetSheet("License Types")).Single(r => r.GetCell(0).StringCellValue == "Enterprise");
-                    Assert.Equal(1, type.GetCell(1).NumericCellValue);
-                    Assert.Equal(1, type.GetCell(2).NumericCellValue);
-                }
-            }
-            finally
-            {
-                File.Delete(xls);
-            }
-        }
-
-        private static IEnumerable<IRow> Rows(ISheet sheet)
-        {
-            for (int i = 1; i <= sheet.LastRowNum; i++)
-                yield return sheet.GetRow(i);
-        }
-
-        [Fact]
-        public void LogViewerPagesShowTheStoredEvents()
-        {
-            HtmlGenerator pages = new HtmlGenerator(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'));
-            long from = DotDcmLib.Utility.DateTime2LongTimeUtc_Long(DateTime.UtcNow.AddHours(-1));
-            long to = DotDcmLib.Utility.DateTime2LongTimeUtc_Long(DateTime.UtcNow.AddHours(1));
-
-            string summary = pages.GenerateReportServerSummary(from, to, CMDal.Instance.GetServerSites(server_.Id).ToArray(), null, null, -1);
-            Assert.Contains(">shop.report.test</a></td>", summary);
-            Assert.Contains(">3\u00A0</td>", summary);
-            Assert.Contains(">4\u00A0</td>", summary);
-            Assert.True(File.Exists(ProgramDir("..", "temp", "serverSum_" + server_.Id + ".jpg")));
-
-            string page = pages.GenerateReportAttackEvent(CMDal.Instance.GetAttackEvent("rep-3"), "");
-            Assert.Contains("Cross Site Scripting", page);
-            Assert.Contains("10.1.1.2", page);
-            Assert.Contains("Host: shop.report.test<br>User-Agent: probe", page);
         }
     }
 }

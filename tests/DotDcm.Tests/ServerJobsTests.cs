@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using System.Xml;
 using DotDcmBusinessObjects;
 using DotDcmBusinessObjects.Enums;
-using DotDcmComm;
 using DotDcmDal;
 using DotDcmLib;
 using Infragistics.Win.UltraWinGrid;
@@ -33,8 +30,7 @@ namespace DotDcm.Tests
             Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
             CMDal dal = sql_.OpenDal();
             // What the settings wizard stores: the database and the application notification addresses.
-            SqlConnectionStringBuilder b = new SqlConnectionStringBuilder(sql_.ConnectionString());
-            dotDefenderCM.Helper.Instance.SetConenctionString(b.DataSource, b.UserID, b.Password, dotDefenderCM.DatabaseAuthenticationType.SqlServer);
+            ConsoleBehindChecks.UseDatabase(sql_);
             RegUtil.SetStringValue(Constants.APPLICATION_EMAIL_NOTIFICATION_REG_PATH, Constants.APPLICATION_EMAIL_NOTIFICATION_REG_KEY_TO, "admin@cm.test");
             RegUtil.SetStringValue(Constants.APPLICATION_EMAIL_NOTIFICATION_REG_PATH, Constants.APPLICATION_EMAIL_NOTIFICATION_REG_KEY_FROM, "cm@cm.test");
             RegUtil.SetStringValue(Constants.APPLICATION_EMAIL_NOTIFICATION_REG_PATH, Constants.APPLICATION_EMAIL_NOTIFICATION_REG_KEY_SUBJECT, "dotDefender CM");
@@ -71,19 +67,6 @@ namespace DotDcm.Tests
         private static Server Stored(string name)
         {
             return CMDal.Instance.GetServers().SingleOrDefault(s => s.Name == name);
-        }
-
-        private static Server Store(string host, int port = 80)
-        {
-            Server s = new Server();
-            s.Name = Unique("srv-");
-            s.HostName = host;
-            s.Port = port;
-            s.DotDefenderUserName = "admin";
-            s.DotDefenderPassword = "secret";
-            s.ServerType = ServerType.DotDefender;
-            CMDal.Instance.AddServer(s);
-            return Stored(s.Name);
         }
 
         [Fact]
@@ -126,7 +109,7 @@ namespace DotDcm.Tests
         [Fact]
         public void EditStoresTheChangedHostPortAndDescription()
         {
-            Server s = Store(Unique("web") + ".test");
+            Server s = TestData.StoreServer(Unique("web") + ".test");
             string host = Unique("moved") + ".test";
             using (ConsoleBehindChecks form = ConsoleBehindChecks.Open())
             {
@@ -159,8 +142,8 @@ namespace DotDcm.Tests
         [Fact]
         public void DeleteRemovesTheSelectedServersAndAddingOneAgainRestoresIt()
         {
-            Server one = Store(Unique("web") + ".test");
-            Server two = Store(Unique("web") + ".test");
+            Server one = TestData.StoreServer(Unique("web") + ".test");
+            Server two = TestData.StoreServer(Unique("web") + ".test");
             List<string> messages = new List<string>();
             using (ConsoleBehindChecks form = ConsoleBehindChecks.Open())
             {
@@ -186,8 +169,8 @@ namespace DotDcm.Tests
         [Fact]
         public void DetailsShowTheSelectedServersWithPreviousAndNext()
         {
-            Server one = Store(Unique("web") + ".test");
-            Server two = Store(Unique("web") + ".test");
+            Server one = TestData.StoreServer(Unique("web") + ".test");
+            Server two = TestData.StoreServer(Unique("web") + ".test");
             List<string> shown = new List<string>();
             using (ConsoleBehindChecks form = ConsoleBehindChecks.Open())
             {
@@ -236,12 +219,11 @@ namespace DotDcm.Tests
         [Fact]
         public void SetLicenseShowsTheServersRefusal()
         {
-            string licence = Path.Combine(Path.GetTempPath(), Unique("licence-") + ".txt");
-            File.WriteAllText(licence, "Name: Tester\r\nExpires: 01-Dec-2999\r\nKey: a-b-c-d-e\r\n");
+            string licence = TestData.TempFile("Name: Tester\r\nExpires: 01-Dec-2999\r\nKey: a-b-c-d-e\r\n");
             List<string> messages = new List<string>();
             using (ProtectionServer ps = new ProtectionServer())
             {
-                Server s = Store("127.0.0.1", ps.Port);
+                Server s = TestData.StoreServer("127.0.0.1", ps.Port);
                 // The version as the service's status check stores it: Set License needs 3.84 or above.
                 s.DotDefenderVersion = ps.Status().SelectSingleNode("status/dotdefender_version/@val").Value;
                 CMDal.Instance.UpdateServerStatuses(s);
@@ -293,15 +275,14 @@ namespace DotDcm.Tests
         [Fact]
         public void SetLicenseRefusesAnExpiredLicenceSeveralServersAndVersionsBelow384()
         {
-            string licence = Path.Combine(Path.GetTempPath(), Unique("licence-") + ".txt");
-            File.WriteAllText(licence, "Name: Tester\nExpires: 01-Jan-2001\nKey: a-b-c-d-e\n");
+            string licence = TestData.TempFile("Name: Tester\nExpires: 01-Jan-2001\nKey: a-b-c-d-e\n");
             List<string> messages = new List<string>();
             using (ProtectionServer ps = new ProtectionServer())
             {
-                Server current = Store("127.0.0.1", ps.Port);
+                Server current = TestData.StoreServer("127.0.0.1", ps.Port);
                 current.DotDefenderVersion = "3-84";
                 CMDal.Instance.UpdateServerStatuses(current);
-                Server old = Store("127.0.0.1", ps.Port);
+                Server old = TestData.StoreServer("127.0.0.1", ps.Port);
                 old.DotDefenderVersion = "3.83";
                 CMDal.Instance.UpdateServerStatuses(old);
                 using (ConsoleBehindChecks form = ConsoleBehindChecks.Open())

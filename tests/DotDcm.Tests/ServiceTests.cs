@@ -1,4 +1,5 @@
 using System;
+using System.Data.SqlClient;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -35,7 +36,7 @@ namespace DotDcm.Tests
         public class Stand : IDisposable
         {
             public readonly SqlStandIn Sql = new SqlStandIn();
-            public readonly string Dir = Path.Combine(Path.GetTempPath(), "svc-" + Guid.NewGuid().ToString("N"));
+            public readonly string Dir = TestData.TempDir("svc-");
             public readonly bool DatabaseWasAbsent;
             public readonly Server Server = new Server();
             private readonly SmtpServer smtp_;
@@ -48,7 +49,6 @@ namespace DotDcm.Tests
                 try
                 {
                     new XDisplay(); // the PDF report's charts are Windows Forms controls
-                    Directory.CreateDirectory(Dir);
                     StringWriter events = new StringWriter();
                     for (int i = 1; i <= 8; i++)
                         events.Write("{0}{{\"date\": {1}, \"reference_id\": \"ref-{2}\", \"host_name\": \"site1\", \"site_profile\": \"site1\", \"category\": \"SQL Injection\", \"client_ip\": \"10.0.0.{2}\", \"policy\": \"Deny\", \"request_method\": \"GET\", \"severity\": 3, \"dest_url\": \"/a?id={2}\", \"http_headers\": \"Host: site1\", \"text\": \"x\"}}",
@@ -249,9 +249,15 @@ namespace DotDcm.Tests
         }
 
         /// <summary>The server's attack events stored.</summary>
-        private static long Rows(Server server)
+        private long Rows(Server server)
         {
-            return ServiceTests.Count("select count(*) from AttackEvents where server_id = " + server.Id);
+            using (SqlConnection c = new SqlConnection(stand_.Sql.ConnectionString()))
+            {
+                c.Open();
+                SqlCommand count = new SqlCommand("select count(*) from AttackEvents where server_id = @id", c);
+                count.Parameters.AddWithValue("@id", server.Id);
+                return Convert.ToInt64(count.ExecuteScalar());
+            }
         }
 
         /// <summary>Waits for the account's report mail and the first server's trimmed events.</summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DotDcmBusinessObjects;
 using DotDcmDal;
@@ -107,13 +106,6 @@ namespace DotDcm.Tests
             return report;
         }
 
-        private static string TempDir()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "setup-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
         [Fact]
         public void SettingsWizardSavesTheSettingsAndReopensTheDatabase()
         {
@@ -209,7 +201,7 @@ namespace DotDcm.Tests
         [Fact]
         public void CheckSettingsSendsATestMailTheSmtpServerReceives()
         {
-            string mails = TempDir();
+            string mails = TestData.TempDir("setup-");
             int port = Repository.FreePort();
             SmtpServer smtp = new SmtpServer(port, mails);
             try
@@ -240,7 +232,7 @@ namespace DotDcm.Tests
         [Fact]
         public void LicenceImportRefusesAFileWhoseKeyDoesNotMatchAndKeepsTheCurrentOne()
         {
-            string dir = TempDir();
+            string dir = TestData.TempDir("setup-");
             // the licence path the console builds: <AppRoot>etc\license.dat
             string current = Path.Combine(dir, "etc", "license.dat");
             Directory.CreateDirectory(Path.GetDirectoryName(current));
@@ -279,18 +271,14 @@ namespace DotDcm.Tests
         [Fact]
         public void LicenceReportIsWrittenAtTheChosenPath()
         {
-            Server server = new Server();
-            server.Name = "Licensed " + Guid.NewGuid().ToString("N").Substring(0, 6);
-            server.HostName = "licensed.test";
-            CMDal.Instance.AddServer(server);
-            string dir = TempDir();
+            Server server = TestData.StoreServer("licensed.test");
+            string dir = TestData.TempDir("setup-");
             string xls = Path.Combine(dir, "licences.xls");
             try
             {
                 using (new SavedSettings().Encrypted(Constants.DATABASE_REG_PATH, Constants.DATABASE_REG_KEY_CONNECTIONSTRING))
                 {
-                    System.Data.SqlClient.SqlConnectionStringBuilder b = new System.Data.SqlClient.SqlConnectionStringBuilder(sql_.ConnectionString());
-                    dotDefenderCM.Helper.Instance.SetConenctionString(b.DataSource, b.UserID, b.Password, dotDefenderCM.DatabaseAuthenticationType.SqlServer);
+                    ConsoleBehindChecks.UseDatabase(sql_);
                     ConsoleBehindChecks.RunItem("Export License Reports", "Detailed Report", Choose(xls, "Save"));
                 }
 
