@@ -17,11 +17,9 @@ namespace DotDcm.Tests
     {
         private static SqlStandIn stored_;
         private static Server server_;
-        private readonly SqlStandIn sql_;
 
         public ReporterTests(SqlStandIn sql)
         {
-            sql_ = sql;
             sql.OpenDal();
             if (stored_ == sql)
                 return;

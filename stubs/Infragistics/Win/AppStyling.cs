@@ -1,4 +1,4 @@
-// Stand-in for Infragistics Win app styling: a style set is read and kept; the controls keep their Windows Forms look.
+// Stand-in for Infragistics Win app styling: a style set is accepted and not applied; the controls keep their Windows Forms look.
 using System.ComponentModel;
 using System.IO;
 
@@ -6,13 +6,8 @@ namespace Infragistics.Win.AppStyling
 {
     public static class StyleManager
     {
-        static byte[] styleSet_;
-
         public static void Load(Stream stream, bool fireEvents)
         {
-            MemoryStream ms = new MemoryStream();
-            stream.CopyTo(ms);
-            styleSet_ = ms.ToArray();
         }
     }
 }
