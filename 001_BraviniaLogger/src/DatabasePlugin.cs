@@ -109,6 +109,7 @@ namespace Bravinia.Logger
             // or not the plugin is enabled.
             m_WorkingThread = new Thread(new ThreadStart(workingThreadMethod));
             m_WorkingThread.Name = "Bravinia LogManager [Database Plugin]";
+            m_WorkingThread.IsBackground = true;
             m_WorkingThread.Start();
         }
 
@@ -176,8 +177,8 @@ namespace Bravinia.Logger
             //dequeue all the messages till queue is empty
             m_IsInit = false;
             m_EventEnqueue.Set();
-            // If the database writes keep failing, this still finishes, because each message is
-            // dequeued before it is written.
+            // Each message leaves the queue once its write has ended, failed or not, so this waits
+            // for the write in progress and still finishes if the writes keep failing.
             while (m_Queue.Count > 0)
             {
                 Thread.Sleep(100);
@@ -252,14 +253,24 @@ namespace Bravinia.Logger
                         return;
                     }
 
-                    item = m_Queue.Dequeue();
+                    item = m_Queue.Peek();
                 }
-                if (item == null)
+                try
                 {
-                    m_EventEnqueue.Reset();
-                    return;
+                    if (item == null)
+                    {
+                        m_EventEnqueue.Reset();
+                        return;
+                    }
+                    writeMessageToDatabase((MessageEventInfo)item);
                 }
-                writeMessageToDatabase((MessageEventInfo)item);
+                finally
+                {
+                    lock (m_Queue)
+                    {
+                        m_Queue.Dequeue();
+                    }
+                }
             }
             catch (Exception ex)
             {
