@@ -25,6 +25,7 @@ namespace Bravinia.Logger
 		private StreamWriter m_Writer;
 		private string m_CurrentFileName;
 		private bool m_IsInit;
+		private bool m_FolderSet;
 
 		#region Properties
 		/// <summary>
@@ -63,7 +64,7 @@ namespace Bravinia.Logger
 		public string Directory
 		{
 			get { return m_Directory; }
-			set { m_Directory = value; }
+			set { m_Directory = value; m_FolderSet = false; }
 		}
 
 		/// <summary>
@@ -239,6 +240,8 @@ namespace Bravinia.Logger
 
 		private void setFolderLocation()
 		{
+			if (m_FolderSet)
+				return;
 			try
 			{
 				// If run at server side
@@ -265,6 +268,7 @@ namespace Bravinia.Logger
 					m_Directory = fi.DirectoryName + @"\" + m_Directory;
 				}
 				LogManager.OutputDebug("Logger FilePlugin folder location: " + m_Directory);
+				m_FolderSet = true;
 			}
 			catch (Exception ex)
 			{
