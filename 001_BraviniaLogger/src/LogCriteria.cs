@@ -98,9 +98,9 @@ namespace Bravinia.Logger
             Stream sm = new MemoryStream();
             string strTmp;
             XmlReaderSettings xmlsettings = new XmlReaderSettings();
-            // The byte count is the character count, which matches ASCII's one byte per character.
-            // Non-ASCII characters become '?' rather than changing the length.
-            sm.Write(System.Text.Encoding.ASCII.GetBytes(StringCriteria), 0, StringCriteria.Length);
+            // The text is written as UTF-8, and the byte count comes from the encoded bytes.
+            byte[] criteriaBytes = System.Text.Encoding.UTF8.GetBytes(StringCriteria);
+            sm.Write(criteriaBytes, 0, criteriaBytes.Length);
             sm.Position = 0;
             xmlsettings.IgnoreComments = true;
             xmlsettings.IgnoreWhitespace = true;
@@ -195,11 +195,10 @@ namespace Bravinia.Logger
         {
             string strtotatmp = severities;
             string[] strSeveritiesArray = strtotatmp.Split(',');
-            // The array always has one slot per comma-separated item. An unrecognised or
-            // space-padded name such as " Error" matches no case and leaves that slot at
-            // default(LogSeverity). For example "Error,Foo" gives two elements, the second being
-            // that default.
+            // Each item is trimmed before matching. An unrecognised name is skipped, and the
+            // array is shrunk to the matched items. For example "Error,Foo" gives one element.
             LogSeverity[] severitiesArray = new LogSeverity[strSeveritiesArray.Length];
+            int count = 0;
             // Split never returns null or an empty array, so in practice only the first branch
             // runs.
             if (strSeveritiesArray != null && strSeveritiesArray.Length > 0)
@@ -207,31 +206,32 @@ namespace Bravinia.Logger
                 for (int i = 0; i < strSeveritiesArray.Length; i++)
                 {
                     // Names match exactly and are case-sensitive.
-                    switch (strSeveritiesArray[i])
+                    switch (strSeveritiesArray[i].Trim())
                     {
                         case "Debug3":
-                            severitiesArray[i] = LogSeverity.Debug3;
+                            severitiesArray[count++] = LogSeverity.Debug3;
                             break;
                         case "Debug2":
-                            severitiesArray[i] = LogSeverity.Debug2;
+                            severitiesArray[count++] = LogSeverity.Debug2;
                             break;
                         case "Debug":
-                            severitiesArray[i] = LogSeverity.Debug;
+                            severitiesArray[count++] = LogSeverity.Debug;
                             break;
                         case "Error":
-                            severitiesArray[i] = LogSeverity.Error;
+                            severitiesArray[count++] = LogSeverity.Error;
                             break;
                         case "Fatal":
-                            severitiesArray[i] = LogSeverity.Fatal;
+                            severitiesArray[count++] = LogSeverity.Fatal;
                             break;
                         case "Info":
-                            severitiesArray[i] = LogSeverity.Info;
+                            severitiesArray[count++] = LogSeverity.Info;
                             break;
                         case "Warn":
-                            severitiesArray[i] = LogSeverity.Warn;
+                            severitiesArray[count++] = LogSeverity.Warn;
                             break;
                     }
                 }
+                Array.Resize(ref severitiesArray, count);
                 return severitiesArray;
             }
             else
