@@ -97,6 +97,7 @@ namespace Bravinia.Logger
                 m_EventEnqueue = new ManualResetEvent(false);
                 m_WorkingThread = new Thread(new ThreadStart(workingThreadMethod));
                 m_WorkingThread.Name = "Bravinia LogManager";
+                m_WorkingThread.IsBackground = true;
                 m_WorkingThread.Priority = ThreadPriority.AboveNormal;
                 m_WorkingThread.Start();
 
