@@ -118,18 +118,21 @@ namespace Bridge
             safeSql = Regex.Replace(safeSql, ", rowid", string.Empty, RegexOptions.IgnoreCase);
 
             var m = rgxLimitClause.Match(safeSql);
+            int skip = 0;
             if (m.Success && 3 == m.Groups.Count)
             {
                 int start = Convert.ToInt32(m.Groups[1].Value);
                 int size = Convert.ToInt32(m.Groups[2].Value);
-                if (start == 0)
-                {
-                    safeSql = rgxLimitClause.Replace(safeSql, string.Empty);
-                    safeSql = Regex.Replace(safeSql, "SELECT ", string.Format("SELECT TOP {0} ", size), RegexOptions.IgnoreCase);
-                }
+                safeSql = rgxLimitClause.Replace(safeSql, string.Empty);
+                safeSql = Regex.Replace(safeSql, "SELECT ", string.Format("SELECT TOP {0} ", start + size), RegexOptions.IgnoreCase);
+                skip = start;
             }
 
             dataTable = DotDcmDal.CMDal.Instance.ExecuteSqlDataTable(safeSql);
+            for (int i = 0; i < skip && dataTable.Rows.Count > 0; i++)
+            {
+                dataTable.Rows.RemoveAt(0);
+            }
         }
     }
 }
