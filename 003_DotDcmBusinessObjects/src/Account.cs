@@ -133,8 +133,8 @@ namespace DotDcmBusinessObjects
                 foreach (Site site in account.Sites)
                 {
                     createPdfXmlStr.Append(string.Format("<site><Server_id>{0}</Server_id>", site.ServerID));
-                    createPdfXmlStr.Append(string.Format("<Site_name>{0}</Site_name>", site.Name));
-                    createPdfXmlStr.Append(string.Format("<hostname>{0}</hostname></site>", site.Hostname));
+                    createPdfXmlStr.Append(string.Format("<Site_name>{0}</Site_name>", System.Security.SecurityElement.Escape(site.Name)));
+                    createPdfXmlStr.Append(string.Format("<hostname>{0}</hostname></site>", System.Security.SecurityElement.Escape(site.Hostname)));
                 }
                 createPdfXmlStr.Append("</sites>");
 
