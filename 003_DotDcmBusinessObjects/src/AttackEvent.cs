@@ -511,10 +511,14 @@ namespace DotDcmBusinessObjects
 
             if (attackEventXml["severity"] != null)
             {
-                // Convert.ToInt32 throws on empty, non-numeric or out-of-range text. Unlike the
-                // other numeric tags, a present but invalid severity therefore makes the whole
-                // parse throw.
-                attackEvent.Severity = Convert.ToInt32(attackEventXml["severity"].InnerText);
+                // Empty, non-numeric or out-of-range text falls back to the -1 "no severity"
+                // marker.
+                int severity;
+                if (!(Int32.TryParse(attackEventXml["severity"].InnerText, out severity)))
+                {
+                    severity = -1;
+                }
+                attackEvent.Severity = severity;
             }
             else
             {
