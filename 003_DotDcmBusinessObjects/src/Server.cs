@@ -271,8 +271,8 @@ namespace DotDcmBusinessObjects
         }
         
         /// <summary>
-        /// Returns an empty string for null. Values are inserted without XML escaping, so text
-        /// containing &lt; or &amp; produces invalid XML. Null strings come out as empty elements.
+        /// Returns an empty string for null. Name, host name and description are XML-escaped; other
+        /// values are inserted without XML escaping. Null strings come out as empty elements.
         /// </summary>
         public static string GetServerXml(Server server)
         {
@@ -283,10 +283,10 @@ namespace DotDcmBusinessObjects
             System.Text.StringBuilder writer = new System.Text.StringBuilder();
             writer.AppendLine("<server>");
             writer.AppendLine(string.Format("<id>{0}</id>", server.Id.ToString()));
-            writer.AppendLine(string.Format("<name>{0}</name>", server.Name));
-            writer.AppendLine(string.Format("<hostname>{0}</hostname>", server.HostName));
+            writer.AppendLine(string.Format("<name>{0}</name>", System.Security.SecurityElement.Escape(server.Name)));
+            writer.AppendLine(string.Format("<hostname>{0}</hostname>", System.Security.SecurityElement.Escape(server.HostName)));
             writer.AppendLine(string.Format("<port>{0}</port>", server.Port.ToString()));
-            writer.AppendLine(string.Format("<description>{0}</description>", server.Description));
+            writer.AppendLine(string.Format("<description>{0}</description>", System.Security.SecurityElement.Escape(server.Description)));
             writer.AppendLine(string.Format("<iis_version>{0}</iis_version>", server.IISVersion));
             writer.AppendLine(string.Format("<dotdefender_version>{0}</dotdefender_version>", server.DotDefenderVersion));
             // The password is written into the XML along with the other fields.
@@ -335,8 +335,8 @@ namespace DotDcmBusinessObjects
             server.LastAuditQuery = this.lastAuditQuery_;
             // Assigned to the field directly because this property has no side effects to run.
             server.lastAttackEventsQuery_ = this.lastAttackEventsQuery_;
-            // Set after Port, so a copy with SSL on ends with port 443 whatever Port held.
-            server.UseSSL = this.useSSL_;
+            // Assigned to the field directly so the copy keeps the source's port.
+            server.useSSL_ = this.useSSL_;
             foreach (KeyValuePair<TaskType, DotDcmBusinessObjects.Task> tasklet in this.Tasks)
             {
                 // Tasks are deep-copied and overwrite the defaults the constructor created, so the
