@@ -52,15 +52,15 @@ namespace DotDcmBusinessObjects
         #endregion
 
         /// <summary>
-        /// Throws on a null site, unlike GetServerXml. Values are not XML-escaped.
+        /// Throws on a null site, unlike GetServerXml. Values are XML-escaped.
         /// </summary>
         public static string GetSiteXml(Site site)
         {
             StringBuilder writer = new StringBuilder();
             writer.AppendLine("<site>");
-            writer.AppendLine(string.Format("<name>{0}</name>", site.Name));
+            writer.AppendLine(string.Format("<name>{0}</name>", System.Security.SecurityElement.Escape(site.Name)));
             writer.AppendLine(string.Format("<server_id>{0}</server_id>", site.ServerID.ToString()));
-            writer.AppendLine(string.Format("<host_name>{0}</host_name>", site.Hostname));
+            writer.AppendLine(string.Format("<host_name>{0}</host_name>", System.Security.SecurityElement.Escape(site.Hostname)));
             writer.AppendLine("</site>");
             return writer.ToString();
         }
