@@ -218,9 +218,9 @@ namespace DotDcmComm
 					WriteString2Stream(stream, GetContentType4File(f.ContentType));
 					WriteString2Stream(stream, NewLine);
 
-					// Only application/octet-stream is written from the binary array. Any other
-					// content type writes the text content, even if the part was built from bytes.
-					if (ContentTypeOctetStream.Equals(f.ContentType))
+					// application/octet-stream, or a part built from bytes, is written from the
+					// binary array. Any other part writes the text content.
+					if (ContentTypeOctetStream.Equals(f.ContentType) || null == f.GetContentText())
 					{
 						// Binary content
 						stream.Write(f.GetContentBinary(), 0, f.ContentLength);
