@@ -524,12 +524,21 @@ namespace DotDcmComm
 
             // append is false, so each failure overwrites the previous dump next to the executing
             // assembly.
-            System.IO.StreamWriter streamWriter = new System.IO.StreamWriter(fileName, false);
-            streamWriter.WriteLine(xmlStr);
-            streamWriter.WriteLine("<<<<<<<<>>>>>>>>");
-            streamWriter.Close();
+            try
+            {
+              using (System.IO.StreamWriter streamWriter = new System.IO.StreamWriter(fileName, false))
+              {
+                streamWriter.WriteLine(xmlStr);
+                streamWriter.WriteLine("<<<<<<<<>>>>>>>>");
+                streamWriter.Close();
+              }
 
-            logger_.Error("XML with Error in the file " + fileName);
+              logger_.Error("XML with Error in the file " + fileName);
+            }
+            catch (System.Exception ex2)
+            {
+              logger_.Report(LogSeverity.Error, ex2.Message, ex2);
+            }
 
             logger_.Debug3("Try XML parsing again...");
 
