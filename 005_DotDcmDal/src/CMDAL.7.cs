@@ -784,10 +784,9 @@ namespace DotDcmDal
             xml.Append(string.Format("<b>{0}</b>", recipient.DefaultbackgroundColor.B));                       
             xml.Append("</default>");
 
-            // The logo is inserted unescaped; a value holding < or & produces XML that LoadXml
-            // rejects, and GetPropertiesXml then sets nothing. A null logo gives an empty
+            // The logo is escaped for XML element text. A null logo gives an empty
             // <logo></logo>.
-            xml.Append(string.Format("<logo>{0}</logo>", recipient.Logo));
+            xml.Append(string.Format("<logo>{0}</logo>", System.Security.SecurityElement.Escape(recipient.Logo)));
             xml.Append(string.Format("<severity>{0}</severity>", recipient.Severity));
             xml.Append("</properties>");
 
