@@ -813,6 +813,9 @@ namespace DotDcmDal
                     }
                 }
 
+                conn.Close();
+                SqlConnection.ClearPool(conn);
+
                 // Drop the database
                 try
                 {
