@@ -160,12 +160,12 @@ namespace DotDcmDal
 				}
 				sqlCmd += string.Format(" and ({0}) ", cateStr.ToString());
 
-				// In this overload the severity filter is applied only when categories is
-				// non-null.
-				if (severity != -1)
-				{
-					sqlCmd += string.Format("and severity>={0} ", severity);
-				}
+			}
+			// In this overload the severity filter is applied whether or not categories
+			// is given.
+			if (severity != -1)
+			{
+				sqlCmd += string.Format(" and severity>={0} ", severity);
 			}
 			
 			{
