@@ -257,9 +257,8 @@ namespace DotDcmDal
                 server.LastAttackEventsQuery = (long)dr[ServersColumnLastAttackEventsQuery];
             }
 
-            // This is also a test against null, so the else branch is never reached. A DBNull
-            // value makes the int cast throw.
-            if (dr[ServersColumnAttackEventsMaxResponseSize] != null)
+            // A DBNull value falls to the else branch and is stored as -1.
+            if (dr[ServersColumnAttackEventsMaxResponseSize] != DBNull.Value)
             {
                 server.AttackEventsMaxResponseSize = (int)dr[ServersColumnAttackEventsMaxResponseSize];
             }
