@@ -88,7 +88,7 @@ namespace DotDcmLib
 			nfo.title = Title;
 			nfo.toolTipIcon = (int)TitleIcon;
 			IntPtr mem = Marshal.AllocHGlobal(Marshal.SizeOf(nfo));
-			Marshal.StructureToPtr(nfo, mem, true);
+			Marshal.StructureToPtr(nfo, mem, false);
 			NativeMethods.SendMessage(parent_.Handle, EmShowBalloonTip, 0, mem);
 			Marshal.FreeHGlobal(mem);
 		}
