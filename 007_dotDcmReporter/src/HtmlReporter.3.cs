@@ -260,6 +260,7 @@ namespace dotDcmReporter
 
             #region DataBinding
 
+            ((System.ComponentModel.ISupportInitialize)(Chart)).EndInit();
             Chart.DataSource = Dt;
             // This size replaces the 290 x 142 set earlier and is the one in force when the chart
             // is bound and saved, so it sets the bitmap dimensions.
