@@ -87,6 +87,7 @@ namespace dotDcmReporter
             string path = "";
             string report = "";
             int severity = -1;
+            mSitesSummariesList = new List<SiteAttacksDetailedSummary>();
             // Dates and severity are read before the sites because every per-site query is
             // filtered by them. Any missing node or unparsable number jumps to the catch and skips
             // the remaining nodes. The page is still built, with dates at 0, severity at -1 and
