@@ -54,6 +54,8 @@ namespace dotDefenderCM
 		/// </summary>
 		private void OnConnectionTestChange(object sender, ConnectionTestArgs e)
 		{
+			// Nothing to show once the dialog has been closed.
+			if (this.IsDisposed || !this.IsHandleCreated) return;
 			// Check if the Invoke is required.
 			if (statusTextBox.InvokeRequired)
 			{
@@ -65,7 +67,18 @@ namespace dotDefenderCM
 				// wrap the values in and ObjectType array
 				object[] theparams = { e };
 				// and finaly call the Control.Invoke function
-				this.Invoke(d, theparams);
+				try
+				{
+					this.Invoke(d, theparams);
+				}
+				catch (ObjectDisposedException)
+				{
+					// The dialog was closed while the test was running.
+				}
+				catch (InvalidOperationException)
+				{
+					// The window handle was destroyed while the test was running.
+				}
 				return; // return because we have called the delegate and our work is done
 			}
 			// Phew. Everything has been sent of to the owner thread, do the work.
