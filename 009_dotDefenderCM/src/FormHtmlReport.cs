@@ -101,9 +101,9 @@ namespace dotDefenderCM
                 List<Site> listSites = new List<Site>();
                 foreach (UltraTreeNode node in treeSites.Nodes)
                 {
-                    // A checked server node stands for all of its sites, so they are fetched fresh
-                    // from the DAL rather than read from the child nodes.
-                    if (node.CheckedState == CheckState.Checked)
+                    // A checked server node whose site nodes are all still checked stands for all of
+                    // its sites, so they are fetched fresh from the DAL rather than read from the child nodes.
+                    if (node.CheckedState == CheckState.Checked && AllSitesChecked(node))
                     {
                         listSites.AddRange(
                             CMDal.Instance.GetServerSites(int.Parse(node.Key)));
@@ -147,6 +147,16 @@ namespace dotDefenderCM
 
                 return listSites.ToArray();
             }
+        }
+
+        private bool AllSitesChecked(UltraTreeNode serverNode)
+        {
+            foreach (UltraTreeNode subnode in serverNode.Nodes)
+            {
+                if (subnode.CheckedState != CheckState.Checked)
+                    return false;
+            }
+            return true;
         }
 
         private void treeSites_AfterCheck(object sender, NodeEventArgs e)
