@@ -110,9 +110,8 @@ namespace dotDefenderCM
                 foreach (UltraTreeNode child in e.TreeNode.Nodes)
                 {
                     child.CheckedState = CheckState.Checked;
-                    // Setting a child's state raises AfterCheck for that child too. This is the
-                    // only place the flag is cleared, so it is cleared only when a node that has
-                    // children gets checked.
+                    // Setting a child's state raises AfterCheck for that child too. The flag is
+                    // also cleared once the parent has been unchecked below.
                     fixCheckBoxFlag = 0;
                 }
             }
@@ -135,6 +134,7 @@ namespace dotDefenderCM
                     // box clears.
                     fixCheckBoxFlag = 1;    
                     e.TreeNode.Parent.CheckedState = CheckState.Unchecked;
+                    fixCheckBoxFlag = 0;
                 }
             }
         }
