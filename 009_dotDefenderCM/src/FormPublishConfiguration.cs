@@ -215,6 +215,8 @@ namespace dotDefenderCM
         {
             // Treats the first selected item as the chosen source and makes it the only checked
             // one.
+            if (e.SelectedItems.Count == 0)
+                return;
             int ItemID = Convert.ToInt32(e.SelectedItems[0].Value);
             foreach (Infragistics.Win.UltraWinListView.UltraListViewItem item in  listViewSource.Items)
             {
@@ -240,7 +242,7 @@ namespace dotDefenderCM
             }
             // Vetoes any check change on an item that is not the selected one. This keeps the
             // checked source and the selected source the same.
-            if (listViewSource.SelectedItems[0].Value != e.Item.Value)
+            if (listViewSource.SelectedItems.Count > 0 && listViewSource.SelectedItems[0].Value != e.Item.Value)
                 e.NewValue = CheckState.Unchecked;
         }
 
