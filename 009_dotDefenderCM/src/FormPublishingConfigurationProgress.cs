@@ -243,10 +243,13 @@ namespace dotDefenderCM
 
                     case ButtonState.Cancel:
                         ProcessButtonCancelWasPressed();
-                        // DialogResult is set to Cancel even when the user answers No. The
-                        // FormClosing handler still keeps a modal dialog open while the button
+                        // DialogResult is set to Cancel only once the user confirms the cancel.
+                        // The FormClosing handler still keeps a modal dialog open while the button
                         // reads Cancel.
-                        this.DialogResult = DialogResult.Cancel;
+                        if (cancelWasPressed_)
+                        {
+                            this.DialogResult = DialogResult.Cancel;
+                        }
                         break;
  
                     default:
