@@ -205,6 +205,7 @@ namespace dotDefenderCM
                     if (0 != server.UpdateInstallDate)
                         textBoxLastUpdateDate.Text = DotDcmLib.Utility.DateTimeLocalFromLongTimeT_Long(server.UpdateInstallDate).ToString();
 
+                    textBoxLastUpdateFailureDescription.Text = string.Empty;
                     if (server.UpdateInstallStatus != null)
                         if (!(bool)server.UpdateInstallStatus)
                             if (null != server.UpdateInstallFailureDescription)
