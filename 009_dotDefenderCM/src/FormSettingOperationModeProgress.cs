@@ -313,9 +313,10 @@ namespace dotDefenderCM
         FormSettingOperationModeProgress_FormClosing(object sender,
                                                           FormClosingEventArgs e)
         {
-            // Only user-initiated closes are blocked until every job is done; closes for other
-            // reasons pass through.
-            if (CloseReason.UserClosing == e.CloseReason &&
+            // User-initiated closes, including those from setting DialogResult, are blocked until
+            // every job is done; closes for other reasons pass through.
+            if ((CloseReason.UserClosing == e.CloseReason ||
+                 CloseReason.None == e.CloseReason) &&
                 ButtonState.Close != buttonState_) {
                 e.Cancel = true;
             }
