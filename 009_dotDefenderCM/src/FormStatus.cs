@@ -184,19 +184,23 @@ namespace dotDefenderCM
 
             try
             {
-                // If a NullReferenceException is thrown here, the box keeps its previous text,
-                // which on first load is the designer's "Running".
+                // If a NullReferenceException is thrown here, the box is cleared so that neither
+                // earlier text nor the designer's "Running" is shown.
                 textBoxSqlServerStatus.Text = CMDal.GetDatabaseServerStatus(Helper.Instance.GetConnectionString()).ToString();
             }
-            catch (System.NullReferenceException)
+            catch (System.NullReferenceException ex)
             {
+                textBoxSqlServerStatus.Text = string.Empty;
+                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Error, "Getting Database Server Status", ex);
             }
             try
             {
                 textBoxDatabaseStatus.Text = CMDal.GetDatabaseStatus(Helper.Instance.GetConnectionString()).ToString();
             }
-            catch (System.NullReferenceException)
+            catch (System.NullReferenceException ex)
             {
+                textBoxDatabaseStatus.Text = string.Empty;
+                Helper.Instance.Log.Report(Bravinia.Logger.LogSeverity.Error, "Getting Database Status", ex);
             }
             Cursor = currentCursor;
         }
