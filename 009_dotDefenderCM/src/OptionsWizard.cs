@@ -67,8 +67,8 @@ namespace dotDefenderCM
             {
                 // Parses the format written by Helper.BuildConnectionString. Tokens are matched
                 // with Contains in this order, so the Server check wins for any token containing
-                // "Server". Only the text between the first and second '=' is kept, so a password
-                // containing '=' is cut short. A token with no '=' makes index [1] throw.
+                // "Server". Only the text between the first and second '=' is kept, except for the
+                // password, which keeps everything after the first '='. A token with no '=' makes index [1] throw.
                 string[] tokens = connString.Split(new char[] { ';' });
                 foreach (string token in tokens)
                 {
@@ -82,7 +82,7 @@ namespace dotDefenderCM
                         pageSqlServer_.DatabaseLogin = uid[1];
                     } else if (token.Contains("PWD"))
                     {
-                        string[] pwd = token.Split(new char[] { '=' });
+                        string[] pwd = token.Split(new char[] { '=' }, 2);
                         pageSqlServer_.DatabasePassword = pwd[1];
                     } else if (token.Contains("Trusted_Connection"))
                     {
