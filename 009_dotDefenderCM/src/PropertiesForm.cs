@@ -177,11 +177,12 @@ namespace dotDefenderCM
         {
             // An empty box becomes 50, the event count of the generated default template. That
             // keeps the later integer conversions from receiving an empty string.
+            int events;
             if (this.EventsText.Text == "")
             {
                 this.EventsText.Text = "50";
             }
-            else if (Convert.ToInt32(this.EventsText.Text) > 500)
+            else if (!int.TryParse(this.EventsText.Text, out events) || events > 500)
             {
                 // Counts over 500 are rejected and reset to 50 rather than clamped to 500.
                 MessageBox.Show("500 Events is the limit");
