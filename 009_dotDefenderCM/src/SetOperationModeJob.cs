@@ -112,11 +112,14 @@ namespace dotDefenderCM
                     }
                 }
             }
-            // A cancelled run also ends here without success and is reported as Failed,
-            // overwriting the Cancelled state.
+            // A cancelled run also ends here without success and keeps the Cancelled state
+            // already reported by Cancel.
             if (false == isSuccess)
             {
-                ChangeState(ServerPublish.PublishState.Failed, 0);
+                if (ServerPublish.PublishState.Cancelled != serverDestination_.State)
+                {
+                    ChangeState(ServerPublish.PublishState.Failed, 0);
+                }
             }
             else
             {
@@ -135,11 +138,15 @@ namespace dotDefenderCM
 
         private void DoWork()
         {
-            // A server already marked FailedGettingDsp is skipped with no event, so no final state
-            // is reported for it.
+            // A server already marked FailedGettingDsp is skipped, and its FailedGettingDsp state is
+            // reported as its final state.
             if (ServerPublish.PublishState.FailedGettingDsp != serverDestination_.State)
             {
                 SetOperationMode();
+            }
+            else
+            {
+                ChangeState(ServerPublish.PublishState.FailedGettingDsp, 0);
             }
         }
 
