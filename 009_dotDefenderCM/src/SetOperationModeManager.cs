@@ -39,6 +39,7 @@ namespace dotDefenderCM
         private System.Threading.Semaphore taskSemaphore_;
         private bool cancelAllJobs_;
         private System.Collections.Generic.Queue<SetOperationModeJob> jobsQueue_;
+        private readonly System.Collections.Generic.HashSet<SetOperationModeJob> finishedJobs_ = new System.Collections.Generic.HashSet<SetOperationModeJob>();
 
         //
         // Functions
@@ -147,7 +148,7 @@ namespace dotDefenderCM
                     else
                     {
                         var ssbJob = new SetOperationModeJob(operationMode_, server, replies_, interval_);
-                        var hdlr = new EventHandler<ServerPublishArgs>(OnPublishStateChanged);
+                        var hdlr = new EventHandler<ServerPublishArgs>((sender, e) => { MarkFinished(ssbJob, e.State); OnPublishStateChanged(sender, e); });
                         handlers_.Add(hdlr);
 
                         // Always call Add before Start
@@ -234,6 +235,20 @@ namespace dotDefenderCM
             Helper.Instance.Log.MethodExit();
         }
 
+        private void MarkFinished(SetOperationModeJob job, ServerPublish.PublishState state)
+        {
+            if ((ServerPublish.PublishState.Cancelled == state)
+                || (ServerPublish.PublishState.Succeeded == state)
+                || (ServerPublish.PublishState.Failed == state)
+                || (ServerPublish.PublishState.FailedGettingDsp == state))
+            {
+                lock (finishedJobs_)
+                {
+                    finishedJobs_.Add(job);
+                }
+            }
+        }
+
         private void SetStatusText(string text)
         {
             if (null != serverPublishEvent_)
@@ -258,7 +273,15 @@ namespace dotDefenderCM
                 // The queue is also written by the worker thread, and there is no lock around
                 // either side.
                 var job = jobsQueue_.Dequeue();
-                job.Cancel();
+                bool finished;
+                lock (finishedJobs_)
+                {
+                    finished = finishedJobs_.Contains(job);
+                }
+                if (!finished)
+                {
+                    job.Cancel();
+                }
             }
         }
 
