@@ -2118,9 +2118,9 @@ namespace dotDcmLogViewer
                     res.AppendFormat("{0}<tr bgcolor=\"#ffffef\">\n", GetTabs());
                     _tabCounter++;
                     res.AppendFormat("{0}<td align=left width=\"100\">Time </td>\n", GetTabs());
-                    // "hh" is the 12-hour clock with no AM/PM designator. The date and time shown
+                    // "HH" is the 24-hour clock. The date and time shown
                     // are local time.
-                    res.AppendFormat("{0}<td align=left>{1}</td>\n", GetTabs(), Utility.DateTimeLocalFromLongTimeT_Long(attackEvent.Date).ToString("hh:mm:ss"));
+                    res.AppendFormat("{0}<td align=left>{1}</td>\n", GetTabs(), Utility.DateTimeLocalFromLongTimeT_Long(attackEvent.Date).ToString("HH:mm:ss"));
                     _tabCounter--;
                     res.AppendFormat("{0}</tr>\n", GetTabs());
 
