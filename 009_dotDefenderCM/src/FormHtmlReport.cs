@@ -246,8 +246,8 @@ namespace dotDefenderCM
                 foreach (Site site in this.Sites)
                 {
                     sb.Append(string.Format("<site><Server_id>{0}</Server_id>", site.ServerID));
-                    sb.Append(string.Format("<Site_name>{0}</Site_name>", site.Name));
-                    sb.Append(string.Format("<hostname>{0}</hostname></site>", site.Hostname));
+                    sb.Append(string.Format("<Site_name>{0}</Site_name>", System.Security.SecurityElement.Escape(site.Name)));
+                    sb.Append(string.Format("<hostname>{0}</hostname></site>", System.Security.SecurityElement.Escape(site.Hostname)));
                 }
                 sb.Append("</sites>");
 
