@@ -117,7 +117,7 @@ namespace dotDefenderCM {
                                 UltraListViewItem itm = new UltraListViewItem();
                                 itm.Tag = ae.ReferenceId;
                                 itm.Appearance.Image = Helper.Instance.GetAttackIcon(ae.Category);
-                                itm.Value = String.Format("{0} - {1}", Utility.DateTimeLocalFromLongTimeT_Long(ae.Date).ToString("dd/MM/yyyy hh:mm:ss"), ae.Category);
+                                itm.Value = String.Format("{0} - {1}", Utility.DateTimeLocalFromLongTimeT_Long(ae.Date).ToString("dd/MM/yyyy HH:mm:ss"), ae.Category);
                                 listRecentAttacks.Items.Insert(0, itm);
                             }
                             attacks.Clear();
