@@ -249,6 +249,7 @@ namespace dotDcmReporter
                 table.Rows.Add(legendItem, serverAttacks.Amount);
             }                                   
 
+            ((System.ComponentModel.ISupportInitialize)(chart)).EndInit();
             chart.DataSource = table;
             // Size is set before DataBind and SaveTo so the layout is computed and saved at 530 x
             // 150.

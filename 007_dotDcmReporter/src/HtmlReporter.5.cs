@@ -243,6 +243,7 @@ namespace dotDcmReporter
                 }
             }
 
+            ((System.ComponentModel.ISupportInitialize)(ultraChart1)).EndInit();
             ultraChart1.DataSource = dt;
 
 

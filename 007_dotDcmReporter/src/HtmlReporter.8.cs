@@ -261,6 +261,7 @@ namespace dotDcmReporter
                 }
             }
 
+            ((System.ComponentModel.ISupportInitialize)(ScatterChart)).EndInit();
             ScatterChart.DataSource = tableResults;
             // This size replaces the 290 by 142 set in the init block and is the one in effect
             // when the chart binds.

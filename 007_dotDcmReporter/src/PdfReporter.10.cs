@@ -250,6 +250,7 @@ namespace dotDcmReporter
                     }
                 }
             }
+            ((System.ComponentModel.ISupportInitialize)(ultraChart)).EndInit();
             ultraChart.DataSource = gridTable;
             // Replaces the 290x142 size set earlier. The width is fixed at 367 and the height
             // follows the caller, so the height set there is the one that takes effect.

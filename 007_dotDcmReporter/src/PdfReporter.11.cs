@@ -291,6 +291,7 @@ namespace dotDcmReporter
             }
 
 
+            ((System.ComponentModel.ISupportInitialize)(mUltraChartPie)).EndInit();
             mUltraChartPie.DataSource = dt;
             // This replaces the 290 x 142 size from the setup. The width is fixed at 367 pixels
             // and the caller's gridHeight sets the height.

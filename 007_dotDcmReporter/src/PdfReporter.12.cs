@@ -259,6 +259,7 @@ namespace dotDcmReporter
                 }
             }
 
+            ((System.ComponentModel.ISupportInitialize)(ultraChart1)).EndInit();
             ultraChart1.DataSource = dataSource;
             // This size replaces the one set earlier, because the last assignment before DataBind
             // wins. The width is fixed at 367 px, and the height follows gridheight from the

@@ -244,6 +244,7 @@ namespace dotDcmReporter
                 }
                 
             }
+            ((System.ComponentModel.ISupportInitialize)(chart)).EndInit();
             chart.DataSource = data;
             // This replaces the size set above. Width is fixed at 367 and height follows
             // gridHeight, so the caller decides how tall the saved image is.

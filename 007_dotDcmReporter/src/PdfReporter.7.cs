@@ -372,6 +372,7 @@ namespace dotDcmReporter
                 }
                 dt.Rows.Add(sLegend, asa.Amount);
             }
+            ((System.ComponentModel.ISupportInitialize)(pieChart)).EndInit();
             pieChart.DataSource = dt;
 
             #endregion pieChart.Data

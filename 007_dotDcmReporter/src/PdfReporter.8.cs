@@ -257,6 +257,7 @@ namespace dotDcmReporter
                 attackAmounttbl.Rows.Add(categoryName, att.Amount);
             }
 
+            ((System.ComponentModel.ISupportInitialize)(cUltraChart1)).EndInit();
             cUltraChart1.DataSource = attackAmounttbl;
             // This replaces the 290 x 142 size set above. It must come before SaveTo, because the
             // bitmap is drawn at the control's size: 367 px wide and gridHeight px tall.
