@@ -315,6 +315,8 @@ namespace SqlServerStandIn
             Match m = Regex.Match(s, @"^IF\s+EXISTS\s*(\(.*\))\s*SELECT\s+1\s+ELSE\s+SELECT\s+0$", I);
             if (m.Success) return "SELECT CASE WHEN EXISTS " + m.Groups[1].Value + " THEN 1 ELSE 0 END";
             if (Regex.IsMatch(s, @"^ALTER\s+TABLE\s.*\bCONSTRAINT\b", I)) return null;
+            // T-SQL has no LIMIT clause (SQLite's, which TOP becomes below)
+            if (Regex.IsMatch(s, @"\bLIMIT\s+\d", I)) throw new SqlError(102, "Incorrect syntax near 'LIMIT'.", 15);
 
             s = Regex.Replace(s, @"\[dbo\]\.", "", I);
             s = Regex.Replace(s, @"\bON\s+\[PRIMARY\]", "", I);
