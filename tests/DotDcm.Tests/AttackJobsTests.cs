@@ -73,6 +73,10 @@ namespace DotDcm.Tests
                 string attack = Follow(form, "http://AttackEvent/ref=" + reference_, "attackevent.html");
                 Assert.Contains("10.7.7.7", attack);
                 Assert.Contains("/files/", attack);
+                // an afternoon event's time on the 24-hour clock
+                DateTime afternoon = DateTime.Today.AddHours(-9);
+                CMDal.Instance.AddAttackEvents(server_, new List<AttackEvent> { TestData.Event(server_, DotDcmLib.Utility.DateTime2LongTimeUtc_Long(afternoon.ToUniversalTime()), site_, "Path Traversal", "10.7.7.7", reference_ + "-pm") });
+                Assert.Contains("15:00:00", Follow(form, "http://AttackEvent/ref=" + reference_ + "-pm", "attackevent.html"));
                 form.Close();
             }
         }
@@ -126,12 +130,17 @@ namespace DotDcm.Tests
         [Fact]
         public void ReportDialogWritesTheHtmlAndThePdfReportOfTheChosenSites()
         {
+            // a second site of the server, unchecked below
+            string other = site_.Replace("shop", "blog");
+            CMDal.Instance.AddAttackEvents(server_, new List<AttackEvent> { TestData.Event(server_, DotDcmLib.Utility.DateTime2LongTimeUtc_Long(DateTime.UtcNow.AddMinutes(-5)), other, "Path Traversal", "10.7.7.8", reference_ + "-blog") });
             using (dotDefenderCM.FormHtmlReport dialog = new dotDefenderCM.FormHtmlReport())
             {
                 dialog.Show();
                 Application.DoEvents();
-                Field<Infragistics.Win.UltraWinTree.UltraTree>(dialog, "treeSites").Nodes.Cast<Infragistics.Win.UltraWinTree.UltraTreeNode>()
-                    .Single(n => n.Key == server_.Id.ToString()).CheckedState = CheckState.Checked;
+                Infragistics.Win.UltraWinTree.UltraTreeNode serverNode = Field<Infragistics.Win.UltraWinTree.UltraTree>(dialog, "treeSites").Nodes.Cast<Infragistics.Win.UltraWinTree.UltraTreeNode>()
+                    .Single(n => n.Key == server_.Id.ToString());
+                serverNode.CheckedState = CheckState.Checked;
+                serverNode.Nodes.Cast<Infragistics.Win.UltraWinTree.UltraTreeNode>().Single(n => n.Text == other).CheckedState = CheckState.Unchecked;
                 Field<Infragistics.Win.UltraWinGrid.UltraCombo>(dialog, "comboReportType").Value = "Technical";
                 Infragistics.Win.UltraWinGrid.UltraCombo display = Field<Infragistics.Win.UltraWinGrid.UltraCombo>(dialog, "ComboDisplayT");
                 File.Delete(TestData.ProgramTemp("HtmlReport.html"));
@@ -144,6 +153,7 @@ namespace DotDcm.Tests
 
                 string html = File.ReadAllText(TestData.ProgramTemp("HtmlReport.html"));
                 Assert.Contains(site_, html);
+                Assert.DoesNotContain(other, html);
                 Assert.Contains(">Events Listing<", html);
                 Assert.DoesNotContain(">Detailed View<", html);
                 iTextSharp.text.pdf.PdfReader pdf = new iTextSharp.text.pdf.PdfReader(TestData.ProgramTemp("PDFReport.pdf"));

@@ -44,6 +44,11 @@ namespace DotDcm.Tests
             Assert.Equal(first.Name, table.getStringField("server_name", null));
             Assert.Equal(first.Id, table.getIntField("server_id", -1));
             Assert.Equal(first.Name, table.fieldValue(0));
+            // a later page: LIMIT with an offset
+            table = db.getTable("SELECT server_name FROM Servers WHERE server_name LIKE \"" + prefix + "%\" ORDER BY server_id LIMIT 1, 1");
+            Assert.Equal(1, table.numRows());
+            table.setRow(0);
+            Assert.Equal(second.Name, table.fieldValue(0));
 
             Assert.Throws<COMException>(() => db.getTable("SELECT name FROM NoSuchTable"));
         }

@@ -49,6 +49,11 @@ namespace DotDcm.Tests
             site.Name = "shop";
             site.Hostname = "web1";
             account.Sites.Add(site);
+            Site other = new Site();
+            other.ServerID = 4;
+            other.Name = "R&D";
+            other.Hostname = "web1";
+            account.Sites.Add(other);
             Recipient recipient = new Recipient();
             recipient.ReportType = ReportTemplate.Executive;
             account.Recipients.Add(recipient);
@@ -58,6 +63,7 @@ namespace DotDcm.Tests
 
             Assert.Equal("4", doc.SelectSingleNode("/ReportParameters/sites/site/Server_id").InnerText);
             Assert.Equal("shop", doc.SelectSingleNode("/ReportParameters/sites/site/Site_name").InnerText);
+            Assert.Equal("R&D", doc.SelectNodes("/ReportParameters/sites/site/Site_name")[1].InnerText);
             Assert.Equal("Executive", doc.SelectSingleNode("/ReportParameters/report").InnerText);
             long from = long.Parse(doc.SelectSingleNode("/ReportParameters/dates/from").InnerText);
             long to = long.Parse(doc.SelectSingleNode("/ReportParameters/dates/to").InnerText);

@@ -120,7 +120,7 @@ namespace DotDcm.Tests
                 .Encrypted(Constants.DATABASE_REG_PATH, Constants.DATABASE_REG_KEY_CONNECTIONSTRING))
             {
                 // the console starts with a password the SQL Server refuses
-                dotDefenderCM.Helper.Instance.SetConenctionString(host, SqlStandIn.Login, "wrong", dotDefenderCM.DatabaseAuthenticationType.SqlServer);
+                dotDefenderCM.Helper.Instance.SetConenctionString(host, SqlStandIn.Login, "wr=ng", dotDefenderCM.DatabaseAuthenticationType.SqlServer);
 
                 ConsoleBehindChecks.RunItem("Tools", "Settings Wizard",
                     On<dotDefenderCM.FormOptionsWizardPageWelcome>(p => Press(p, "Next >")),
@@ -151,6 +151,7 @@ namespace DotDcm.Tests
                     }),
                     On<dotDefenderCM.FormOptionsWizardPageSqlServer>(p =>
                     {
+                        Assert.Equal("wr=ng", p.DatabasePassword);
                         p.DatabaseServerName = host;
                         p.DatabaseAuthentication = 1;
                         p.DatabaseLogin = SqlStandIn.Login;
