@@ -156,7 +156,7 @@ namespace DotDcmBusinessObjects
                 }
                 else
                 {
-                    createPdfXmlStr.Append(string.Format("<logo>{0}</logo>", account.Recipients[recipientIndex].Logo));
+                    createPdfXmlStr.Append(string.Format("<logo>{0}</logo>", System.Security.SecurityElement.Escape(account.Recipients[recipientIndex].Logo)));
                 }
                 createPdfXmlStr.Append(string.Format("<severity>{0}</severity>", account.Recipients[recipientIndex].Severity));
                 // Only R, G and B are written; alpha is dropped.

@@ -267,7 +267,7 @@ namespace dotDefenderCM
                 }
                 else
                 {
-                    sb.Append(string.Format("<logo>{0}</logo>", comboLogo.Value));
+                    sb.Append(string.Format("<logo>{0}</logo>", System.Security.SecurityElement.Escape(comboLogo.Value as string)));
                 }
 
 
