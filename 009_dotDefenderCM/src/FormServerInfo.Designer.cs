@@ -221,7 +221,7 @@ namespace dotDefenderCM
                     if (0 != server.NextUpdateCheckDate)
                         textBoxNextUpdateCheckDate.Text = DotDcmLib.Utility.DateTimeLocalFromLongTimeT_Long(server.NextUpdateCheckDate).ToString();
 
-                    textBoxRetries.Text = 3.ToString();
+                    textBoxRetries.Text = DotDcmBusinessObjects.Server.DEFAULT_UPDATE_CHECK_RETRIES.ToString();
 
                     if (server.UpdateIsAvailable != null)
                         textBoxUpdateAvailable.Text = (bool)server.UpdateIsAvailable ? "Yes" : "No";
