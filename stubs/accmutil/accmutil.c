@@ -1,6 +1,6 @@
 // Stand-in for the native accmutil.dll: encrypts strings with a key of its own and keeps the private
 // values of registry keys in a file of its own ($ACCMUTIL_STORE, default /var/lib/accmutil/private.txt).
-// Built by 006_DotDcmLib/DotDcmLib.csproj: gcc -shared -fPIC -o libaccmutil.so accmutil.c
+// Built by DotDcmLib/DotDcmLib.csproj: gcc -shared -fPIC -o libaccmutil.so accmutil.c
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>

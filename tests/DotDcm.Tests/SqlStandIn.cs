@@ -27,9 +27,9 @@ namespace DotDcm.Tests
                 .OrderByDescending(File.GetLastWriteTimeUtc).First();
             port_ = Repository.FreePort();
             data_ = Path.Combine(Path.GetTempPath(), "sqlstandin-" + Guid.NewGuid().ToString("N"));
-            // with the logger's log database (001_BraviniaLogger/sql/LogManager.sql)
+            // with the logger's log database (Bravinia.Logger/sql/LogManager.sql)
             ProcessStartInfo start = new ProcessStartInfo("dotnet", string.Format("\"{0}\" {1} \"{2}\" {3} {4} \"{5}\"", dll, port_, data_, Login, Password,
-                Path.Combine(root, "001_BraviniaLogger", "sql", "LogManager.sql")));
+                Path.Combine(root, "Bravinia.Logger", "sql", "LogManager.sql")));
             start.UseShellExecute = false;
             start.RedirectStandardOutput = true;
             process_ = Process.Start(start);
