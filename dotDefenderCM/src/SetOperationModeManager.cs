@@ -148,7 +148,7 @@ namespace dotDefenderCM
                     else
                     {
                         var ssbJob = new SetOperationModeJob(operationMode_, server, replies_, interval_);
-                        var hdlr = new EventHandler<ServerPublishArgs>((sender, e) => { MarkFinished(ssbJob, e.State); OnPublishStateChanged(sender, e); });
+                        var hdlr = new EventHandler<ServerPublishArgs>(OnPublishStateChanged);
                         handlers_.Add(hdlr);
 
                         // Always call Add before Start
@@ -201,6 +201,19 @@ namespace dotDefenderCM
         private void OnPublishStateChanged(object sender, ServerPublishArgs e)
         {
             Helper.Instance.Log.MethodEntrance();
+            bool final = (ServerPublish.PublishState.Cancelled == e.State)
+                || (ServerPublish.PublishState.Succeeded == e.State)
+                || (ServerPublish.PublishState.Failed == e.State)
+                || (ServerPublish.PublishState.FailedGettingDsp == e.State);
+            if (final)
+            {
+                // The sender is the job. It is marked before the event is passed on, so a cancel
+                // made while the event is shown leaves this job's result as it is.
+                lock (finishedJobs_)
+                {
+                    finishedJobs_.Add((SetOperationModeJob)sender);
+                }
+            }
             if (null != serverPublishEvent_)
             {
                 Helper.Instance.Log.Debug3(e.ToString());
@@ -209,11 +222,7 @@ namespace dotDefenderCM
 
             // Only final states give a slot back; Publishing and the other states only forward the
             // event.
-            if ((ServerPublish.PublishState.Cancelled == e.State)
-                || (ServerPublish.PublishState.Succeeded == e.State)
-                || (ServerPublish.PublishState.Failed == e.State)
-                || (ServerPublish.PublishState.FailedGettingDsp == e.State)
-                )
+            if (final)
             {
                 // A SemaphoreFullException means more releases than waits, for example from a
                 // second final event of one job, and is ignored.
@@ -233,20 +242,6 @@ namespace dotDefenderCM
                 }
             }
             Helper.Instance.Log.MethodExit();
-        }
-
-        private void MarkFinished(SetOperationModeJob job, ServerPublish.PublishState state)
-        {
-            if ((ServerPublish.PublishState.Cancelled == state)
-                || (ServerPublish.PublishState.Succeeded == state)
-                || (ServerPublish.PublishState.Failed == state)
-                || (ServerPublish.PublishState.FailedGettingDsp == state))
-            {
-                lock (finishedJobs_)
-                {
-                    finishedJobs_.Add(job);
-                }
-            }
         }
 
         private void SetStatusText(string text)
