@@ -249,9 +249,9 @@ namespace dotDcmReporter
                 // throws.
                 dt.Rows.Add(new object[] {ip, attack.Amount});
             }
+            ((System.ComponentModel.ISupportInitialize)(ultraChart1)).EndInit();
             // The data source has to be set before DataBind, and binding has to happen before
             // SaveTo, so that the saved image contains the slices.
-            ((System.ComponentModel.ISupportInitialize)(ultraChart1)).EndInit();
             ultraChart1.DataSource = dt;
             // This replaces the 290x142 size set in the chart settings, and it is applied before
             // binding and saving. The bitmap is laid out at 530x150.

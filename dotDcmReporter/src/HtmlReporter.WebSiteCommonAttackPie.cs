@@ -254,9 +254,9 @@ namespace dotDcmReporter
 
                 }
             }
+            ((System.ComponentModel.ISupportInitialize)(chartUlt)).EndInit();
             // DataBind on line 241 must run after DataSource is set, or the chart binds to
             // nothing.
-            ((System.ComponentModel.ISupportInitialize)(chartUlt)).EndInit();
             chartUlt.DataSource = dtTable;
      
             // This size replaces the 290 x 142 set earlier, so the bitmap is always 530 x 150

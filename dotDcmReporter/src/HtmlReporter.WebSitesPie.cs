@@ -280,9 +280,9 @@ namespace dotDcmReporter
                 }
             }
 
+            ((System.ComponentModel.ISupportInitialize)(ultraChart1)).EndInit();
             // The data source and the final size are set before DataBind, so the bound chart is
             // laid out at 530x150.
-            ((System.ComponentModel.ISupportInitialize)(ultraChart1)).EndInit();
             ultraChart1.DataSource = DataSource;
             // This size replaces the 290x142 set earlier and is the one in force at DataBind and
             // SaveTo, so the saved bitmap is 530x150.
