@@ -107,8 +107,8 @@ namespace Bravinia.Logger
             xmlsettings.ValidationFlags |= System.Xml.Schema.XmlSchemaValidationFlags.ProcessSchemaLocation;
             XmlReader reader = XmlReader.Create(sm, xmlsettings);
             // Each ReadToFollowing only scans forward, so the elements must appear in this order:
-            // FromDateTime, ToDateTime, Message, MethodName, FileName, Severities. If one is out
-            // of order or absent, the reader passes the later ones and their defaults apply.
+            // FromDateTime, ToDateTime, Message, MethodName, FileName, Severities, ModuleName. If one
+            // is out of order or absent, the reader passes the later ones and their defaults apply.
             reader.ReadToFollowing("FromDateTime");
             strTmp = reader.ReadString();
             if (!string.IsNullOrEmpty(strTmp))
@@ -175,13 +175,23 @@ namespace Bravinia.Logger
             strTmp = reader.ReadString();
             if (strTmp != "")
             {
-                // ModuleName is never read here, so it keeps whatever value it already had.
                 LogSeverity[] severities = prepareSeverities(strTmp);
                 this.Severities = severities;
             }
             else
             {
                 this.Severities = null;
+            }
+
+            reader.ReadToFollowing("ModuleName");
+            strTmp = reader.ReadString();
+            if (strTmp != "")
+            {
+                this.ModuleName = strTmp;
+            }
+            else
+            {
+                this.ModuleName = null;
             }
         }
 

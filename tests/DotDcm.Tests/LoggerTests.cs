@@ -93,8 +93,12 @@ namespace DotDcm.Tests
                 XmlDocument logged = new XmlDocument();
                 logged.LoadXml("<Logs>" + LogManager.Instance.getLogEntriesasXML(criteria) + "</Logs>");
                 string severity = logged.SelectSingleNode("Logs/Log/Sevirity").InnerText;
+                string module = logged.SelectSingleNode("Logs/Log/ModuleName").InnerText;
                 Assert.Single(LogManager.Instance.getLogEntries(new LogCriteria("<Criteria><FromDateTime /><ToDateTime /><Message>" + message +
-                    "</Message><MethodName /><FileName /><Severities>" + severity + "</Severities></Criteria>")));
+                    "</Message><MethodName /><FileName /><Severities>" + severity + "</Severities><ModuleName>" + module + "</ModuleName></Criteria>")));
+                // and its module name filter leaves it out under another module
+                Assert.Empty(LogManager.Instance.getLogEntries(new LogCriteria("<Criteria><FromDateTime /><ToDateTime /><Message>" + message +
+                    "</Message><MethodName /><FileName /><Severities>" + severity + "</Severities><ModuleName>other</ModuleName></Criteria>")));
 
                 // the severity filter leaves it out
                 criteria.Severities = new LogSeverity[] { LogSeverity.Fatal };
