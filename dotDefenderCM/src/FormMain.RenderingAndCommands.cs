@@ -610,8 +610,8 @@ namespace dotDefenderCM {
         }
 
         /// <summary>
-        /// This runs on a worker thread started by EditServer or SettingOperationMode. Its argument
-        /// must be a List&lt;int&gt; of server ids.
+        /// This runs on a worker thread started by EditServer or SettingOperationMode and rewrites the
+        /// rows on the UI thread. Its argument must be a List&lt;int&gt; of server ids.
         /// </summary>
         private void UpdateChangedRows(Object objChangedServersIdentifierList) {
             List<int> changedServersIdentifiers = objChangedServersIdentifierList as List<int>;
@@ -625,16 +625,24 @@ namespace dotDefenderCM {
             // The wait gives the triggered status checks about 3 seconds to run before the rows
             // are reread.
             Thread.Sleep(3000);
-            foreach (UltraGridRow r in gridServers.Rows) {
-                if (changedServersIdentifiers.Contains(Convert.ToInt32(r.Cells["Server ID"].Value))) {
-                    object[] os = ServerToObjectArray(Helper.Instance.Dal.GetServer(Convert.ToInt32(r.Cells["Server ID"].Value)));
-                    for (int i = 0; i < os.Length; i++) {
-                        // Cells are written by position, relying on the same column order that
-                        // ServerToObjectArray produces.
-                        r.Cells[i].Value = os[i];
+            // The rows belong to the UI thread, so they are rewritten there; a console closed in the
+            // meantime has no rows left to rewrite.
+            try {
+                Invoke((MethodInvoker)delegate {
+                    foreach (UltraGridRow r in gridServers.Rows) {
+                        if (changedServersIdentifiers.Contains(Convert.ToInt32(r.Cells["Server ID"].Value))) {
+                            object[] os = ServerToObjectArray(Helper.Instance.Dal.GetServer(Convert.ToInt32(r.Cells["Server ID"].Value)));
+                            for (int i = 0; i < os.Length; i++) {
+                                // Cells are written by position, relying on the same column order that
+                                // ServerToObjectArray produces.
+                                r.Cells[i].Value = os[i];
+                            }
+                            r.Appearance = ChangeRowAppearance(r);
+                        }
                     }
-                    r.Appearance = ChangeRowAppearance(r);
-                }
+                });
+            }
+            catch (InvalidOperationException) {
             }
         }
 

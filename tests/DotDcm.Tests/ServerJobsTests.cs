@@ -113,6 +113,8 @@ namespace DotDcm.Tests
             string host = Unique("moved") + ".test";
             using (ConsoleBehindChecks form = ConsoleBehindChecks.Open())
             {
+                List<int> threads = new List<int>();
+                ((System.Data.DataTable)form.Grid.DataSource).ColumnChanged += delegate { lock (threads) threads.Add(System.Threading.Thread.CurrentThread.ManagedThreadId); };
                 form.Select(s);
                 Run(() => form.Item("Edit"), On<dotDefenderCM.FormServer>(fs =>
                 {
@@ -135,6 +137,8 @@ namespace DotDcm.Tests
                     System.Threading.Thread.Sleep(100);
                 }
                 Assert.Equal(host, row.Cells["Hostname/IP"].Value);
+                // on the console's own thread
+                lock (threads) Assert.All(threads, t => Assert.Equal(System.Threading.Thread.CurrentThread.ManagedThreadId, t));
                 form.Close();
             }
         }
