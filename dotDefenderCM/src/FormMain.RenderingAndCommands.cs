@@ -529,9 +529,10 @@ namespace dotDefenderCM {
             DialogResult result = MessageBox.Show(Strings.AreYouSureYouWantRemoveTheServerFromTheList, Strings.Title, MessageBoxButtons.YesNo);
             if (DialogResult.Yes == result) {
                 Server s;
-                // Servers are removed one by one in selection order. The first failure stops the
-                // loop, and servers already removed stay removed.
-                foreach (UltraGridRow dr in gridServers.Selected.Rows) {
+                // Servers are removed one by one in selection order, from a copy of the selection,
+                // which each removed row leaves. The first failure stops the loop, and servers
+                // already removed stay removed.
+                foreach (UltraGridRow dr in new List<UltraGridRow>(gridServers.Selected.Rows)) {
                     s = Helper.Instance.Dal.GetServer(Convert.ToInt32(dr.Cells["Server ID"].Value));
                     if (null != s) {
                         try {
