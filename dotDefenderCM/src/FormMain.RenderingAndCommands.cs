@@ -162,90 +162,94 @@ namespace dotDefenderCM {
                 gridServers.SuspendRowSynchronization();
                 gridServers.SuspendLayout();
 
-                lock (gridServers) {
-                    // The list kept in _servers is also read by RenderLicenses and EditServer, so
-                    // those always see the servers from the last grid refresh.
-                    _servers = Helper.Instance.Dal.GetServers();
-                    if (0 == _servers.Count) {
-                        (gridServers.DataSource as DataTable).Rows.Clear();
-                        Helper.Instance.Log.Report(LogSeverity.Warn, "Helper.Instance.Dal.GetServers - returned zero servers");
-                    }
-                    else {
-                        // Selection is recorded by server id, not by row, because rows can be
-                        // removed or reordered while the table is synchronised.
-                        List<int> selectedServers = new List<int>();
-                        foreach (UltraGridRow r in gridServers.Selected.Rows) {
-                            selectedServers.Add((int)r.Cells["Server ID"].Value);
+                // The grid is resumed even when the refresh fails, so it goes on drawing.
+                try {
+                    lock (gridServers) {
+                        // The list kept in _servers is also read by RenderLicenses and EditServer, so
+                        // those always see the servers from the last grid refresh.
+                        _servers = Helper.Instance.Dal.GetServers();
+                        if (0 == _servers.Count) {
+                            (gridServers.DataSource as DataTable).Rows.Clear();
+                            Helper.Instance.Log.Report(LogSeverity.Warn, "Helper.Instance.Dal.GetServers - returned zero servers");
                         }
+                        else {
+                            // Selection is recorded by server id, not by row, because rows can be
+                            // removed or reordered while the table is synchronised.
+                            List<int> selectedServers = new List<int>();
+                            foreach (UltraGridRow r in gridServers.Selected.Rows) {
+                                selectedServers.Add((int)r.Cells["Server ID"].Value);
+                            }
 
-                        // Update data source
-                        foreach (DataRow dr in dtServers.Select()) {
-                            int c = int.Parse(dr["Server ID"].ToString());
-                            bool found = false;
-                            foreach (Server s in _servers) {
-                                if (s.Id == c) {
-                                    found = true;
-                                    break;
-                                }
-                            }
-                            if (false == found) {
-                                dtServers.Rows.Remove(dr);
-                            }
-                        }
-
-                        foreach (Server s in _servers) {
-                            object[] os = ServerToObjectArray(s);
-                            // Rows.Contains and Rows.Find look up the table's primary key, so
-                            // "Server ID" must be that key.
-                            if (false == dtServers.Rows.Contains(s.Id) && null != os) {
-                                dtServers.Rows.Add(os);
-                            }
-                            else {
-                                DataRow dr = dtServers.Rows.Find(s.Id);
-                                if (null != dr) {
-                                    // Only cells whose value differs are written. This avoids
-                                    // raising change events for unchanged data.
-                                    for (int i = 0; i < os.Length; i++) {
-                                        if (false == dr[i].Equals(os[i])) {
-                                            dr[i] = os[i];
-                                        }
+                            // Update data source
+                            foreach (DataRow dr in dtServers.Select()) {
+                                int c = int.Parse(dr["Server ID"].ToString());
+                                bool found = false;
+                                foreach (Server s in _servers) {
+                                    if (s.Id == c) {
+                                        found = true;
+                                        break;
                                     }
                                 }
-                            } // if-else
-
-                            // Available means licensed and in Monitor or Protection mode. For
-                            // example, 5 licensed servers with 1 disabled show "Available Servers:
-                            // 4 / 5".
-                            if (s.DotDefenderLicense == "Licensed") {
-                                ++totalLicensedServers_;
-                                if (s.DspID == DspIDType.Monitoring || s.DspID == DspIDType.Protection) {
-                                    ++availableLicensedServers_;
+                                if (false == found) {
+                                    dtServers.Rows.Remove(dr);
                                 }
                             }
-                        } // foreach
 
-                        foreach (UltraGridRow r in gridServers.Rows) {
-                            int serverId = (int)r.Cells["Server ID"].Value;
-                            if (selectedServers.Contains(serverId)) {
-                                r.Selected = true;
+                            foreach (Server s in _servers) {
+                                object[] os = ServerToObjectArray(s);
+                                // Rows.Contains and Rows.Find look up the table's primary key, so
+                                // "Server ID" must be that key.
+                                if (false == dtServers.Rows.Contains(s.Id) && null != os) {
+                                    dtServers.Rows.Add(os);
+                                }
+                                else {
+                                    DataRow dr = dtServers.Rows.Find(s.Id);
+                                    if (null != dr) {
+                                        // Only cells whose value differs are written. This avoids
+                                        // raising change events for unchanged data.
+                                        for (int i = 0; i < os.Length; i++) {
+                                            if (false == dr[i].Equals(os[i])) {
+                                                dr[i] = os[i];
+                                            }
+                                        }
+                                    }
+                                } // if-else
+
+                                // Available means licensed and in Monitor or Protection mode. For
+                                // example, 5 licensed servers with 1 disabled show "Available Servers:
+                                // 4 / 5".
+                                if (s.DotDefenderLicense == "Licensed") {
+                                    ++totalLicensedServers_;
+                                    if (s.DspID == DspIDType.Monitoring || s.DspID == DspIDType.Protection) {
+                                        ++availableLicensedServers_;
+                                    }
+                                }
+                            } // foreach
+
+                            foreach (UltraGridRow r in gridServers.Rows) {
+                                int serverId = (int)r.Cells["Server ID"].Value;
+                                if (selectedServers.Contains(serverId)) {
+                                    r.Selected = true;
+                                }
+                            }
+
+                            // Panels[4] is the status-bar panel that holds the licence count. Its
+                            // index must stay in step with the designer.
+                            statusStripFormMain.Panels[4].Text = String.Format("Available Servers: {0} / {1}", availableLicensedServers_, totalLicensedServers_);
+
+                            foreach (UltraGridRow r in gridServers.Rows) {
+                                // Colours are reapplied after every update because they depend on the
+                                // current cell values.
+                                r.Appearance = ChangeRowAppearance(r);
                             }
                         }
-
-                        // Panels[4] is the status-bar panel that holds the licence count. Its
-                        // index must stay in step with the designer.
-                        statusStripFormMain.Panels[4].Text = String.Format("Available Servers: {0} / {1}", availableLicensedServers_, totalLicensedServers_);
-
-                        foreach (UltraGridRow r in gridServers.Rows) {
-                            // Colours are reapplied after every update because they depend on the
-                            // current cell values.
-                            r.Appearance = ChangeRowAppearance(r);
-                        }
-                    }
-                } // lock
-
-                gridServers.ResumeLayout();
-                gridServers.ResumeRowSynchronization();
-                gridServers.EndUpdate();
+                    } // lock
+                }
+                finally {
+                    gridServers.ResumeLayout();
+                    gridServers.ResumeRowSynchronization();
+                    gridServers.EndUpdate();
+                }
             }
             catch (Exception ex) {
                 Helper.Instance.Log.Report(LogSeverity.Error, ex.Message);

@@ -64,6 +64,13 @@ namespace DotDcm.Tests
 
                 ListViewItem item = form.Field<ListView>("listRecentAttacks").Items.Cast<ListViewItem>().Single(i => (string)i.Tag == reference);
                 Assert.EndsWith(" - SQL Injection", item.Text);
+
+                // a refresh that fails on the database leaves the grid's layout running
+                string connection = Dialogs.Field<string>(CMDal.Instance, "m_ConnectionString");
+                Dialogs.SetField(CMDal.Instance, "m_ConnectionString", "Server=127.0.0.1,1;Database=none;UID=sa;PWD=none;Connection timeout=1");
+                form.Call("RenderServers");
+                Dialogs.SetField(CMDal.Instance, "m_ConnectionString", connection);
+                Assert.Equal(0, Dialogs.Field<int>(grid, "layout_suspended"));
                 form.Close();
             }
         }
