@@ -79,8 +79,8 @@ namespace dotDefenderCM
                 listViewProgress.Items.Add(listViewItem);
             }
 
-            // ButtonCloseEnabled also sets DialogResult to OK and the completed status text once
-            // no server is Idle or Updating, so every redraw can finish the dialog's state.
+            // ButtonCloseEnabled also sets the completed status text once no server is Idle or
+            // Updating; the dialog stays open with its summary until Close is pressed.
             SetButtonName(ButtonCloseEnabled() ? ButtonState.Close : ButtonState.Cancel);
 		}
 
@@ -156,7 +156,6 @@ namespace dotDefenderCM
 			bool completed = AreAllJobsWereCompleted();
 			if (completed)
 			{
-				DialogResult = DialogResult.OK;
 				// Set the default text - we want to show the sum up of the update in the end.
 				SetStatusText(Strings.CompletedUpdating);
 			}

@@ -182,8 +182,8 @@ namespace DotDcm.Tests
                         {
                             Check(Field<UltraListView>(f, "listViewSource"), servers);
                             // Taken in the progress dialog's own message loop, ahead of the jobs' updates.
-                            // Once done it closes itself, or under Mono may stay with its button reading
-                            // Close, which is then pressed as a user would.
+                            // Once done it stays with its button reading Close, which is then pressed as a
+                            // user would.
                             f.BeginInvoke((MethodInvoker)delegate
                             {
                                 progress = Application.OpenForms.OfType<dotDefenderCM.FormUpdateRulesProgress>().Single();
